@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace TimeManagerEngine
+{
+    public class CreditsPanel : wqWindowCustomClip
+    {
+        public void OnButtonOk_Clicked()
+        {
+            wqSingleWindowManager.Instance.wndManager.ChangeWndTo("SettingsPanel", true, true, true);
+        }
+    }
+}

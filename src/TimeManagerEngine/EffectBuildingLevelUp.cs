@@ -1,0 +1,42 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace TimeManagerEngine
+{
+    public class EffectBuildingLevelUp : EffectBase
+    {
+        public ParticleSystem particleSys;
+
+
+        public override void Play()
+        {
+            base.Play();
+
+            particleSys.Play();
+
+            StartCoroutine(EI_Playing());
+        }
+
+        private IEnumerator EI_Playing()
+        {
+            bool isFinish = false;
+            while (!isFinish)
+            {
+                isFinish = true;
+
+                if (particleSys.isPlaying)
+                {
+                    isFinish = false;
+                    break;
+                }
+
+                yield return 0;
+            }
+
+            yield return new WaitForSeconds(2);
+
+            Stop();
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace TimeManagerEngine
+{
+    public class EffectSeed : EffectBase
+    {
+        public tk2dSpriteCollectionData seedAtlas;
+        public tk2dSprite seedSprite;
+        public ParticleSystem starParticles;
+
+
+        public void Play(Vector3 from, Vector3 to, int seedIndex)
+        {
+            base.Play();
+
+            seedSprite.SetSprite(seedAtlas, "seed_magic_tree_" + seedIndex.ToString());
+
+            StartCoroutine(Flying(from, to));
+        }
+
+        IEnumerator Flying(Vector3 from, Vector3 to)
+        {
+            from.z = to.z;
+
+            Vector3 fly_direction = to - from;
+            float distance = fly_direction.magnitude;
+            fly_direction.Normalize();
+
+            Vector3 middle_pnt = from + fly_direction * (distance / 2);
+            middle_pnt.y = Mathf.Max(from.y, to.y) + 200;
+
+            float curr_distance = 0;
+            Vector3 currValue = Vector3.zero;
+            Vector3 currPos = Vector3.zero;
+
+            starParticles.Play();
+
+            while (curr_distance < distance)
+            {
+                currValue = fly_direction * 900 * wqGlobalSingletonBehaviour<AppTimer>.Instance.guiDTime;
+                curr_distance += currValue.magnitude;
+
+                currPos = GetCurveValue(from, middle_pnt, to, curr_distance / distance);
+                transform.position = currPos;
+
+                yield return 0;
+            }
+
+            transform.position = to;
+            yield return new WaitForSeconds(2);
+
+            starParticles.Stop();
+            yield return new WaitForSeconds(0.5f);
+
+            Stop();
+        }
+
+        private static Vector3 GetCurveValue(Vector3 _p0, Vector3 _p1, Vector3 _p2, float _t)
+        {
+            Vector3 outVec = _p0 * (1 - _t) * (1 - _t) + _p1 * 2 * _t * (1 - _t) + _p2 * _t * _t;
+
+            return outVec;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace TimeManagerEngine
+{
+    public class RenderBackground : MonoBehaviour
+    {
+        public tk2dCamera mainCamera;
+        public Transform quadTransform;
+        public GameObject standaloneBackground;
+
+        void OnEnable()
+        {
+            this.gameObject.SetActive(false);
+        }
+    }
+}

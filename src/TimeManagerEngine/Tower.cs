@@ -1,0 +1,29 @@
+using UnityEngine;
+
+namespace TimeManagerEngine
+{
+	public class Tower : BaseBuilding
+	{
+		[HideInInspector]public bool isRestore;
+		[SerializeField]private GameObject signal;
+		
+		public override void Init(ObjectType objType)
+		{
+			base.Init(objType);
+			spriteObject.SetSprite(objectsAtlas, "tower_broken");
+			
+			spriteObject.ForceCreateCollider();
+		}
+		
+		public void Restore()
+		{
+			spriteObject.SetSprite(objectsAtlas, "tower");
+			
+			spriteObject.ForceCreateCollider();
+			
+			signal.SetActive(true);
+			
+			isRestore = true;
+		}
+	}
+}

@@ -1,0 +1,51 @@
+using System;
+using UnityEngine;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace TimeManagerEngine
+{
+    public class WaterColumn : BaseMapObject
+    {
+        public bool isDestroyed;
+        public GameObject bucket;
+        public List<Fireman> queue = new List<Fireman>();
+
+        public WorkPoint waterPoint
+        {
+            get
+            {
+                return workPoints[0];
+            }                
+        }
+
+        public override void Init(ObjectType objType)
+        {
+            isDestroyed = (additionalInfo_1 == 1);
+            base.Init(objType);
+
+            spriteObject.SetSprite(objectsAtlas, "water_column_" + additionalInfo_2 + 
+                (isDestroyed ? "_destroyed" : string.Empty));
+
+            if (additionalInfo_2 == 2)
+            {
+                bucket.transform.localPosition = new Vector3(30.6f, -69.0f, -9.0f);
+            }
+        }
+
+        public void Restore()
+        {
+            isDestroyed = false;
+            spriteObject.SetSprite(objectsAtlas, 
+                spriteObject.CurrentSprite.name.Replace("_destroyed", string.Empty));
+        }
+
+        public WorkPoint GetFreeQueuePoint()
+        {
+            if (waterPoint.IsFree)
+                return waterPoint;
+            return workPoints.Skip(2).FirstOrDefault(a => a.IsFree);
+        }
+
+    }
+}

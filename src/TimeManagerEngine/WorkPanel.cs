@@ -1,0 +1,15 @@
+using UnityEngine;
+using System;
+
+namespace TimeManagerEngine
+{
+    public class WorkPanel : MonoBehaviour
+    {
+        [SerializeField] private tk2dTextMesh timerLabel;
+        
+        public void UpdateTimer(TimeSpan t)
+        {
+            timerLabel.text = string.Format("{0:D2}:{1:D2}", t.Minutes, t.Seconds + 1);
+        }
+    }
+}
