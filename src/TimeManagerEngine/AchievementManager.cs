@@ -7,6 +7,7 @@
  * earned. Update takes items off the queue one at a time whenever the panel is idle.
  */
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace TimeManagerEngine
 {

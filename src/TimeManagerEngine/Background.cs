@@ -15,7 +15,7 @@ namespace TimeManagerEngine
 
         void Start()
         {
-            if (Player.I.SelectedLevelsMode == LevelsModeEnum.MainMode)
+            if (Player.I.SelectedLevelsMode == LevelsModeEnum.mainLevels)
             {
                 if (Player.I.CurrentLevel <= 20 || Player.I.CurrentLevel == 79 || Player.I.CurrentLevel == 80)
                 {

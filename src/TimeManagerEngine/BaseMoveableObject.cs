@@ -75,7 +75,7 @@ namespace TimeManagerEngine
 
         #region RunAnimation
 
-        protected void StartRunToObject(System.Action callback, PathInfo path, BaseObject obj)
+        protected void StartRunToObject(System.Action callback, PathInfo path, BaseObject obj = null)
         {
             if (curRunCoroutine != null)
             {

@@ -4,6 +4,7 @@
  * row whose first cell is empty. Missing or empty numeric cells become 0 through getInt.
  */
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace TimeManagerEngine

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-using LibCore;
 
 namespace TimeManagerEngine
 {
@@ -52,7 +51,7 @@ namespace TimeManagerEngine
 		private void UpdateChangeTutorialButton()
 		{
 			changeTutorialEnabledLabel.text = Player.I.TutorialEnabled ? LocalizationManager.GetLocalizedString("game_btn_disable_tutorial") : LocalizationManager.GetLocalizedString("game_btn_enable_tutorial");
-			if(Player.I.SelectedLevelsMode == GameMode.LEVEL_MODE_NORMAL) changeTutorialEnabledButton.SetActive(TutorialsManager.I.HasImplementationForLevel(Player.I.CurrentLevel));
+			if(Player.I.SelectedLevelsMode == LevelsModeEnum.mainLevels) changeTutorialEnabledButton.SetActive(TutorialsManager.I.HasImplementationForLevel(Player.I.CurrentLevel));
 			else changeTutorialEnabledButton.SetActive(false);
 		}
 		#endregion // TUTORIAL
@@ -98,7 +97,7 @@ namespace TimeManagerEngine
 		{
 			TaskManager.I.event_tasksCompleted -= FinishLevel;
 
-			if (Player.Instance.SelectedLevelsMode == GameMode.LEVEL_MODE_NORMAL)
+			if (Player.Instance.SelectedLevelsMode == LevelsModeEnum.mainLevels)
 			{
 				Player.Instance.levelStars[Player.Instance.CurrentLevel - 1] = Mathf.Max(Player.Instance.levelStars[Player.Instance.CurrentLevel - 1], Player.Instance.currStarsAmount);
 				Player.Instance.MaxAvailableLevel = Player.Instance.CurrentLevel + 1;
@@ -127,7 +126,7 @@ namespace TimeManagerEngine
 		{
 			bottomPanelAnim.Play("bottom_panel_show");
 			resourcesPanelAnim.Play("resource_panel_show");
-			if (Player.Instance.SelectedGameMode == GameMode.LEVEL_MODE_NORMAL)
+			if (Player.Instance.SelectedGameMode == GameMode.classicMode)
 			{
 				timerPanelAnim.Play("timer_panel_show");
 			}
@@ -206,7 +205,7 @@ namespace TimeManagerEngine
 					Application.LoadLevel(Application.loadedLevel);
 					yield break;
 				}
-				else if (!isRestart && currLevel == 100 && Player.Instance.SelectedLevelsMode == GameMode.LEVEL_MODE_NORMAL)
+				else if (!isRestart && currLevel == 100 && Player.Instance.SelectedLevelsMode == LevelsModeEnum.mainLevels)
 				{
 					Player.Instance.NextScene = "Comics6";
 					Player.Instance.comicsShowed[5] = 1;

@@ -21,7 +21,7 @@ namespace TimeManagerEngine
 
             Debug.Log("LOAD DATA  "+Player.I.SelectedLevelsMode);
 
-            if (Player.I.SelectedLevelsMode == LDLevelsGroup.Levels)
+            if (Player.I.SelectedLevelsMode == LevelsModeEnum.mainLevels)
             {
                 filePath = Path.Combine(Application.streamingAssetsPath, "Levels/"+"level_"+Player.I.CurrentLevel.ToString("D2")+".txt");
             }

@@ -47,7 +47,7 @@ namespace TimeManagerEngine
 
 		void HandleOnClick()
         {
-            if (LevelType == LevelsModeEnum.normal)
+            if (LevelType == LevelsModeEnum.mainLevels)
             {
                 if (Player.Instance.MaxAvailableLevel >= levelNum)
                 {
@@ -71,7 +71,7 @@ namespace TimeManagerEngine
 		{
 		    var playerInstance = Player.Instance;
 
-            if (LevelType == LevelsModeEnum.normal)
+            if (LevelType == LevelsModeEnum.mainLevels)
             {
                 if (playerInstance.MaxAvailableLevel < levelNum)
                 {

@@ -43,7 +43,7 @@ namespace TimeManagerEngine
 
         private void Start()
         {
-            if (AudioManager.PrevScene == LevelPlayingEnum.MENU_SCENE) 
+            if (AudioManager.PrevScene == AudioManager.SceneForMusicEnum.GameComics) 
                 wqGlobalSingletonBehaviour<AudioManager>.I.PlayMusic(AudioClipId.music_main_menu);
 
             InitMap();

@@ -279,13 +279,15 @@ namespace TimeManagerEngine
 		{
 			float pathLength = 0F;
 			
-			// Adds segments from endPnt backwards through prevPoint, stopping when the predecessor
-			// is startPnt's point or null.
-			while (endPnt.prevPoint != startPnt.pathPoint && endPnt.prevPoint != null)
+			// Adds segments from endPnt backwards through prevPoint, the one into startPnt's point
+			// included, stopping there or where a point has no predecessor.
+			while (endPnt.prevPoint != null)
 			{
 				// take distance between current point and previous
 				pathLength 	+= Vector3.Magnitude(endPnt.pathPoint.PointPosition - endPnt.prevPoint.PointPosition);
 				
+				if (endPnt.prevPoint == startPnt.pathPoint)
+					break;
 				endPnt 		= pathPointsToFind[endPnt.prevPoint];	
 			}
 			

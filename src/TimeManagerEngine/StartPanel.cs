@@ -19,7 +19,7 @@ namespace TimeManagerEngine
 
         void OnEnable ()
         {
-            if (Player.I.SelectedLevelsMode == SelectLevelsMode.Normal)
+            if (Player.I.SelectedLevelsMode == LevelsModeEnum.mainLevels)
             {
                 textTitle.text = string.Format(LocalizationManager.GetLocalizedString("goal_txt_header"), Player.Instance.CurrentLevel);
                 startLevelText.text = LocalizationManager.GetLocalizedString("start_txt_level" + Player.Instance.CurrentLevel.ToString("00"));
@@ -62,7 +62,7 @@ namespace TimeManagerEngine
             {
                 tasks[i].gameObject.transform.parent.gameObject.SetActive(false);
                 
-                if (TaskManager.Instance.taskType[i] != TaskType.None)
+                if ((TaskType)TaskManager.Instance.taskType[i] != TaskType.None)
                 {
                     tasks[i].text = "^cFFFF" + LocalizationManager.GetLocalizedString(GameConsts.TaskToString(TaskManager.Instance.taskType[i])) + "^cdf9f " + "(" + TaskManager.Instance.taskAmount[i] + ")";
                     tasks[i].Commit();

@@ -44,7 +44,7 @@ namespace TimeManagerEngine
         {
             for (i = 0; i < TaskManager.Instance.taskType.Length; i++)
             {
-                if (!isTaskFinished[i] && TaskManager.Instance.taskType[i] != TaskType.None)
+                if (!isTaskFinished[i] && (TaskType)TaskManager.Instance.taskType[i] != TaskType.None)
                 {
                     taskTotalAmount = Mathf.Max(0, TaskManager.Instance.taskAmount[i] - TaskManager.Instance.taskHaveAmount[i]);
 

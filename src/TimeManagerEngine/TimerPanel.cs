@@ -32,7 +32,7 @@ namespace TimeManagerEngine
         {
             Player.Instance.currStarsAmount = 3;
 
-            if (Player.I.SelectedLevelsMode == SelectLevelsMode.Normal)
+            if (Player.I.SelectedLevelsMode == LevelsModeEnum.mainLevels)
             {
                 levelNumber.text = string.Format(LocalizationManager.GetLocalizedString("game_txt_level"), Player.Instance.CurrentLevel);
             }
@@ -53,7 +53,7 @@ namespace TimeManagerEngine
 
                 float curDTime;
 
-                if (Player.Instance.SelectedGameMode == GameMode.Max)
+                if (Player.Instance.SelectedGameMode == GameMode.classicMode)
                 {
                     curDTime = 0.2f * AppTimer.Instance.gameTimeScale;
                 }

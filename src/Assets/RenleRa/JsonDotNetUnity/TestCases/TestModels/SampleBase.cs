@@ -1,7 +1,6 @@
 /*
  * Base model with a text property, a number property and a Unity Vector3 property.
  */
-using SampleClassLibrary.Models;
 using UnityEngine;
 
 namespace Assets.RenleRa.JsonDotNetUnity.TestCases.TestModels

@@ -3,7 +3,6 @@
  * model's properties.
  */
 using System.Collections.Generic;
-using SampleClassLibrary.Models;
 using UnityEngine;
 
 namespace Assets.RenleRa.JsonDotNetUnity.TestCases.TestModels

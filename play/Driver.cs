@@ -1,0 +1,238 @@
+// Passes the player's commands to the running game and prints what the scene shows. Tests drive
+// the game through the same class.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using TimeManagerEngine;
+using UnityEngine;
+
+namespace Play
+{
+    public class Driver
+    {
+        private readonly TextWriter output;
+
+        public Driver(TextWriter output)
+        {
+            this.output = output;
+            Engine.Out = output;
+        }
+
+        public void Start(string scene)
+        {
+            Engine.Reset();
+            Scenes.RegisterAll();
+            Engine.LoadScene(scene);
+        }
+
+        public void Execute(string line)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) return;
+            string[] parts = line.Split(new[] { ' ' }, 2);
+            string command = parts[0];
+            string rest = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+            try
+            {
+                switch (command)
+                {
+                    case "click": Input(rest, item => item.Click(), "clicked"); break;
+                    case "hover": Input(rest, item => item.HoverOver(), "hovered"); break;
+                    case "press": Input(rest, item => item.Press(), "pressed"); break;
+                    case "release": Input(rest, item => item.Release(), "released"); break;
+                    case "type": Type(rest); break;
+                    case "slide": Slide(rest); break;
+                    case "toggle": Toggle(rest); break;
+                    case "key": Key(rest); break;
+                    case "wait": Wait(float.Parse(rest, CultureInfo.InvariantCulture)); break;
+                    case "show": output.Write(Show()); break;
+                    case "quit": Engine.QuitRequested = true; break;
+                    default: output.WriteLine("unknown command: " + command); break;
+                }
+            }
+            catch (FormatException)
+            {
+                output.WriteLine("bad number in: " + line);
+            }
+        }
+
+        public void Wait(float seconds)
+        {
+            Engine.Run(seconds);
+        }
+
+        // ---- finding objects ----
+
+        public static string PathOf(GameObject go)
+        {
+            string path = go.name;
+            for (Transform t = go.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+            return path;
+        }
+
+        public static GameObject Find(string name)
+        {
+            string[] parts = name.Split('/');
+            foreach (GameObject go in Engine.Objects)
+            {
+                if (!go.activeInHierarchy || go.name != parts[parts.Length - 1]) continue;
+                Transform t = go.transform;
+                bool match = true;
+                for (int i = parts.Length - 2; i >= 0 && match; i--)
+                {
+                    t = t.parent;
+                    match = t != null && t.name == parts[i];
+                }
+                if (match) return go;
+            }
+            return null;
+        }
+
+        private GameObject Target(string name)
+        {
+            GameObject go = Find(name);
+            if (go == null) output.WriteLine("no active object " + name);
+            return go;
+        }
+
+        // ---- input ----
+
+        private void Input(string name, Func<tk2dUIItem, bool> action, string done)
+        {
+            GameObject go = Target(name);
+            if (go == null) return;
+            tk2dUIItem item = go.GetComponent<tk2dUIItem>();
+            if (item == null)
+            {
+                output.WriteLine(name + " is not a button");
+                return;
+            }
+            UnityEngine.Input.mousePosition = go.transform.position;
+            output.WriteLine(action(item) ? done + " " + name : name + " takes no input");
+            Engine.Step();
+        }
+
+        private void Type(string rest)
+        {
+            string[] parts = rest.Split(new[] { ' ' }, 2);
+            GameObject go = Target(parts[0]);
+            if (go == null) return;
+            tk2dUITextInput input = go.GetComponent<tk2dUITextInput>();
+            if (input == null)
+            {
+                output.WriteLine(parts[0] + " is not a text input");
+                return;
+            }
+            input.Text = parts.Length > 1 ? parts[1] : string.Empty;
+            output.WriteLine("typed " + parts[0]);
+            Engine.Step();
+        }
+
+        private void Slide(string rest)
+        {
+            string[] parts = rest.Split(' ');
+            GameObject go = Target(parts[0]);
+            if (go == null) return;
+            tk2dUIScrollbar bar = go.GetComponent<tk2dUIScrollbar>();
+            if (bar == null)
+            {
+                output.WriteLine(parts[0] + " is not a slider");
+                return;
+            }
+            bar.Slide(float.Parse(parts[1], CultureInfo.InvariantCulture));
+            output.WriteLine("slid " + parts[0]);
+            Engine.Step();
+        }
+
+        private void Toggle(string name)
+        {
+            GameObject go = Target(name);
+            if (go == null) return;
+            tk2dUIToggleButton toggle = go.GetComponent<tk2dUIToggleButton>();
+            if (toggle == null)
+            {
+                output.WriteLine(name + " is not a toggle");
+                return;
+            }
+            toggle.Toggle();
+            output.WriteLine("toggled " + name);
+            Engine.Step();
+        }
+
+        private void Key(string name)
+        {
+            KeyCode key;
+            if (!Enum.TryParse(name, true, out key))
+            {
+                output.WriteLine("unknown key " + name);
+                return;
+            }
+            Engine.PressKey(key);
+            output.WriteLine("pressed key " + key);
+            Engine.Step();
+        }
+
+        // ---- show ----
+
+        public string Show()
+        {
+            var sb = new StringBuilder();
+            sb.AppendLine("scene " + Engine.ActiveScene);
+            foreach (GameObject go in Engine.Objects)
+            {
+                if (!go.activeInHierarchy) continue;
+                string what = Describe(go);
+                if (what.Length > 0) sb.AppendLine(PathOf(go) + ":" + what);
+            }
+            return sb.ToString();
+        }
+
+        private static string Describe(GameObject go)
+        {
+            var sb = new StringBuilder();
+            tk2dTextMesh textMesh = go.GetComponent<tk2dTextMesh>();
+            if (textMesh != null && textMesh.enabled) sb.Append(" text \"" + Clean(textMesh.text) + "\"");
+            UnityEngine.UI.Text uiText = go.GetComponent<UnityEngine.UI.Text>();
+            if (uiText != null) sb.Append(" text \"" + Clean(uiText.text) + "\"");
+            tk2dBaseSprite sprite = go.GetComponent<tk2dBaseSprite>();
+            Renderer renderer = go.GetComponent<Renderer>();
+            if (sprite != null && sprite.CurrentSprite != null && (renderer == null || renderer.enabled))
+            {
+                sb.Append(" sprite " + sprite.CurrentSprite.name);
+                if (sprite.color.a < 1f) sb.Append(" alpha " + sprite.color.a.ToString("0.00", CultureInfo.InvariantCulture));
+            }
+            tk2dUITextInput input = go.GetComponent<tk2dUITextInput>();
+            if (input != null) sb.Append(" input \"" + input.Text + "\"");
+            tk2dUIScrollbar bar = go.GetComponent<tk2dUIScrollbar>();
+            if (bar != null) sb.Append(" slider " + bar.Value.ToString("0.00", CultureInfo.InvariantCulture));
+            tk2dUIToggleButton toggle = go.GetComponent<tk2dUIToggleButton>();
+            if (toggle != null) sb.Append(" toggle " + (toggle.IsOn ? "on" : "off"));
+            tk2dUIProgressBar progress = go.GetComponent<tk2dUIProgressBar>();
+            if (progress != null) sb.Append(" progress " + progress.Value.ToString("0.00", CultureInfo.InvariantCulture));
+            tk2dSpriteButton spriteButton = go.GetComponent<tk2dSpriteButton>();
+            if (spriteButton != null) sb.Append(" state " + spriteButton.ButtonState);
+            tk2dUIItem item = go.GetComponent<tk2dUIItem>();
+            if (item != null) sb.Append(item.enabled ? " button" : " button (disabled)");
+            return sb.ToString();
+        }
+
+        private static string Clean(string text)
+        {
+            if (text == null) return string.Empty;
+            var sb = new StringBuilder();
+            for (int i = 0; i < text.Length; i++)
+            {
+                if (text[i] == '^' && i + 1 < text.Length && text[i + 1] == 'c' && i + 5 < text.Length + 0)
+                {
+                    i += 5;
+                    continue;
+                }
+                sb.Append(text[i] == '\n' ? ' ' : text[i]);
+            }
+            return sb.ToString();
+        }
+    }
+}

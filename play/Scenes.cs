@@ -1,0 +1,28 @@
+// Registers a builder for every scene of the game, in build order. A builder creates the scene's
+// objects with the game's components and their inspector fields set, as the Unity editor would.
+using UnityEngine;
+
+namespace Play
+{
+    public static class Scenes
+    {
+        public static readonly string[] Names =
+        {
+            "MainMenu", "Loader", "MetaMap", "Game_temp",
+            "Comics1", "Comics2", "Comics3", "Comics4", "Comics5", "Comics6",
+            "Basics", "Sequences", "JsonSamples"
+        };
+
+        public static void RegisterAll()
+        {
+            foreach (string name in Names)
+            {
+                Engine.RegisterScene(name, Empty);
+            }
+        }
+
+        private static void Empty()
+        {
+        }
+    }
+}

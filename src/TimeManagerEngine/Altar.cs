@@ -1,0 +1,7 @@
+namespace TimeManagerEngine
+{
+    public class Altar : BaseMapObject
+    {
+        public bool isRestored;
+    }
+}

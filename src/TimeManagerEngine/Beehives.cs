@@ -1,0 +1,7 @@
+namespace TimeManagerEngine
+{
+    public class Beehives : BaseMapObject
+    {
+        public bool isRestore;
+    }
+}

@@ -1,0 +1,7 @@
+namespace TimeManagerEngine
+{
+    public class Castle : BaseMapObject
+    {
+        public bool isRestore;
+    }
+}

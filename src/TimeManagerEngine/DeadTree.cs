@@ -1,0 +1,7 @@
+namespace TimeManagerEngine
+{
+    public class DeadTree : BaseMapObject
+    {
+        public bool isRestored;
+    }
+}

@@ -1,0 +1,8 @@
+namespace TimeManagerEngine
+{
+    public class Farm : BaseBuilding
+    {
+        public bool isDestroyed;
+        public bool productionCompleted;
+    }
+}

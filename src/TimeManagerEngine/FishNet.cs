@@ -1,0 +1,7 @@
+namespace TimeManagerEngine
+{
+    public class FishNet : BaseMapObject
+    {
+        public bool isRestore;
+    }
+}

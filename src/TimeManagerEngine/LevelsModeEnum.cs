@@ -1,0 +1,8 @@
+namespace TimeManagerEngine
+{
+    public enum LevelsModeEnum
+    {
+        mainLevels = 0,
+        bonusLevels = 1
+    }
+}

@@ -1,0 +1,7 @@
+namespace TimeManagerEngine
+{
+    public class MagicTree : BaseMapObject
+    {
+        public bool isRestore;
+    }
+}

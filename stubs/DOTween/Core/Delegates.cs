@@ -1,0 +1,6 @@
+// Stand-in for DOTween: the getter and setter delegates DOTween.To takes.
+namespace DG.Tweening.Core
+{
+    public delegate T DOGetter<out T>();
+    public delegate void DOSetter<in T>(T pNewValue);
+}

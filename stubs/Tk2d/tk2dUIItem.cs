@@ -1,0 +1,92 @@
+// Stand-in for 2D Toolkit: a UI item (a button). Each input raises its event and then sends its
+// message, when one is named, to the send-message target with the item as argument.
+// Press, Release, Click, HoverOver and HoverOut are the host's input; an item that takes no
+// input (disabled, inactive, or the UI manager disabled) ignores them.
+using System;
+using UnityEngine;
+
+public class tk2dUIItem : MonoBehaviour
+{
+    public event Action OnDown;
+    public event Action OnUp;
+    public event Action OnClick;
+    public event Action OnRelease;
+    public event Action OnHoverOver;
+    public event Action OnHoverOut;
+
+    public GameObject sendMessageTarget;
+    public string onDownMessage = "";
+    public string onUpMessage = "";
+    public string onClickMessage = "";
+    public string onReleaseMessage = "";
+    public string onHoverOverMessage = "";
+    public string onHoverOutMessage = "";
+
+    public void SimulateClick()
+    {
+        Click();
+    }
+
+    public bool Press()
+    {
+        if (!tk2dUIManager.TakesInput(this))
+        {
+            return false;
+        }
+        Fire(OnDown, onDownMessage);
+        return true;
+    }
+
+    public bool Release()
+    {
+        if (!tk2dUIManager.TakesInput(this))
+        {
+            return false;
+        }
+        Fire(OnUp, onUpMessage);
+        Fire(OnRelease, onReleaseMessage);
+        return true;
+    }
+
+    public bool Click()
+    {
+        if (!tk2dUIManager.TakesInput(this))
+        {
+            return false;
+        }
+        Fire(OnDown, onDownMessage);
+        Fire(OnUp, onUpMessage);
+        Fire(OnClick, onClickMessage);
+        Fire(OnRelease, onReleaseMessage);
+        return true;
+    }
+
+    public bool HoverOver()
+    {
+        if (!tk2dUIManager.TakesInput(this))
+        {
+            return false;
+        }
+        Fire(OnHoverOver, onHoverOverMessage);
+        return true;
+    }
+
+    public bool HoverOut()
+    {
+        if (!tk2dUIManager.TakesInput(this))
+        {
+            return false;
+        }
+        Fire(OnHoverOut, onHoverOutMessage);
+        return true;
+    }
+
+    private void Fire(Action handler, string message)
+    {
+        if (handler != null)
+        {
+            handler();
+        }
+        tk2dUIManager.Send(sendMessageTarget, message, this);
+    }
+}

@@ -1,0 +1,81 @@
+// Stand-in for Unity's UI, Events and SceneManagement namespaces: a Text label, UnityEvent with
+// listeners set in the inspector (a target object, a method name and an optional object argument)
+// or added at run time, and the active scene's name and index.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.UI
+{
+    public class Text : MonoBehaviour
+    {
+        public string text = string.Empty;
+        public Color color = Color.white;
+    }
+}
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    [Serializable]
+    public class PersistentCall
+    {
+        public Object target;
+        public string methodName;
+        public Object argument;
+    }
+
+    [Serializable]
+    public class UnityEvent
+    {
+        public List<PersistentCall> persistentCalls = new List<PersistentCall>();
+
+        [NonSerialized]
+        private List<UnityAction> listeners = new List<UnityAction>();
+
+        public void AddPersistentListener(Object target, string methodName, Object argument = null)
+        {
+            persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
+        }
+
+        public void AddListener(UnityAction call)
+        {
+            if (listeners == null) listeners = new List<UnityAction>();
+            listeners.Add(call);
+        }
+
+        public void RemoveListener(UnityAction call)
+        {
+            if (listeners != null) listeners.Remove(call);
+        }
+
+        public void Invoke()
+        {
+            foreach (PersistentCall call in persistentCalls.ToArray())
+            {
+                if (call.target == null) continue;
+                if (!Messages.Send(call.target, call.methodName, call.argument))
+                    Debug.LogError("UnityEvent: " + call.target.name + " has no method " + call.methodName);
+            }
+            if (listeners == null) return;
+            foreach (UnityAction a in listeners.ToArray()) a();
+        }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public string name { get; internal set; }
+        public int buildIndex { get; internal set; }
+    }
+
+    public static class SceneManager
+    {
+        public static Scene GetActiveScene()
+        {
+            return new Scene { name = Engine.ActiveScene, buildIndex = Engine.ActiveSceneIndex };
+        }
+    }
+}

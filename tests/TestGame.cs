@@ -1,0 +1,52 @@
+// Runs the game in-process as play does, on a fresh temporary data folder, and drives it with
+// play's own commands.
+using System;
+using System.IO;
+using Play;
+using TimeManagerEngine;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    public sealed class TestGame : IDisposable
+    {
+        public readonly string DataPath;
+        public readonly StringWriter Output = new StringWriter();
+        public readonly Driver Driver;
+
+        public TestGame()
+        {
+            DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+            Engine.PersistentDataPath = DataPath;
+            Player.I.Load();
+            Driver = new Driver(Output);
+        }
+
+        public TestGame Start(string scene)
+        {
+            Driver.Start(scene);
+            return this;
+        }
+
+        public string Do(params string[] commands)
+        {
+            int from = Output.GetStringBuilder().Length;
+            foreach (string c in commands) Driver.Execute(c);
+            return Output.ToString().Substring(from);
+        }
+
+        public string Show()
+        {
+            return Driver.Show();
+        }
+
+        public void Dispose()
+        {
+            Engine.Reset();
+            if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
+        }
+    }
+}
