@@ -204,6 +204,10 @@ namespace Play
                 sb.Append(" sprite " + sprite.CurrentSprite.name);
                 if (sprite.color.a < 1f) sb.Append(" alpha " + sprite.color.a.ToString("0.00", CultureInfo.InvariantCulture));
             }
+            SpriteRenderer picture = go.GetComponent<SpriteRenderer>();
+            if (picture != null && picture.sprite != null && picture.enabled) sb.Append(" image " + picture.sprite.texture.width + "x" + picture.sprite.texture.height);
+            if (renderer is MeshRenderer && sprite == null && textMesh == null && renderer.enabled && renderer.sharedMaterial != null && renderer.sharedMaterial.mainTexture != null)
+                sb.Append(" texture " + renderer.sharedMaterial.mainTexture.width + "x" + renderer.sharedMaterial.mainTexture.height);
             tk2dUITextInput input = go.GetComponent<tk2dUITextInput>();
             if (input != null) sb.Append(" input \"" + input.Text + "\"");
             tk2dUIScrollbar bar = go.GetComponent<tk2dUIScrollbar>();
@@ -216,6 +220,10 @@ namespace Play
             if (spriteButton != null) sb.Append(" state " + spriteButton.ButtonState);
             tk2dUIItem item = go.GetComponent<tk2dUIItem>();
             if (item != null) sb.Append(item.enabled ? " button" : " button (disabled)");
+            foreach (AudioSource source in go.GetComponents<AudioSource>())
+            {
+                if (source.isPlaying) sb.Append(" playing " + source.clip.name + " volume " + source.volume.ToString("0.00", CultureInfo.InvariantCulture));
+            }
             return sb.ToString();
         }
 

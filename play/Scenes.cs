@@ -19,10 +19,14 @@ namespace Play
             {
                 Engine.RegisterScene(name, Empty);
             }
+            Engine.RegisterScene("MainMenu", MainMenuScene.Create);
+            Engine.RegisterScene("Loader", LoaderScene.Create);
         }
 
         private static void Empty()
         {
+            Globals.Ensure();
+            Globals.Camera();
         }
     }
 }

@@ -1,6 +1,6 @@
 /*
- * Holds Android and iOS link strings, editable in the inspector, alongside a click handler with an
- * empty body.
+ * Holds Android and iOS link strings, editable in the inspector; a click opens the one for the
+ * platform (the iOS link on Apple platforms, the Android link elsewhere).
  */
 using UnityEngine;
 
@@ -12,5 +12,6 @@ public class OurGameButtton : MonoBehaviour
 
     public void OnBtnClick()
     {
+        Application.OpenURL(Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.OSXPlayer ? IOSLink : AbdroidLink);
     }
 }

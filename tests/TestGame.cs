@@ -45,8 +45,10 @@ namespace Tests
 
         public void Dispose()
         {
+            string errors = string.Join("\n", Engine.Errors);
             Engine.Reset();
             if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
+            Assert.True(errors.Length == 0, errors);
         }
     }
 }

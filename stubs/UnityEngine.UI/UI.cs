@@ -1,6 +1,6 @@
 // Stand-in for Unity's UI, Events and SceneManagement namespaces: a Text label, UnityEvent with
-// listeners set in the inspector (a target object, a method name and an optional object argument)
-// or added at run time, and the active scene's name and index.
+// listeners set in the inspector (a target object, a method name and an optional object or string
+// argument) or added at run time, and the active scene's name and index.
 using System;
 using System.Collections.Generic;
 
@@ -23,6 +23,7 @@ namespace UnityEngine.Events
         public Object target;
         public string methodName;
         public Object argument;
+        public string stringArgument;
     }
 
     [Serializable]
@@ -36,6 +37,11 @@ namespace UnityEngine.Events
         public void AddPersistentListener(Object target, string methodName, Object argument = null)
         {
             persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
+        }
+
+        public void AddPersistentListener(Object target, string methodName, string argument)
+        {
+            persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, stringArgument = argument });
         }
 
         public void AddListener(UnityAction call)
@@ -54,7 +60,7 @@ namespace UnityEngine.Events
             foreach (PersistentCall call in persistentCalls.ToArray())
             {
                 if (call.target == null) continue;
-                if (!Messages.Send(call.target, call.methodName, call.argument))
+                if (!Messages.Send(call.target, call.methodName, (object)call.argument ?? call.stringArgument))
                     Debug.LogError("UnityEvent: " + call.target.name + " has no method " + call.methodName);
             }
             if (listeners == null) return;

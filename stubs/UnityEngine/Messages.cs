@@ -1,5 +1,6 @@
 // Stand-in for how Unity finds and calls script messages by name: the most derived method of that
-// name on the object's class or its bases, whatever its access, taking no argument or one.
+// name on the object's class or its bases, whatever its access, taking no argument or one (any
+// further parameters keep their defaults).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,7 +21,7 @@ namespace UnityEngine
             for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
             {
                 MethodInfo[] declared = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .Where(m => m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition).ToArray();
+                    .Where(m => m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Skip(1).All(p => p.HasDefaultValue)).ToArray();
                 if (declared.Length > 0)
                 {
                     methods = declared;
@@ -35,12 +36,12 @@ namespace UnityEngine
         {
             if (value != null)
             {
-                MethodInfo withArg = methods.FirstOrDefault(m => m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsInstanceOfType(value));
+                MethodInfo withArg = methods.FirstOrDefault(m => m.GetParameters().Length >= 1 && m.GetParameters()[0].ParameterType.IsInstanceOfType(value));
                 if (withArg != null) return withArg;
             }
             MethodInfo noArg = methods.FirstOrDefault(m => m.GetParameters().Length == 0);
             if (noArg != null) return noArg;
-            return methods.FirstOrDefault(m => m.GetParameters().Length == 1 && (value == null ? !m.GetParameters()[0].ParameterType.IsValueType || m.GetParameters()[0].HasDefaultValue : false));
+            return methods.FirstOrDefault(m => m.GetParameters().Length >= 1 && (value == null ? !m.GetParameters()[0].ParameterType.IsValueType || m.GetParameters()[0].HasDefaultValue : false));
         }
 
         internal static bool Has(object target, string name)
@@ -70,7 +71,12 @@ namespace UnityEngine
             try
             {
                 ParameterInfo[] ps = method.GetParameters();
-                object[] args = ps.Length == 0 ? null : new[] { value ?? (ps[0].HasDefaultValue ? ps[0].DefaultValue : null) };
+                object[] args = null;
+                if (ps.Length > 0)
+                {
+                    args = ps.Select(p => p.HasDefaultValue ? p.DefaultValue : null).ToArray();
+                    if (value != null) args[0] = value;
+                }
                 return method.Invoke(target, args);
             }
             catch (Exception e)
