@@ -14,6 +14,7 @@ namespace Play
     public class Driver
     {
         private readonly TextWriter output;
+        private tk2dUIItem hovered;
 
         public Driver(TextWriter output)
         {
@@ -73,22 +74,31 @@ namespace Play
             return path;
         }
 
+        // NAME or Parent/Child; a clone's "(Clone)" may be left out, and "#N" picks the Nth match.
         public static GameObject Find(string name)
         {
+            int index = 1;
+            int hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out index)) name = name.Substring(0, hash);
             string[] parts = name.Split('/');
             foreach (GameObject go in Engine.Objects)
             {
-                if (!go.activeInHierarchy || go.name != parts[parts.Length - 1]) continue;
+                if (!go.activeInHierarchy || !Matches(go.name, parts[parts.Length - 1])) continue;
                 Transform t = go.transform;
                 bool match = true;
                 for (int i = parts.Length - 2; i >= 0 && match; i--)
                 {
                     t = t.parent;
-                    match = t != null && t.name == parts[i];
+                    match = t != null && Matches(t.name, parts[i]);
                 }
-                if (match) return go;
+                if (match && --index == 0) return go;
             }
             return null;
+        }
+
+        private static bool Matches(string objectName, string name)
+        {
+            return objectName == name || objectName == name + "(Clone)";
         }
 
         private GameObject Target(string name)
@@ -100,6 +110,7 @@ namespace Play
 
         // ---- input ----
 
+        // The pointer moves onto the item: the item it was over hears it leave.
         private void Input(string name, Func<tk2dUIItem, bool> action, string done)
         {
             GameObject go = Target(name);
@@ -110,6 +121,8 @@ namespace Play
                 output.WriteLine(name + " is not a button");
                 return;
             }
+            if (hovered != null && hovered != item) hovered.HoverOut();
+            hovered = item;
             UnityEngine.Input.mousePosition = go.transform.position;
             output.WriteLine(action(item) ? done + " " + name : name + " takes no input");
             Engine.Step();
@@ -220,6 +233,8 @@ namespace Play
             if (spriteButton != null) sb.Append(" state " + spriteButton.ButtonState);
             tk2dUIItem item = go.GetComponent<tk2dUIItem>();
             if (item != null) sb.Append(item.enabled ? " button" : " button (disabled)");
+            if (go.GetComponent<BaseMoveableObject>() != null)
+                sb.Append(string.Format(CultureInfo.InvariantCulture, " at ({0:0}, {1:0})", go.transform.position.x, go.transform.position.y));
             foreach (AudioSource source in go.GetComponents<AudioSource>())
             {
                 if (source.isPlaying) sb.Append(" playing " + source.clip.name + " volume " + source.volume.ToString("0.00", CultureInfo.InvariantCulture));

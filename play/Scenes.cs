@@ -21,6 +21,13 @@ namespace Play
             }
             Engine.RegisterScene("MainMenu", MainMenuScene.Create);
             Engine.RegisterScene("Loader", LoaderScene.Create);
+            Engine.RegisterScene("Game_temp", GameScene.Create);
+            Engine.RegisterScene("MetaMap", MetaMapScene.Create);
+            for (int i = 1; i <= 6; i++)
+            {
+                int n = i;
+                Engine.RegisterScene("Comics" + n, () => ComicsScene.Create(n));
+            }
         }
 
         private static void Empty()

@@ -1,6 +1,7 @@
 /*
- * On start, compares the selected profile's highest available level with its rate-panel level
- * index; a match leads to no action.
+ * On start, opens RateTheGame through the map's window manager when the selected profile's highest
+ * available level equals its rate-panel level index or the profile asked to be reminded later,
+ * unless the window was already put off in this run (RateTheGame.IsShowed).
  */
 using UnityEngine;
 using TimeManagerEngine;
@@ -9,9 +10,9 @@ public class RatePanelController : MonoBehaviour
 {
 	void Start ()
     {
-        if (PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].maxAvailableLevel == PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].RatePanelLevelIndex)
+        if (PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].maxAvailableLevel == PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].RatePanelLevelIndex || PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].ShowRateLater)
         {
-
+            if (!RateTheGame.IsShowed) wqLocalSingletonBehaviour<MetaMapManager>.I.windowManager.ShowWnd("RateTheGame", true, false);
         }
 	}
 }

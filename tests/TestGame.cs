@@ -21,6 +21,9 @@ namespace Tests
         {
             DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
             Engine.PersistentDataPath = DataPath;
+            AudioManager.PrevScene = AudioManager.SceneForMusicEnum.GameComics;
+            AudioManager.CurrentScene = AudioManager.SceneForMusicEnum.GameComics;
+            RateTheGame.IsShowed = false;
             Player.I.Load();
             Driver = new Driver(Output);
         }

@@ -11,7 +11,7 @@ namespace Play
     {
         public static bool CheatsEnabled;
 
-        public static readonly AudioClipId[] Music = { AudioClipId.music_main_menu, AudioClipId.music_comics };
+        public static readonly AudioClipId[] Music = { AudioClipId.music_main_menu, AudioClipId.music_comics, AudioClipId.music_game_1, AudioClipId.music_game_2, AudioClipId.music_game_3 };
 
         public static void Ensure()
         {
@@ -48,7 +48,7 @@ namespace Play
             }
             Build.Set(audio, "soundAudioClipEntities", sounds);
             audio.musicAudioClipEntities = music;
-            Build.Set(audio, "gameMusicIds", new List<AudioClipId>());
+            Build.Set(audio, "gameMusicIds", new List<AudioClipId> { AudioClipId.music_game_1, AudioClipId.music_game_2, AudioClipId.music_game_3 });
         }
 
         private static AudioClipEntity Entity(AudioClipId id, float length, float volume)

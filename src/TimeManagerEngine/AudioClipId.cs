@@ -22,6 +22,9 @@ namespace TimeManagerEngine
         sound_produce_wood = 14,
         sound_produce_stone = 15,
         sound_produce_crystal = 16,
-        sound_task_completed = 17
+        sound_task_completed = 17,
+        music_game_1 = 18,
+        music_game_2 = 19,
+        music_game_3 = 20
     }
 }

@@ -1,14 +1,13 @@
-using System;
-
 namespace TimeManagerEngine
 {
     public class BaseBuilding : BaseMapObject
     {
         public WorkAnimation workAnim;
 
+        // Whether the units sent to work at the building have all reached it.
         public bool IsAllWorkersArrived
         {
-            get { throw new NotImplementedException("issue #5: whether every worker of the building has reached its work point"); }
+            get { return ActionsQueueManager.I.IsAllWorkersArrived(this); }
         }
     }
 }

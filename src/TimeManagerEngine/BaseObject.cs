@@ -12,6 +12,7 @@ namespace TimeManagerEngine
         private ObjectType objectType;
         private int objectID;
         private int rewardMultiplier = 1;
+        private bool deInited;
 
         public ObjectType ObjectType
         {
@@ -46,9 +47,36 @@ namespace TimeManagerEngine
             objectType = objType;
         }
 
+        // Takes the object off the map: listeners hear of it, its path point and the objects list
+        // forget it, and it is destroyed after destroyDelay, or else switched off.
         public virtual bool DeInit(bool destroy = false, float destroyDelay = 0)
         {
-            throw new NotImplementedException("issue #5: take the object off the map (its path point and the objects list), raise event_beforeObjectDestroyed, and destroy it after destroyDelay when destroy is set");
+            if (deInited)
+            {
+                return false;
+            }
+            deInited = true;
+            if (GameLogicManager.Inited)
+            {
+                GameLogicManager.I.RaiseObjectDestroyed(this);
+            }
+            if (objectPathPoint != null)
+            {
+                objectPathPoint.PointObjects.Remove(this);
+            }
+            if (ObjectsManager.Inited)
+            {
+                ObjectsManager.I.objectsList.Remove(this);
+            }
+            if (destroy)
+            {
+                Destroy(gameObject, destroyDelay);
+            }
+            else
+            {
+                gameObject.SetActive(false);
+            }
+            return true;
         }
 
         protected virtual void OnPathPointChanged()

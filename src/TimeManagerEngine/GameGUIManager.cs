@@ -34,6 +34,7 @@ namespace TimeManagerEngine
 
 		void Start()
 		{
+			DialogsMng = DialogsManager.Instance;
 			TaskManager.I.event_tasksCompleted += FinishLevel;
 			StartCoroutine(IE_FadeIn());
 		}

@@ -1,18 +1,32 @@
-using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace TimeManagerEngine
 {
+    // The level's ground grid: one cell object for each cell of the level data.
     public class HexGrid : wqLocalSingletonBehaviour<HexGrid>
     {
-        public void LoadData(List<LDGridCell> cells)
+        public GameObject cellPrefab;
+
+        private List<GameObject> cells = new List<GameObject>();
+
+        public void LoadData(List<LDGridCell> gridCells)
         {
-            throw new NotImplementedException("issue #5: build the level's grid from its cells");
+            foreach (LDGridCell cell in gridCells)
+            {
+                GameObject go = Instantiate(cellPrefab, new Vector3(cell.x, cell.y, transform.position.z), Quaternion.identity) as GameObject;
+                go.transform.parent = transform;
+                cells.Add(go);
+            }
         }
 
         public void RemoveGrid()
         {
-            throw new NotImplementedException("issue #5: remove the level's grid");
+            foreach (GameObject cell in cells)
+            {
+                Destroy(cell);
+            }
+            cells.Clear();
         }
     }
 }

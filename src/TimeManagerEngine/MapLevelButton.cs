@@ -196,8 +196,6 @@ namespace TimeManagerEngine
                     }
                 }
             }
-
-            starsGroup.SetActive(false);
         }
 	}
 }

@@ -293,6 +293,8 @@ namespace TimeManagerEngine
                         Player.I.NextScene = "Game_temp";
                         break;
                 }
+                if (Player.I.NextScene != "Game_temp") Player.I.comicsShowed[Player.I.CurrentLevel / 20] = 1;
+                Player.I.Save();
             }
             AnalyticsEvents.SendEvent(AnalyticsEvents.m_PlayingOnLevel + Player.I.CurrentLevel);
             Application.LoadLevel ("Loader");

@@ -1,7 +1,6 @@
-using System;
-
 namespace TimeManagerEngine
 {
+    // An obstacle or a resource on the map. creator is the building that made a resource.
     public class Obstacle : BaseMapObject
     {
         public ObjectType creator = ObjectType.Undefined;
@@ -13,9 +12,14 @@ namespace TimeManagerEngine
             get { return isOpened; }
         }
 
+        // A fireman has opened the fern: units pass it.
         public void FernOpened()
         {
-            throw new NotImplementedException("issue #5: open the fern so units can pass");
+            isOpened = true;
+            if (spriteObject != null)
+            {
+                spriteObject.SetSprite("fern_opened");
+            }
         }
     }
 }

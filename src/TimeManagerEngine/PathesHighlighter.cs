@@ -1,13 +1,35 @@
-using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace TimeManagerEngine
 {
+    // Marks the points of the given paths; null clears the marks.
     public class PathesHighlighter : wqLocalSingletonBehaviour<PathesHighlighter>
     {
+        public GameObject markPrefab;
+
+        private List<GameObject> marks = new List<GameObject>();
+
         public void HighlightPathes(List<PathInfo> pathes)
         {
-            throw new NotImplementedException("issue #5: highlight the paths, or clear the highlight when pathes is null");
+            foreach (GameObject mark in marks)
+            {
+                Destroy(mark);
+            }
+            marks.Clear();
+            if (pathes == null)
+            {
+                return;
+            }
+            foreach (PathInfo path in pathes)
+            {
+                foreach (PathPoint point in path)
+                {
+                    GameObject mark = Instantiate(markPrefab, point.PointPosition, Quaternion.identity) as GameObject;
+                    mark.transform.parent = transform;
+                    marks.Add(mark);
+                }
+            }
         }
     }
 }

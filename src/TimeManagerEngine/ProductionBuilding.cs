@@ -80,6 +80,7 @@ namespace TimeManagerEngine
 		protected override void Update()
 		{
 			base.Update();
+			Main();
 			
 			if (ShouldProduce())
 			{

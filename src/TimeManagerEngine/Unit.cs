@@ -5,11 +5,17 @@ using UnityEngine;
 
 namespace TimeManagerEngine
 {
+    // A unit of a house. Sent by the actions queue, it leaves the house, runs along the path graph
+    // to its work object, works there the action's time with the work panel counting down, then
+    // runs home, where it waits out of sight. A free unit can be sent again on its way home.
     public class Unit : BaseMoveableObject
     {
         public event System.Action unitReturnedHome_event;
 
-        protected bool isFree;
+        public House home;
+        public ResourceType unitType;
+
+        protected bool isFree = true;
         protected bool needToReturnHomeAfterWork;
         protected bool needToStopWork;
         protected bool objectToWorkHaveAnimation;
@@ -17,39 +23,128 @@ namespace TimeManagerEngine
         protected List<GameObject> animationRelatedObjects = new List<GameObject>();
         protected WorkPanel currWorkPanel;
 
+        private ActionType workAction;
+        private IEnumerator workRoutine;
+
+        public bool IsFree
+        {
+            get { return isFree; }
+        }
+
         public void StartRunToWorkObject(BaseObject obj)
         {
-            throw new NotImplementedException("issue #5: take obj as the target, leave the house and run to it, then work");
+            target = obj;
+            isFree = false;
+            needToReturnHomeAfterWork = true;
+            needToStopWork = false;
+            objectToWorkHaveAnimation = false;
+            SetVisibleCharacterModel(true);
+            curPath = GetPathToObject(target);
+            RunToWorkObject(OnWorkObjectReached);
         }
 
         public void RunToHouse()
         {
-            throw new NotImplementedException("issue #5: leave the work and run back to the unit's house, then raise unitReturnedHome_event");
+            isFree = true;
+            ActionsQueueManager.I.UnitLeft(this);
+            if (home == null)
+            {
+                return;
+            }
+            SetVisibleCharacterModel(true);
+            curPath = GetPathToObject(home);
+            StartRunToObject(OnHouseReached, curPath, home);
+        }
+
+        private void OnHouseReached()
+        {
+            SetVisibleCharacterModel(false);
+            PlayAnimation(ActionType.Act_None, "idle");
+            if (unitReturnedHome_event != null)
+            {
+                unitReturnedHome_event();
+            }
         }
 
         protected void OnWorkObjectReached()
         {
-            throw new NotImplementedException("issue #5: start working once the target is reached");
+            ActionsQueueManager.I.UnitArrived(this);
+        }
+
+        // Sent by the actions queue once every unit of the action has arrived.
+        public void StartWork(ActionType action, float duration, WorkPanel panel)
+        {
+            workAction = action;
+            currWorkPanel = panel;
+            workRoutine = AnimateWork(duration, OnWorkComplete);
+            if (workRoutine != null)
+            {
+                StartCoroutine(workRoutine);
+            }
         }
 
         protected void AddWorkPointToPath(PathInfo path, WorkPoint workPoint)
         {
-            throw new NotImplementedException("issue #5: end the path at the work point's visual position");
+            PathPoint point = new PathPoint();
+            point.PointID = -1;
+            Vector3 pos = workPoint.visualPoint.position;
+            pos.z = path.Count > 0 ? path[path.Count - 1].PointPosition.z : 0f;
+            point.PointPosition = pos;
+            path.Add(point);
         }
 
         protected virtual void RunToWorkObject(System.Action callback)
         {
-            throw new NotImplementedException("issue #5: run along curPath to the target and call callback on arrival");
+            isFree = false;
+            StartRunToObject(callback, curPath, target);
         }
 
         protected virtual IEnumerator AnimateWork(float duration, System.Action callback)
         {
-            throw new NotImplementedException("issue #5: play the work animation with a WorkPanel countdown for duration (work speed boost applied), then call callback");
+            PlayAnimation(workAction);
+            BaseBuilding building = target as BaseBuilding;
+            if (objectToWorkHaveAnimation && building != null && building.workAnim != null)
+            {
+                building.workAnim.Play();
+            }
+            float timeLeft = duration;
+            while (timeLeft > 0f && !needToStopWork)
+            {
+                if (currWorkPanel != null)
+                {
+                    currWorkPanel.UpdateTimer(TimeSpan.FromSeconds(Mathf.Max(0f, timeLeft - 0.001f)));
+                }
+                yield return null;
+                timeLeft -= AppTimer.I.gameDTime * BoostsManager.I.WorkSpeedCoeff;
+            }
+            if (callback != null)
+            {
+                callback();
+            }
         }
 
         protected virtual void OnWorkComplete()
         {
-            throw new NotImplementedException("issue #5: finish the work, free the work point and run home when needed");
+            if (workRoutine != null)
+            {
+                StopCoroutine(workRoutine);
+                workRoutine = null;
+            }
+            isFree = true;
+            ActionsQueueManager.I.UnitWorkDone(this);
+            if (needToReturnHomeAfterWork)
+            {
+                RunToHouse();
+            }
+        }
+
+        protected override string GetAnimationNameAndEnableObjects(ActionType action, string animName = null)
+        {
+            if (!string.IsNullOrEmpty(animName) || action == ActionType.Act_None)
+            {
+                return base.GetAnimationNameAndEnableObjects(action, animName);
+            }
+            return "work";
         }
     }
 }

@@ -1,20 +1,26 @@
-using System;
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
+    // A building's work animation, made of clips that play together.
     public class WorkAnimation : MonoBehaviour
     {
         public Animation[] cycleParts;
 
         public void Play()
         {
-            throw new NotImplementedException("issue #5: play the building's work animation (its cycle parts)");
+            foreach (Animation part in cycleParts)
+            {
+                part.Play();
+            }
         }
 
         public void StopImmediately()
         {
-            throw new NotImplementedException("issue #5: stop the building's work animation at once");
+            foreach (Animation part in cycleParts)
+            {
+                part.Stop();
+            }
         }
     }
 }

@@ -48,7 +48,10 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToList()) DestroyNow(go);
+            for (int pass = 0; pass < 5 && objects.Any(o => !o.destroyed); pass++)
+            {
+                foreach (GameObject go in objects.ToList()) DestroyNow(go);
+            }
             objects.Clear();
             behaviours.Clear();
             pendingStart.Clear();
