@@ -233,6 +233,9 @@ namespace Play
             if (spriteButton != null) sb.Append(" state " + spriteButton.ButtonState);
             tk2dUIItem item = go.GetComponent<tk2dUIItem>();
             if (item != null) sb.Append(item.enabled ? " button" : " button (disabled)");
+            if (go.GetComponent<ParticleSystem>() != null) sb.Append(" particles");
+            if (go.GetComponent<MeshFilter>() != null && sprite == null && textMesh == null)
+                sb.Append(" at " + go.transform.position + " rotation " + go.transform.eulerAngles + " scale " + go.transform.localScale);
             if (go.GetComponent<BaseMoveableObject>() != null)
                 sb.Append(string.Format(CultureInfo.InvariantCulture, " at ({0:0}, {1:0})", go.transform.position.x, go.transform.position.y));
             foreach (AudioSource source in go.GetComponents<AudioSource>())

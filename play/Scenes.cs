@@ -22,6 +22,9 @@ namespace Play
             Engine.RegisterScene("MainMenu", MainMenuScene.Create);
             Engine.RegisterScene("Loader", LoaderScene.Create);
             Engine.RegisterScene("Game_temp", GameScene.Create);
+            Engine.RegisterScene("Basics", DemoScenes.Basics);
+            Engine.RegisterScene("Sequences", DemoScenes.Sequences);
+            Engine.RegisterScene("JsonSamples", DemoScenes.JsonSamples);
             Engine.RegisterScene("MetaMap", MetaMapScene.Create);
             for (int i = 1; i <= 6; i++)
             {

@@ -50,6 +50,19 @@ namespace Tests
         }
 
         [Fact]
+        public void J15_ALevelsDialogComesBeforeTheStartMessage()
+        {
+            using (TestGame game = Level(7, start: false))
+            {
+                game.Do("wait 1.5", "click StartPanel/OK", "wait 1.5");
+                Assert.Contains("DialogLevel7(Clone)/Page1/Text: text \"The old mill", game.Show());
+                Assert.DoesNotContain("StartMessage", game.Show());
+                game.Do("click Page1/Next", "click Page2/Next", "wait 0.5");
+                Assert.Contains("StartMessage/Text", game.Show());
+            }
+        }
+
+        [Fact]
         public void J16_ClickedObjectsAreRemovedAndBuiltByWalkingWorkers()
         {
             using (TestGame game = Level(3))

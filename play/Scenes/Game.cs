@@ -26,8 +26,10 @@ namespace Play
             background.m_ParticlesPack04 = Build.Particles("Particles4", background.transform, 1f, false).gameObject;
             background.m_ParticlesPack05 = Build.Particles("Particles5", background.transform, 1f, false).gameObject;
 
-            Gui(t);
+            DialogsManager dialogs = Gui(t);
             GamePrefabs prefabs = new GamePrefabs(Build.Go("Prefabs"));
+            GameTutorials.Dialogs(dialogs, prefabs.Root);
+            GameTutorials.Create(t);
 
             Build.Go("ScheduleHelper", t).AddComponent<ScheduleHelper>();
             Build.Go("LevelDataManager", t).AddComponent<LevelDataManager>();
@@ -39,7 +41,6 @@ namespace Play
             Build.Go("PathGraph", t).AddComponent<PathGraph>();
             Build.Go("PathesUtility", t).AddComponent<PathesUtility>();
             Build.Go("EnemyManager", t).AddComponent<EnemyManager>();
-            Build.Go("TutorialsManager", t).AddComponent<TutorialsManager>();
             ObjectsManager objects = Build.Go("Objects", t).AddComponent<ObjectsManager>();
             objects.prefabs = prefabs.Objects;
             HexGrid grid = Build.Go("HexGrid", t).AddComponent<HexGrid>();
@@ -51,7 +52,7 @@ namespace Play
             prefabs.Effects(Build.Go("EffectManager", t).AddComponent<EffectManager>());
         }
 
-        private static void Gui(Transform parent)
+        private static DialogsManager Gui(Transform parent)
         {
             GameObject gui = Build.Go("GUI", parent, 0, 0);
             GameGUIManager manager = gui.AddComponent<GameGUIManager>();
@@ -86,17 +87,18 @@ namespace Play
             achievementPanel.anim = Build.Anim(achievementPanel.gameObject, "game_achievement_show", 0.5f, "game_achievement_hide", 0.5f);
             achievementPanel.trophieIcon = Play.Windows.Trophy("Trophy", achievementPanel.transform, AchievementType.Expert5, 0, 0, 1f);
             Build.Go("AchievementManager", g).AddComponent<AchievementManager>().panel = achievementPanel;
+            Play.Windows.Description(g);
 
             TestTimer testTimer = Build.Go("ElapsedTime", g, 0, 340).AddComponent<TestTimer>();
             testTimer.TimerCountText = testTimer.gameObject.AddComponent<UnityEngine.UI.Text>();
 
             DialogsManager dialogs = Build.Go("DialogsManager", g).AddComponent<DialogsManager>();
             dialogs.Shadow = Build.Sprite("DialogShadow", dialogs.transform, "black_half", 0, 0, false).gameObject;
-            dialogs.DialogsArr = new Dialog[0];
 
             Build.Set(manager, "uiBlocker", Build.Go("UIBlocker", g, 0, 0, false));
             Build.Set(manager, "shadowScene", Build.Sprite("Shadow", g, "black", 0, 0, false));
             manager.windowManager = Windows(g, manager, testTimer);
+            return dialogs;
         }
 
         private static void Tasks(Transform parent)

@@ -14,6 +14,8 @@ namespace Play
         public readonly GameObject PathMark;
         public readonly GameObject EnvObject;
         private readonly Transform root;
+
+        public Transform Root { get { return root; } }
         private readonly Dictionary<ResourceType, GameObject> units = new Dictionary<ResourceType, GameObject>();
 
         public GamePrefabs(GameObject holder)

@@ -240,13 +240,19 @@ namespace Play
                 Trophy(type.ToString(), panel.transform, type, -480 + (i % 8) * 135, 170 - (i / 8) * 150, i / 8 == 0 ? -1f : 1f);
                 i++;
             }
-            GameObject holder = Build.Go("AchievementDescription", panel.transform, 0, 0);
+            Description(panel.transform);
+            Build.Button("OK", panel.transform, panel, "OnButtonOk_Clicked", 0, -280, "btn_ok");
+            return panel;
+        }
+
+        public static AchievementDescription Description(Transform parent)
+        {
+            GameObject holder = Build.Go("AchievementDescription", parent, 0, 0);
             AchievementDescription description = holder.AddComponent<AchievementDescription>();
             description.panel = Build.Sprite("Description", holder.transform, "description_back", 0, 0, false).gameObject;
             description.titleLabel = Build.Text("Title", description.panel.transform, "", 0, 30);
             description.bodyLabel = Build.Text("Body", description.panel.transform, "", 0, -20);
-            Build.Button("OK", panel.transform, panel, "OnButtonOk_Clicked", 0, -280, "btn_ok");
-            return panel;
+            return description;
         }
 
         public static AchievementElement Trophy(string name, Transform parent, AchievementType type, float x, float y, float offsetDirection)

@@ -23,6 +23,7 @@ namespace TimeManagerEngine
 	    {
 			pinchCamera = FindObjectOfType<PinchToZoomCamera2DTK>();
 			tutorials	= new List<GameObject>();
+			Main();
 
 			// set all disabled -> add to stack
 			foreach (Transform tut in transform)
