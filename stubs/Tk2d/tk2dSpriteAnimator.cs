@@ -14,11 +14,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
     private float clipTime;
     private bool playing;
 
-    public tk2dSpriteAnimationClip CurrentClip
-    {
-        get { return currentClip; }
-    }
-
     public bool Playing
     {
         get { return playing; }

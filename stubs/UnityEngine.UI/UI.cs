@@ -1,6 +1,6 @@
 // Stand-in for Unity's UI, Events and SceneManagement namespaces: a Text label, UnityEvent with
 // listeners set in the inspector (a target object, a method name and an optional object or string
-// argument) or added at run time, and the active scene's name and index.
+// argument), and the active scene's name and index.
 using System;
 using System.Collections.Generic;
 
@@ -15,8 +15,6 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-
     [Serializable]
     public class PersistentCall
     {
@@ -31,9 +29,6 @@ namespace UnityEngine.Events
     {
         public List<PersistentCall> persistentCalls = new List<PersistentCall>();
 
-        [NonSerialized]
-        private List<UnityAction> listeners = new List<UnityAction>();
-
         public void AddPersistentListener(Object target, string methodName, Object argument = null)
         {
             persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
@@ -44,17 +39,6 @@ namespace UnityEngine.Events
             persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, stringArgument = argument });
         }
 
-        public void AddListener(UnityAction call)
-        {
-            if (listeners == null) listeners = new List<UnityAction>();
-            listeners.Add(call);
-        }
-
-        public void RemoveListener(UnityAction call)
-        {
-            if (listeners != null) listeners.Remove(call);
-        }
-
         public void Invoke()
         {
             foreach (PersistentCall call in persistentCalls.ToArray())
@@ -63,8 +47,6 @@ namespace UnityEngine.Events
                 if (!Messages.Send(call.target, call.methodName, (object)call.argument ?? call.stringArgument))
                     Debug.LogError("UnityEvent: " + call.target.name + " has no method " + call.methodName);
             }
-            if (listeners == null) return;
-            foreach (UnityAction a in listeners.ToArray()) a();
         }
     }
 }

@@ -84,7 +84,6 @@ namespace UnityEngine
     public static class Cursor
     {
         public static Texture2D texture { get; private set; }
-        public static bool visible = true;
 
         public static void SetCursor(Texture2D tex, Vector2 hotspot, CursorMode mode)
         {
@@ -101,24 +100,17 @@ namespace UnityEngine
             return Engine.keysThisFrame.Contains(key);
         }
 
-        public static bool GetKey(KeyCode key)
-        {
-            return Engine.keysThisFrame.Contains(key);
-        }
     }
 
     public static class Time
     {
         public static float deltaTime { get { return Engine.DeltaTime; } }
-        public static float unscaledDeltaTime { get { return Engine.DeltaTime; } }
         public static float time { get { return Engine.time; } }
         public static int frameCount { get { return Engine.frameCount; } }
     }
 
     public class Camera : Behaviour
     {
-        public float orthographicSize = 384f;
-
         public static Camera main
         {
             get
@@ -140,9 +132,6 @@ namespace UnityEngine
         {
             return new Ray(new Vector3(pos.x, pos.y, -100000f), Vector3.forward);
         }
-
-        public Vector3 ScreenToWorldPoint(Vector3 pos) { return pos; }
-        public Vector3 WorldToScreenPoint(Vector3 pos) { return pos; }
     }
 
     public static class Physics

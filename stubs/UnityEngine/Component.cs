@@ -50,11 +50,6 @@ namespace UnityEngine
                 Engine.EnabledChanged(this);
             }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return enabledField && gameObjectField != null && gameObjectField.activeInHierarchy; }
-        }
     }
 
     public class MonoBehaviour : Behaviour

@@ -54,7 +54,6 @@ namespace UnityEngine
         public bool isDone { get { return isDoneField; } }
         public float progress { get { return progressField; } }
         public bool allowSceneActivation { get; set; }
-        public int priority { get; set; }
     }
 
     internal static class Coroutines

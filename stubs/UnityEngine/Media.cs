@@ -34,11 +34,6 @@ namespace UnityEngine
         public int shortNameHash { get; internal set; }
         public float normalizedTime { get; internal set; }
         public float length { get; internal set; }
-
-        public bool IsName(string name)
-        {
-            return Animator.StringToHash(name) == shortNameHash || Animator.StringToHash(name) == fullPathHash;
-        }
     }
 
     public class Animator : Behaviour
@@ -120,7 +115,6 @@ namespace UnityEngine
         }
 
         public void SetTrigger(string name) { triggers.Add(name); }
-        public void ResetTrigger(string name) { triggers.Remove(name); }
         public void SetBool(string name, bool value) { bools[name] = value; }
 
         public bool GetBool(string name)
