@@ -1,6 +1,6 @@
 // The prefabs of a level (prefabs are assets in Unity, kept out of the scene): one for each map
-// object type, the units of each house kind, the effects EffectManager lists, the work panel's
-// grid cell, path mark and environment object. Art is blank: each sprite is named for its type.
+// object type and enemy, the units of each house kind, the effects EffectManager lists, the work
+// panel's grid cell, path mark and environment object. Art is blank: each sprite is named for its type.
 using System.Collections.Generic;
 using TimeManagerEngine;
 using UnityEngine;
@@ -50,7 +50,7 @@ namespace Play
             {
                 Production<Farm>(farm, ResourceType.Res_Food);
             }
-            for (ObjectType obstacle = ObjectType.Obst_Stone01; obstacle <= ObjectType.Obst_Bridge04; obstacle++)
+            for (ObjectType obstacle = ObjectType.Obst_Waterlily; obstacle <= ObjectType.Obst_Fern01; obstacle++)
             {
                 MapObject<Obstacle>(obstacle);
             }
@@ -58,6 +58,77 @@ namespace Play
             {
                 MapObject<Obstacle>(resource);
             }
+            Special();
+        }
+
+        // The goal objects, the troll, the sleepy dragon and the enemies.
+        private void Special()
+        {
+            MapObject<DeadTree>(ObjectType.Obj_DeadTree);
+            MapObject<GardenTree>(ObjectType.Obj_GardenTree);
+            MapObject<MagicTree>(ObjectType.Obj_MagicTree);
+            MapObject<Beehives>(ObjectType.Obj_Behives);
+            MapObject<FishNet>(ObjectType.Obj_FishNet);
+            MapObject<Castle>(ObjectType.Obj_Castle);
+            MapObject<Altar>(ObjectType.Obj_Altar);
+            MapObject<Portal>(ObjectType.Obj_Portal);
+            MapObject<Cableway>(ObjectType.Obj_Cableway);
+            MapObject<Wharf>(ObjectType.Obj_Wharf);
+            Tower tower = MapObject<Tower>(ObjectType.Obj_Tower);
+            Build.Set(tower, "signal", Build.Sprite("Signal", tower.transform, "signal_fire", 0, 80, false).gameObject);
+            Statue statue = MapObject<Statue>(ObjectType.Obj_Statue);
+            statue.signal = Build.Sprite("Signal", statue.transform, "statue_glow", 0, 80, false).gameObject;
+            Stoneheadge stones = MapObject<Stoneheadge>(ObjectType.Obj_Stoneheadge);
+            stones.sparkleParticles = Build.Particles("Sparkles", stones.transform, 1f);
+
+            WaterColumn well = MapObject<WaterColumn>(ObjectType.Obj_WaterColumn);
+            well.bucket = Build.Sprite("Bucket", well.transform, "well_bucket", 20, -20, false).gameObject;
+            for (int i = 0; i < 4; i++)
+            {
+                well.workPoints.Add(new WorkPoint { visualPoint = Build.Go("WorkPoint" + i, well.transform, 40 + i * 30, -40).transform });
+            }
+
+            Troll troll = MapObject<Troll>(ObjectType.Obst_Troll);
+            troll.gameObject.AddComponent<MeshRenderer>();
+            troll.animator = troll.spriteObject.gameObject.AddComponent<tk2dSpriteAnimator>();
+            foreach (string clip in new[] { "Troll_stand_left", "Troll_stand_right", "Troll_yawn_left", "Troll_yawn_right" })
+            {
+                troll.animator.clips.Add(new tk2dSpriteAnimationClip(clip, 1f, false));
+            }
+            tk2dSprite pirate = Build.Sprite("Pirate", troll.transform, "pirate", 30, 0);
+            troll.PiratTransform = pirate.transform;
+            troll.Pirate = new Renderer[] { pirate.GetComponent<MeshRenderer>() };
+            troll.sourceMat = new Material();
+            troll.DisaapearSpeed = 255;
+            troll.PirateAnimator = pirate.gameObject.AddComponent<Animator>();
+            troll.PirateAnimator.AddState("idle", 1f, true);
+            troll.PirateAnimator.AddState("run", 1f, true);
+            troll.PirateAnimator.AddEvent("run", 0.1f, "OnPirateStartMove");
+            troll.PirateAnimator.AddTransition(null, "run", "Run");
+            pirate.gameObject.AddComponent<PiratAnimationEvents>().TrollScript = troll;
+            troll.Shadow = Build.Sprite("Shadow", troll.transform, "troll_shadow").transform;
+
+            Sleepyhead dragon = MapObject<Sleepyhead>(ObjectType.Obst_Slepyhead);
+            dragon.spawnPoint = new Vector3(400, 300, 0);
+            dragon.modelPivot = Build.Go("Pivot", dragon.transform).transform;
+            dragon.IdleDragon = Build.Sprite("IdleDragon", dragon.modelPivot, "dragon_sleep").gameObject;
+            dragon.FlyDragon = Build.Sprite("FlyDragon", dragon.modelPivot, "dragon_fly", 0, 0, false).gameObject;
+            dragon.animator = dragon.modelPivot.gameObject.AddComponent<Animator>();
+            dragon.animator.AddState("sleep", 2f, true);
+            dragon.animator.AddState("sleepDead", 3f);
+
+            Gremlin gremlin = Moveable<Gremlin>("Gremlin");
+            gremlin.uiItem = Build.Item(gremlin.gameObject, null, null);
+            Objects.Add(new ObjectsManager.ObjectPrefab { type = ObjectType.kObject_Enemy_Gremlin, prefab = gremlin.gameObject });
+
+            Chest chest = Moveable<Chest>("Chest");
+            chest.uiItem = Build.Item(Build.Go("Body", chest.transform), null, null);
+            chest.gameObject.AddComponent<AudioSource>().clip = Build.Clip("chest_loop", 2f);
+            chest.animator.AddState("dead", 1f);
+            chest.animator.AddEvent("dead", 0f, "DeadEvent");
+            chest.animator.AddTransition(null, "dead", "Dead");
+            Build.Set(chest.animator.gameObject.AddComponent<ChestAnimationEvents>(), "m_Target", chest);
+            Objects.Add(new ObjectsManager.ObjectPrefab { type = ObjectType.kObject_Enemy_Chest, prefab = chest.gameObject });
         }
 
         private static string SpriteName(ObjectType type)
@@ -108,19 +179,26 @@ namespace Play
             return building;
         }
 
-        private GameObject Unit<T>(string name) where T : Unit
+        // A walker: its model with an animator (idle, Run) and its shadow.
+        private T Moveable<T>(string name) where T : BaseMoveableObject
         {
             GameObject go = Build.Go(name, root);
-            T unit = go.AddComponent<T>();
+            T obj = go.AddComponent<T>();
             GameObject model = Build.Go("Model", go.transform);
             tk2dBaseSprite.AddComponent<tk2dSprite>(model, Build.Atlas("units"), "unit_" + name.ToLowerInvariant());
-            unit.modelTransfrom = model.transform;
-            unit.modelShadow = Build.Sprite("Shadow", go.transform, "unit_shadow").gameObject;
-            unit.animator = model.AddComponent<Animator>();
-            unit.animator.AddState("idle", 1f, true);
-            unit.animator.AddState("Run", 0.6f, true);
+            obj.modelTransfrom = model.transform;
+            obj.modelShadow = Build.Sprite("Shadow", go.transform, "unit_shadow").gameObject;
+            obj.animator = model.AddComponent<Animator>();
+            obj.animator.AddState("idle", 1f, true);
+            obj.animator.AddState("Run", 0.6f, true);
+            return obj;
+        }
+
+        private GameObject Unit<T>(string name) where T : Unit
+        {
+            T unit = Moveable<T>(name);
             unit.animator.AddState("work", 1f, true);
-            return go;
+            return unit.gameObject;
         }
 
         private GameObject FiremanUnit()

@@ -13,7 +13,7 @@ namespace TimeManagerEngine
         private class QueuedAction
         {
             public ActionType action;
-            public BaseMapObject obj;
+            public BaseObject obj;
             public ResourcesAmount need;
             public List<Unit> units = new List<Unit>();
             public int arrived;
@@ -23,7 +23,7 @@ namespace TimeManagerEngine
 
         private List<QueuedAction> actions = new List<QueuedAction>();
 
-        public void AddAction(ActionType action, BaseMapObject obj, ResourcesAmount need)
+        public void AddAction(ActionType action, BaseObject obj, ResourcesAmount need)
         {
             actions.Add(new QueuedAction { action = action, obj = obj, need = new ResourcesAmount(need) });
             Dispatch();
@@ -43,7 +43,7 @@ namespace TimeManagerEngine
                 return false;
             }
             actions.Remove(queued);
-            Player.I.AddResources(new ResourcesAmount(queued.need).ResetWorkers(), queued.obj);
+            Player.I.AddResources(new ResourcesAmount(queued.need).ResetWorkers(), queued.obj.transform.position);
             return true;
         }
 
@@ -161,7 +161,7 @@ namespace TimeManagerEngine
             Finish(queued);
             if (queued.obj != null)
             {
-                GameLogicManager.I.CompleteAction(queued.action, queued.obj, queued.units.Count);
+                GameLogicManager.I.CompleteAction(queued.action, queued.obj as BaseMapObject, queued.units.Count);
             }
         }
 

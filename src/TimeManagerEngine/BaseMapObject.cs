@@ -14,6 +14,8 @@ namespace TimeManagerEngine
         public Vector3 spawnPoint;
         public List<WorkPoint> workPoints = new List<WorkPoint>();
 
+        private bool hovered;
+
         private void Start()
         {
             if (uiItem == null)
@@ -32,6 +34,7 @@ namespace TimeManagerEngine
 
         private void HandleHoverOver()
         {
+            hovered = true;
             if (ActionPanelsManager.I.IsCanShowInfo(this))
             {
                 InfoPanelManager.I.ShowInfoPanel(this);
@@ -41,8 +44,18 @@ namespace TimeManagerEngine
 
         private void HandleHoverOut()
         {
+            hovered = false;
             InfoPanelManager.I.HideInfoPanel();
             PathesUtility.I.HighlightPathesForObject(null);
+        }
+
+        // An object that goes away under the pointer leaves it.
+        private void OnDisable()
+        {
+            if (hovered && InfoPanelManager.Inited && PathesUtility.Inited)
+            {
+                HandleHoverOut();
+            }
         }
 
         protected virtual void Update()

@@ -160,7 +160,7 @@ namespace TimeManagerEngine
 						StopCoroutine (coroutine_RunToNextPoint);
 					}
 					RunToSpawnPoint ();
-
+					yield break;
 				}
 			}
 

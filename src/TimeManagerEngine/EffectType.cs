@@ -10,6 +10,7 @@ namespace TimeManagerEngine
         kEffect_FlyUpResurces = 8,
         kEffect_ResourceGroup = 9,
         kEffect_ItemFly = 11,
+        kEffect_Seed = 12,
         kEffect_BoostAvailable = 14,
         kEffect_Butterflies = 15
     }

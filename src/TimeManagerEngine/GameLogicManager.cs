@@ -23,7 +23,7 @@ namespace TimeManagerEngine
             AudioManager.I.PlayGameMusic((level - 1) % 3);
         }
 
-        public void OnObjectClicked(BaseMapObject obj)
+        public void OnObjectClicked(BaseObject obj)
         {
             if (ActionsQueueManager.I.Dequeue(obj))
             {
@@ -50,7 +50,7 @@ namespace TimeManagerEngine
                 ActionPanelsManager.I.ShowPanel_NoWay(obj);
                 return;
             }
-            Player.I.DecreaseResources(new ResourcesAmount(need).ResetWorkers(), obj);
+            Player.I.DecreaseResources(new ResourcesAmount(need).ResetWorkers(), obj.transform.position);
             ActionsQueueManager.I.AddAction(action, obj, need);
         }
 
@@ -152,7 +152,7 @@ namespace TimeManagerEngine
             return action == ActionType.Act_Obj_Upgrade && GameConsts.GetUpgradeType(obj.ObjectType) != ObjectType.Obj_None ? ActionType.Act_Obj_Build : action;
         }
 
-        public ResourcesAmount GetResourcesAmountForAction(ActionType action, BaseMapObject obj)
+        public ResourcesAmount GetResourcesAmountForAction(ActionType action, BaseObject obj)
         {
             if (action == ActionType.Act_None)
             {
@@ -163,16 +163,16 @@ namespace TimeManagerEngine
 
         public ResourcesAmount GetWorkersAmountForAction(BaseObject obj, ActionType action)
         {
-            return GetResourcesAmountForAction(action, obj as BaseMapObject).ResetAllButWorkers();
+            return GetResourcesAmountForAction(action, obj).ResetAllButWorkers();
         }
 
-        public float GetActionTime(ActionType action, BaseMapObject obj)
+        public float GetActionTime(ActionType action, BaseObject obj)
         {
             float time = ObjectsDataManager.I.GetActionTime(TableType(action, obj), TableAction(action, obj));
             return time > 0 ? time : GameConsts.GetActionTime(action);
         }
 
-        public ResourcesAmount GetReward(ActionType action, BaseMapObject obj)
+        public ResourcesAmount GetReward(ActionType action, BaseObject obj)
         {
             Obstacle made = obj as Obstacle;
             ResourcesAmount reward;
@@ -195,7 +195,7 @@ namespace TimeManagerEngine
             return reward;
         }
 
-        public bool CheckIfActionCanBeDone(ActionType action, BaseMapObject obj)
+        public bool CheckIfActionCanBeDone(ActionType action, BaseObject obj)
         {
             return Player.I.ResourcesHave.IsEnoughResources(GetResourcesAmountForAction(action, obj));
         }

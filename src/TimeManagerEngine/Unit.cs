@@ -138,6 +138,12 @@ namespace TimeManagerEngine
             }
         }
 
+        // Each animation shows only the objects it enables (a fireman's bucket or horn).
+        protected override void ResetAnimationRelatedObjects()
+        {
+            animationRelatedObjects.ForEach(o => o.SetActive(false));
+        }
+
         protected override string GetAnimationNameAndEnableObjects(ActionType action, string animName = null)
         {
             if (!string.IsNullOrEmpty(animName) || action == ActionType.Act_None)
