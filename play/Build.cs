@@ -21,11 +21,6 @@ namespace Play
             return go;
         }
 
-        public static T Add<T>(GameObject go) where T : Component
-        {
-            return go.AddComponent<T>();
-        }
-
         public static GameObject Prefab(GameObject go)
         {
             Engine.MakePrefab(go);

@@ -48,7 +48,7 @@ namespace Play
                     case "slide": Slide(rest); break;
                     case "toggle": Toggle(rest); break;
                     case "key": Key(rest); break;
-                    case "wait": Wait(float.Parse(rest, CultureInfo.InvariantCulture)); break;
+                    case "wait": Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture)); break;
                     case "show": output.Write(Show()); break;
                     case "quit": Engine.QuitRequested = true; break;
                     default: output.WriteLine("unknown command: " + command); break;
@@ -58,11 +58,6 @@ namespace Play
             {
                 output.WriteLine("bad number in: " + line);
             }
-        }
-
-        public void Wait(float seconds)
-        {
-            Engine.Run(seconds);
         }
 
         // ---- finding objects ----

@@ -44,8 +44,6 @@ namespace UnityEngine
             builders[name] = build;
         }
 
-        public static IList<string> Scenes { get { return sceneOrder; } }
-
         public static void Reset()
         {
             for (int pass = 0; pass < 5 && objects.Any(o => !o.destroyed); pass++)

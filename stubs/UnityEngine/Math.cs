@@ -188,12 +188,6 @@ namespace UnityEngine
         public Vector3 extents { get { return extentsField; } set { extentsField = value; } }
         public Vector3 min { get { return centerField - extentsField; } }
         public Vector3 max { get { return centerField + extentsField; } }
-
-        public bool Contains(Vector3 p)
-        {
-            Vector3 lo = min, hi = max;
-            return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
-        }
     }
 
     public struct Rect

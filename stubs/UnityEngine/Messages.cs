@@ -44,11 +44,6 @@ namespace UnityEngine
             return methods.FirstOrDefault(m => m.GetParameters().Length >= 1 && (value == null ? !m.GetParameters()[0].ParameterType.IsValueType || m.GetParameters()[0].HasDefaultValue : false));
         }
 
-        internal static bool Has(object target, string name)
-        {
-            return Find(target.GetType(), name).Length > 0;
-        }
-
         // Calls the message; returns whether the object has it.
         internal static bool Send(object target, string name, object value)
         {
