@@ -60,6 +60,16 @@ namespace Play
             return mesh;
         }
 
+        // A collider over the whole screen at depth z (nearer the pointer as z falls), as a
+        // shadow's or a blocker's prefab has: it takes the pointer from everything behind it.
+        // It lies on a child, as a sprite fits its own collider to its art.
+        public static GameObject Blocker(GameObject go, float z)
+        {
+            go.transform.localPosition = new Vector3(0, 0, z);
+            Go("Collider", go.transform).AddComponent<BoxCollider>().size = new Vector3(10000, 10000, 1);
+            return go;
+        }
+
         public static tk2dUIItem Item(GameObject go, Component target, string onClick)
         {
             tk2dUIItem item = go.GetComponent<tk2dUIItem>() ?? go.AddComponent<tk2dUIItem>();

@@ -57,6 +57,7 @@ namespace Tests
                 game.Do("wait 1.5", "click StartPanel/OK", "wait 1.5");
                 Assert.Contains("DialogLevel7(Clone)/Page1/Text: text \"The old mill", game.Show());
                 Assert.DoesNotContain("StartMessage", game.Show());
+                Assert.Contains("Obj_BuildingPlace takes no input", game.Do("click Obj_BuildingPlace"));
                 game.Do("click Page1/Next", "click Page2/Next", "wait 0.5");
                 Assert.Contains("StartMessage/Text", game.Show());
             }

@@ -41,6 +41,7 @@ namespace Tests
             {
                 game.Do("wait 1.5");
                 Assert.Contains("NewPlayerPanel/Cancel: sprite btn_Cancel_disabled state kDisabled button (disabled)", game.Show());
+                Assert.Contains("Play takes no input", game.Do("click Play"));
                 game.Do("click NewPlayerPanel/OK", "wait 0.5");
                 Assert.Contains("MessagePanel/Body: text \"Please enter a name.\"", game.Show());
                 game.Do("click MessagePanel/OK", "wait 0.5", "type NameInput Ann", "click NewPlayerPanel/OK", "wait 0.5");

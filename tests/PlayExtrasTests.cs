@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using braneLio;
 using Play;
 using TimeManagerEngine;
@@ -14,7 +15,9 @@ namespace Tests
         {
             TestGame game = LevelTests.Level(level, start: false);
             Player.I.TutorialEnabled = true;
-            game.Do("wait 1.5", "click StartPanel/OK", "wait 1.5", "click StartMessage/OK", "wait 0.5");
+            game.Do("wait 1.5", "click StartPanel/OK", "wait 1.5");
+            Assert.DoesNotContain("TutorialLevel", game.Show());
+            game.Do("click StartMessage/OK", "wait 0.5");
             return game;
         }
 
@@ -73,6 +76,7 @@ namespace Tests
             {
                 Assert.Contains("TutorialLevel1/Step1/Text: text \"Click the farm", game.Show());
                 Assert.True(TimerPanel.I.PauseTimer);
+                Assert.Contains("Obj_Farm01 takes no input", game.Do("click Obj_Farm01"));
                 game.Do("click TutorialLevel1/Step1/Button", "wait 8");
                 Assert.Contains("TutorialLevel1/Step2/Text", game.Show());
                 game.Do("click TutorialLevel1/Step2/Button", "wait 8");
@@ -85,6 +89,15 @@ namespace Tests
                 Assert.DoesNotContain("TutorialLevel1", game.Show());
                 Assert.False(TimerPanel.I.PauseTimer);
                 Assert.Contains("TutorialButton/Label: text \"Tutorial on\"", game.Show());
+                game.Do("click TutorialButton", "wait 0.5", "click ConfirmPanel/Yes", "wait 0.5");
+                Assert.Single(Regex.Matches(game.Show(), "Step./Text"));
+            }
+            using (TestGame game = Tutorial(12))
+            {
+                game.Do("wait 4");
+                Assert.Contains("TutorialLevel12/Step1/Tip", game.Show());
+                game.Do("click TutorialButton", "wait 0.5", "click ConfirmPanel/Yes", "wait 125");
+                Assert.DoesNotContain("TimerPanel/Star1", game.Show());
             }
         }
 

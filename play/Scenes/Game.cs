@@ -60,6 +60,7 @@ namespace Play
 
             // The panels that slide in once the level starts.
             GameObject bottom = Build.Go("BottomPanel", g, 0, -330);
+            bottom.transform.localPosition = new Vector3(0, -330, -20);
             Build.Set(manager, "bottomPanelAnim", Build.Anim(bottom, "bottom_panel_show", 0.5f, "bottom_panel_hide", 0.5f));
             Build.Button("Pause", bottom.transform, manager, "OpenPausePanel", 600, 0);
             tk2dUIItem tutorialButton = Build.Button("TutorialButton", bottom.transform, manager, "OnChangeTutorialEnabledButton_clicked", 450, 0);
@@ -93,9 +94,9 @@ namespace Play
             testTimer.TimerCountText = testTimer.gameObject.AddComponent<UnityEngine.UI.Text>();
 
             DialogsManager dialogs = Build.Go("DialogsManager", g).AddComponent<DialogsManager>();
-            dialogs.Shadow = Build.Sprite("DialogShadow", dialogs.transform, "black_half", 0, 0, false).gameObject;
+            dialogs.Shadow = Build.Blocker(Build.Sprite("DialogShadow", dialogs.transform, "black_half", 0, 0, false).gameObject, -30);
 
-            Build.Set(manager, "uiBlocker", Build.Go("UIBlocker", g, 0, 0, false));
+            Build.Set(manager, "uiBlocker", Build.Blocker(Build.Go("UIBlocker", g, 0, 0, false), -10));
             Build.Set(manager, "shadowScene", Build.Sprite("Shadow", g, "black", 0, 0, false));
             manager.windowManager = Windows(g, manager, testTimer);
             return dialogs;
@@ -130,7 +131,7 @@ namespace Play
                 item.sprite_background = Build.Sprite("Background", go.transform, "boost_" + types[i]);
                 item.sprite_foreground = tk2dBaseSprite.AddComponent<tk2dFilledSprite>(Build.Go("Foreground", go.transform), Build.Atlas("ui"), "boost_" + types[i] + "_fill");
                 item.sprite_active = Build.Sprite("Active", go.transform, "boost_active");
-                item.sprite_coolDownLine = Build.Sprite("CooldownLine", go.transform, "boost_cooldown_line");
+                item.sprite_coolDownLine = Build.Sprite("CooldownLine", go.transform, "boost_cooldown_line", 0, 0, false);
                 item.workTimeProgressBar = Build.Sprite("WorkTime", go.transform, "boost_work_time").gameObject.AddComponent<tk2dUIProgressBar>();
                 Build.Item(go, item, "OnClick").gameObject.AddComponent<ButtonSound>();
                 items.Add(item);
@@ -232,7 +233,7 @@ namespace Play
             GameObject windows = Build.Go("Windows", parent);
             wqWindowManager wm = windows.AddComponent<wqWindowManager>();
             windows.AddComponent<wqSingleWindowManager>().wndManager = wm;
-            wm.shadow = Build.Sprite("WindowShadow", windows.transform, "black_half", 0, 0, false).gameObject;
+            wm.shadow = Build.Blocker(Build.Sprite("WindowShadow", windows.transform, "black_half", 0, 0, false).gameObject, -50);
             Play.Windows w = new Play.Windows(windows.transform);
 
             StartPanel start = w.Panel<StartPanel>("StartPanel", null);

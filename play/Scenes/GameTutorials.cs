@@ -27,6 +27,7 @@ namespace Play
             }
 
             TutorialsManager manager = Build.Go("TutorialsManager", game).AddComponent<TutorialsManager>();
+            manager.transform.localPosition = new Vector3(0, 0, -20);
             Transform t = manager.transform;
             var list = new List<TutorialsManager.LevelTutorial>();
 
@@ -50,7 +51,7 @@ namespace Play
             Step(tutorial5, "OnActionQueueButton_Clicked", -300, 90);
             Step(tutorial5, "OnActionQueueButton_Clicked", -300, 290);
             Step(tutorial5, "OnActionQueueButton_Clicked", -300, -110);
-            Step(tutorial5, "OnActionDequeuButton_Clicked", -300, 290);
+            Step(tutorial5, "OnActionDequeuButton_Clicked", -300, -110);
             Step(tutorial5, "OnItem_Clicked", 0, -110);
 
             Tutorial9 tutorial9 = Tutorial<Tutorial9>(t, 9, list);
@@ -90,6 +91,7 @@ namespace Play
         public static void Dialogs(DialogsManager dialogs, Transform prefabs)
         {
             Dialog dialog = Build.Go("DialogLevel7", prefabs).AddComponent<Dialog>();
+            dialog.transform.localPosition = new Vector3(0, 0, -40);
             dialog.TargetLevel = 7;
             dialog.TargetLevelType = LevelsModeEnum.mainLevels;
             dialog.Dialogs = new GameObject[2];

@@ -69,7 +69,7 @@ namespace Play
             GameObject windows = Build.Go("Windows", parent);
             wqWindowManager wm = windows.AddComponent<wqWindowManager>();
             windows.AddComponent<wqSingleWindowManager>().wndManager = wm;
-            wm.shadow = Build.Sprite("WindowShadow", windows.transform, "black_half", 0, 0, false).gameObject;
+            wm.shadow = Build.Blocker(Build.Sprite("WindowShadow", windows.transform, "black_half", 0, 0, false).gameObject, -50);
             Windows w = new Windows(windows.transform);
             PlayersPanel(w);
             NewPlayerPanel(w);
@@ -161,6 +161,7 @@ namespace Play
         public T Panel<T>(string name, string titleId) where T : wqWindowCustomClip
         {
             GameObject go = Build.Go(name, parent, 0, 0, false);
+            go.transform.localPosition = new Vector3(0, 0, -60);
             Build.Sprite("Frame", go.transform, "panel_back");
             if (titleId != null) Build.Label("Header", go.transform, titleId, 0, 250);
             return go.AddComponent<T>();

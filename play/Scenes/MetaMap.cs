@@ -94,7 +94,7 @@ namespace Play
             GameObject windows = Build.Go("Windows", parent);
             wqWindowManager wm = windows.AddComponent<wqWindowManager>();
             windows.AddComponent<wqSingleWindowManager>().wndManager = wm;
-            wm.shadow = Build.Sprite("WindowShadow", windows.transform, "black_half", 0, 0, false).gameObject;
+            wm.shadow = Build.Blocker(Build.Sprite("WindowShadow", windows.transform, "black_half", 0, 0, false).gameObject, -50);
             Windows w = new Windows(windows.transform);
             w.Settings(wm);
             w.Mode(null);

@@ -18,8 +18,9 @@ namespace TimeManagerEngine
 			wqLocalSingletonBehaviour<EnemyManager>.I.chestDestoyed			+= Next;
 		}
 
-		void OnDisable()
+		protected override void OnDisable()
 		{
+			base.OnDisable();
 		    if (wqLocalSingletonBehaviour<EnemyManager>.Inited)
 			{
                 wqLocalSingletonBehaviour<EnemyManager>.I.chestCreated_event -= ChestCreatedHandler;

@@ -2,7 +2,7 @@
  * Runs a level tutorial as a sequence of child objects, showing one at a time. Awake hides the
  * children and records them in order. Launch starts from -1 so the first Next shows child 0, and
  * each later Next zooms the camera out before advancing. While a step shows, the UI blocker is on
- * and any held TimerPanel is paused.
+ * and any held TimerPanel is paused; disabling the tutorial hides the step and lets the timer run.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -39,10 +39,9 @@ namespace TimeManagerEngine
 
 		}
 
-		void OnDisable()
+		protected virtual void OnDisable()
 		{
-			if(m_TimerPanel)
-				m_TimerPanel.PauseTimer= false;
+			HideCurrent();
 		}
 
 

@@ -36,6 +36,8 @@ namespace TimeManagerEngine
                 yield break;
             }
             current = levelTutorial.tutorial;
+            // LevelDataManager stops game time in its own Start, in this first frame.
+            yield return null;
             while (AppTimer.I.gameTimeScale == 0f)
             {
                 yield return null;

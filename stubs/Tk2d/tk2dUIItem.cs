@@ -1,7 +1,8 @@
 // Stand-in for 2D Toolkit: a UI item (a button). Each input raises its event and then sends its
 // message, when one is named, to the send-message target with the item as argument.
 // Press, Release, Click, HoverOver and HoverOut are the host's input; an item that takes no
-// input (disabled, inactive, or the UI manager disabled) ignores them.
+// input (disabled, inactive, or the UI manager disabled) ignores them, and all but HoverOut reach
+// it only when its collider is the nearest hit at the pointer. SimulateClick clicks directly.
 using System;
 using UnityEngine;
 
@@ -24,12 +25,15 @@ public class tk2dUIItem : MonoBehaviour
 
     public void SimulateClick()
     {
-        Click();
+        if (tk2dUIManager.TakesInput(this))
+        {
+            FireClick();
+        }
     }
 
     public bool Press()
     {
-        if (!tk2dUIManager.TakesInput(this))
+        if (!tk2dUIManager.TakesPointer(this))
         {
             return false;
         }
@@ -39,7 +43,7 @@ public class tk2dUIItem : MonoBehaviour
 
     public bool Release()
     {
-        if (!tk2dUIManager.TakesInput(this))
+        if (!tk2dUIManager.TakesPointer(this))
         {
             return false;
         }
@@ -50,20 +54,25 @@ public class tk2dUIItem : MonoBehaviour
 
     public bool Click()
     {
-        if (!tk2dUIManager.TakesInput(this))
+        if (!tk2dUIManager.TakesPointer(this))
         {
             return false;
         }
+        FireClick();
+        return true;
+    }
+
+    private void FireClick()
+    {
         Fire(OnDown, onDownMessage);
         Fire(OnUp, onUpMessage);
         Fire(OnClick, onClickMessage);
         Fire(OnRelease, onReleaseMessage);
-        return true;
     }
 
     public bool HoverOver()
     {
-        if (!tk2dUIManager.TakesInput(this))
+        if (!tk2dUIManager.TakesPointer(this))
         {
             return false;
         }

@@ -1,5 +1,6 @@
 // Stand-in for 2D Toolkit: the UI manager. There is one; while it is disabled no tk2d UI
 // control takes input.
+using System.Linq;
 using UnityEngine;
 
 public class tk2dUIManager : MonoBehaviour
@@ -60,6 +61,18 @@ public class tk2dUIManager : MonoBehaviour
         }
         tk2dUIManager manager = Instance__NoCreate;
         return manager == null || manager.enabled;
+    }
+
+    // Whether the pointer's input reaches the item: it takes input and its collider is the
+    // nearest hit of a ray at the pointer.
+    internal static bool TakesPointer(tk2dUIItem item)
+    {
+        if (!TakesInput(item))
+        {
+            return false;
+        }
+        RaycastHit[] hits = Physics.RaycastAll(Camera.main.ScreenPointToRay(Input.mousePosition));
+        return hits.Any(h => h.distance == hits[0].distance && h.transform == item.transform);
     }
 
     internal static void Send(GameObject target, string message, object arg)
