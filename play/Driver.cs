@@ -229,6 +229,10 @@ namespace Play
             tk2dUIItem item = go.GetComponent<tk2dUIItem>();
             if (item != null) sb.Append(item.enabled ? " button" : " button (disabled)");
             if (go.GetComponent<ParticleSystem>() != null) sb.Append(" particles");
+            Animator animator = go.GetComponent<Animator>();
+            if (animator != null && animator.CurrentStateName != null) sb.Append(" animator " + animator.CurrentStateName);
+            Animation animation = go.GetComponent<Animation>();
+            if (animation != null) sb.Append(animation.LastPlayed == null ? " animation none" : " animation " + animation.LastPlayed.name + (animation.isPlaying ? " playing" : " stopped"));
             if (go.GetComponent<MeshFilter>() != null && sprite == null && textMesh == null)
                 sb.Append(" at " + go.transform.position + " rotation " + go.transform.eulerAngles + " scale " + go.transform.localScale);
             if (go.GetComponent<BaseMoveableObject>() != null)

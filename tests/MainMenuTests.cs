@@ -100,6 +100,7 @@ namespace Tests
                 game.Do("click CreditsPanel/OK", "wait 0.5", "click Mode", "wait 0.5", "click Easy");
                 Assert.Equal(GameMode.easyMode, Player.I.SelectedGameMode);
                 game.Do("click ModePanel/OK", "wait 0.5", "toggle Fullscreen", "click SettingsPanel/OK", "wait 0.5");
+                PlayerProfile.I.Load();
                 Assert.False(Player.I.Fullscreen);
                 Assert.Equal(1024, Screen.width);
                 Assert.Contains("MainMenu/Title34", game.Show());
@@ -191,7 +192,7 @@ namespace Tests
                     game.Do("wait 1");
                     Assert.Contains("MainMenu/MPCButton: button", game.Show());
                     game.Do("hover MPCButton");
-                    Assert.Equal(64, Driver.Find("MPCButton").GetComponent<MPCbutton>().buttonMaterial.mainTexture.width);
+                    Assert.Contains("MPCButton/Quad: texture 64x32", game.Show());
                     Assert.Contains("OpenURL https://games.example/", game.Do("click MPCButton"));
                 }
             }

@@ -142,7 +142,7 @@ namespace Tests
         {
             using (TestGame game = Map(21))
             {
-                game.Do("click Settings", "wait 0.5", "click SettingsPanel/OK", "wait 0.5", "click Trophies", "wait 0.5");
+                game.Do("click Settings", "wait 0.5", "click SettingsPanel/Decline", "wait 0.5", "click Trophies", "wait 0.5");
                 Assert.Contains("AchievementsPanel/OK", game.Show());
                 game.Do("click AchievementsPanel/OK", "wait 0.5", "click Play", "wait 1");
                 Assert.Equal("Loader", Engine.ActiveScene);

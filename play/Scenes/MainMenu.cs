@@ -48,6 +48,7 @@ namespace Play
             MPCbutton mpcButton = mpc.AddComponent<MPCbutton>();
             mpcButton.buttonMaterial = new Material();
             mpcButton.buttonTransform = Build.Go("Quad", mpc.transform).transform;
+            mpcButton.buttonTransform.gameObject.AddComponent<MeshRenderer>().sharedMaterial = mpcButton.buttonMaterial;
             mpcButton.buttonCollider = mpc.AddComponent<BoxCollider>();
             Build.Item(mpc, null, null);
             OurGameButtton ourGames = Build.Button("OurGames", root.transform, null, "OnBtnClick", 600, -300, "title_btn_our_games").gameObject.AddComponent<OurGameButtton>();

@@ -126,7 +126,7 @@ namespace TimeManagerEngine
 
             Player.Instance.Save();
 
-            if (Application.loadedLevelName.Equals("MainMenu"))
+            if (Application.loadedLevelName.Equals("MetaMap") || Application.loadedLevelName.Equals("MainMenu"))
             {
                 wqSingleWindowManager.Instance.wndManager.HideWnd(this);
             }
@@ -136,12 +136,12 @@ namespace TimeManagerEngine
 
         public void OnButtonOk_Clicked()
         {
-            Player.Instance.Save();
-			
 			if(_isFullScreen != fullscreenCachedValue)
 			{
 				Player.Instance.Fullscreen = _isFullScreen;
 			}
+
+            Player.Instance.Save();
 
             if(Application.loadedLevelName.Equals("MainMenu") && _isFullScreen != fullscreenCachedValue)
             {

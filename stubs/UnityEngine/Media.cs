@@ -205,6 +205,9 @@ namespace UnityEngine
         private AnimationClip playing;
         private float playTime;
 
+        // The clip played last, still playing or not (the host shows it).
+        public AnimationClip LastPlayed { get; private set; }
+
         public void AddClip(AnimationClip newClip, string newName)
         {
             newClip.name = newName;
@@ -220,7 +223,7 @@ namespace UnityEngine
         public bool Play()
         {
             if (clip == null) return false;
-            playing = clip;
+            playing = LastPlayed = clip;
             playTime = 0;
             return true;
         }
@@ -229,7 +232,7 @@ namespace UnityEngine
         {
             AnimationClip c = GetClip(animation);
             if (c == null) return false;
-            playing = c;
+            playing = LastPlayed = c;
             playTime = 0;
             return true;
         }
