@@ -48,6 +48,7 @@ namespace Play
                     case "slide": Slide(rest); break;
                     case "toggle": Toggle(rest); break;
                     case "key": Key(rest); break;
+                    case "pinch": Pinch(float.Parse(rest, CultureInfo.InvariantCulture)); break;
                     case "wait": Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture)); break;
                     case "show": output.Write(Show()); break;
                     case "quit": Engine.QuitRequested = true; break;
@@ -183,6 +184,19 @@ namespace Play
             Engine.Step();
         }
 
+        // Two fingers about the screen's centre, a quarter of its width from it, move apart by
+        // amount pixels over one frame (together when it is negative).
+        private void Pinch(float amount)
+        {
+            Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            float before = Screen.width / 4f;
+            float after = before + amount / 2f;
+            Engine.Touch(new Touch { position = centre - new Vector2(after, 0), deltaPosition = new Vector2(before - after, 0) },
+                new Touch { position = centre + new Vector2(after, 0), deltaPosition = new Vector2(after - before, 0) });
+            output.WriteLine("pinched " + amount.ToString(CultureInfo.InvariantCulture));
+            Engine.Step();
+        }
+
         // ---- show ----
 
         public string Show()
@@ -235,6 +249,8 @@ namespace Play
             if (animation != null) sb.Append(animation.LastPlayed == null ? " animation none" : " animation " + animation.LastPlayed.name + (animation.isPlaying ? " playing" : " stopped"));
             if (go.GetComponent<MeshFilter>() != null && sprite == null && textMesh == null)
                 sb.Append(" at " + go.transform.position + " rotation " + go.transform.eulerAngles + " scale " + go.transform.localScale);
+            braneLio.PinchToZoomCamera2DTK zoom = go.GetComponent<braneLio.PinchToZoomCamera2DTK>();
+            if (zoom != null) sb.Append(string.Format(CultureInfo.InvariantCulture, " zoom {0:0.00} at ({1:0}, {2:0})", zoom.zoom, go.transform.position.x, go.transform.position.y));
             if (go.GetComponent<BaseMoveableObject>() != null)
                 sb.Append(string.Format(CultureInfo.InvariantCulture, " at ({0:0}, {1:0})", go.transform.position.x, go.transform.position.y));
             foreach (AudioSource source in go.GetComponents<AudioSource>())

@@ -2,7 +2,7 @@
 // scene, loads the first scene, runs frames on simulated time and passes the player's input on.
 // Usage: dotnet run --project play -- [--data DIR] [--scene NAME] [--cheats]
 // Commands, one a line on standard input: click NAME | hover NAME | press NAME | release NAME |
-// type NAME TEXT | slide NAME VALUE | toggle NAME | key KEY | wait SECONDS | show | quit
+// type NAME TEXT | slide NAME VALUE | toggle NAME | key KEY | pinch AMOUNT | wait SECONDS | show | quit
 using System;
 using UnityEngine;
 

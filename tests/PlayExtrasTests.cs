@@ -128,7 +128,8 @@ namespace Tests
                 Assert.True(Driver.Find("Cloud1").transform.position.x > cloud.x);
                 Assert.Contains("ElapsedTime: text \"2\"", game.Show());
                 PinchToZoomCamera2DTK zoom = Object.FindObjectOfType<PinchToZoomCamera2DTK>();
-                zoom.SetZoom(2f);
+                game.Do("pinch 200");
+                Assert.Matches("LevelCamera: zoom 1\\.[1-9]", game.Show());
                 bool done = false;
                 zoom.FullZoomOut(0.27f, () => done = true);
                 game.Do("wait 0.5");

@@ -1,6 +1,8 @@
 /*
  * Zooms the level camera between minZoom (the whole level) and maxZoom, keeping the view inside the
- * level's BoundingBox2D. FullZoomOut goes back to the whole level over the given time.
+ * level's BoundingBox2D. Two fingers moving apart zoom in and moving together zoom out, from
+ * minZoom to maxZoom over the screen's height. FullZoomOut goes back to the whole level over the
+ * given time.
  */
 using System;
 using System.Collections;
@@ -14,6 +16,19 @@ namespace braneLio
         public float minZoom = 1f;
         public float maxZoom = 2f;
         public float zoom = 1f;
+
+        void Update()
+        {
+            if (Input.touchCount != 2)
+            {
+                return;
+            }
+            Touch a = Input.GetTouch(0);
+            Touch b = Input.GetTouch(1);
+            float now = (a.position - b.position).magnitude;
+            float before = (a.position - a.deltaPosition - (b.position - b.deltaPosition)).magnitude;
+            SetZoom(zoom + (now - before) * (maxZoom - minZoom) / Screen.height);
+        }
 
         public void FullZoomOut(float time, System.Action onDone)
         {
@@ -35,7 +50,7 @@ namespace braneLio
             }
         }
 
-        public void SetZoom(float value)
+        private void SetZoom(float value)
         {
             zoom = Mathf.Clamp(value, minZoom, maxZoom);
             transform.localScale = Vector3.one / zoom;

@@ -100,6 +100,13 @@ namespace UnityEngine
             return Engine.keysThisFrame.Contains(key);
         }
 
+        public static int touchCount { get { return Engine.touchesThisFrame.Length; } }
+
+        public static Touch GetTouch(int index)
+        {
+            return Engine.touchesThisFrame[index];
+        }
+
     }
 
     public static class Time

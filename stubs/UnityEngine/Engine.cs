@@ -21,11 +21,13 @@ namespace UnityEngine
         private static readonly List<string> sceneOrder = new List<string>();
         private static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         private static readonly HashSet<KeyCode> keysNextFrame = new HashSet<KeyCode>();
+        private static Touch[] touchesNextFrame = new Touch[0];
         private static int suspended;
         private static string pendingScene;
         private static AsyncOperation pendingAsync;
 
         internal static HashSet<KeyCode> keysThisFrame = new HashSet<KeyCode>();
+        internal static Touch[] touchesThisFrame = new Touch[0];
         internal static int frameCount;
         internal static float time;
 
@@ -56,6 +58,7 @@ namespace UnityEngine
             destroyQueue.Clear();
             keysNextFrame.Clear();
             keysThisFrame.Clear();
+            touchesNextFrame = touchesThisFrame = new Touch[0];
             Coroutines.Clear();
             pendingScene = null;
             pendingAsync = null;
@@ -76,6 +79,12 @@ namespace UnityEngine
         public static void PressKey(KeyCode key)
         {
             keysNextFrame.Add(key);
+        }
+
+        // Fingers on the screen during the next frame.
+        public static void Touch(params Touch[] touches)
+        {
+            touchesNextFrame = touches;
         }
 
         public static void MakePrefab(GameObject go)
@@ -107,6 +116,8 @@ namespace UnityEngine
             time += DeltaTime;
             keysThisFrame = new HashSet<KeyCode>(keysNextFrame);
             keysNextFrame.Clear();
+            touchesThisFrame = touchesNextFrame;
+            touchesNextFrame = new Touch[0];
 
             RunPendingStarts();
             CallAll("Update");
@@ -116,6 +127,7 @@ namespace UnityEngine
             Coroutines.Resume(Coroutines.Phase.EndOfFrame);
             ProcessDestroyQueue();
             keysThisFrame.Clear();
+            touchesThisFrame = new Touch[0];
 
             if (pendingAsync != null && pendingAsync.allowSceneActivation)
             {

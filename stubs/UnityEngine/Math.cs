@@ -204,6 +204,12 @@ namespace UnityEngine
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
     }
 
+    public struct Touch
+    {
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+    }
+
     public struct RaycastHit
     {
         public Transform transform { get; internal set; }
