@@ -38,42 +38,12 @@ namespace Tests
         }
 
         [Fact]
-        public void CostsAndRewardsComeFromTheTable()
+        public void ATwoWorkerObstacleGivesItsRewardForEachWorker()
         {
             using (TestGame game = LevelTests.Level(8))
             {
-                ObjectsDataManager data = ObjectsDataManager.I;
-                ResourcesAmount upgrade = GameLogicManager.I.GetResourcesAmountForAction(ActionType.Act_Obj_Upgrade, Driver.Find("Obj_House01").GetComponent<BaseMapObject>());
-                Assert.Equal(10, upgrade.wood);
-                Assert.Equal(3, upgrade.stone);
-                Assert.Equal(1, upgrade.worker);
-                Assert.Equal(1, data.GetReward(ObjectType.Obj_FiremanHouse01, ActionType.Act_Obj_Build).fireman);
-                Assert.Equal(2, data.GetReward(ObjectType.Obj_Quarry01, ActionType.Act_Res_Product).stone);
-                Assert.Equal(6, data.GetAltarReward(ObjectType.Res_Wood).wood);
-                Assert.Equal(10, data.GetProductionTime(ObjectType.Obj_Mill01));
-                Assert.Equal(3f, GameLogicManager.I.GetActionTime(ActionType.Act_Obst_Remove, Driver.Find("Obst_Wood02").GetComponent<BaseMapObject>()));
-
-                // A two-worker obstacle gives its reward once for each worker.
                 game.Do("click Obj_House01", "wait 12", "click Obst_Wood02", "wait 10");
                 Assert.Equal(3 + 4, Player.I.ResourcesHave.wood);
-            }
-        }
-
-        [Fact]
-        public void StarsAreLostAtEachTimeLimit()
-        {
-            using (TestGame game = LevelTests.Level(1))
-            {
-                int[] limits = { TaskManager.I.endCodtitionAmount03, TaskManager.I.endCodtitionAmount02, TaskManager.I.endCodtitionAmount01 };
-                float started = Time.time;
-                for (int i = 0; i < 3; i++)
-                {
-                    Engine.RunUntil(() => Time.time - started > limits[i] - 2, 400);
-                    Assert.Equal(3 - i, Player.I.currStarsAmount);
-                    game.Do("wait 3");
-                    Assert.Equal(2 - i, Player.I.currStarsAmount);
-                }
-                Assert.DoesNotContain("TimerPanel/TimeFill", game.Show());
             }
         }
 

@@ -114,6 +114,14 @@ namespace Tests
                 Assert.Equal(1, Player.I.ResourcesHave.gem);
                 Assert.Contains("ResourcesPanel/Gem: text \"1\"", game.Show());
             }
+            using (TestGame game = Level(11))
+            {
+                game.Do("click Obj_BuildingPlace#2", "click Obj_Mill01", "wait 12.5");
+                Assert.Contains("Obj_Mill02(Clone)/HumoristIcon: sprite humorist_icon", game.Show());
+                // A level 2 mill takes 8 s for its food; its humorist halves the time.
+                game.Do("click Obj_Mill02", "wait 5");
+                Assert.Contains("Obj_Mill02(Clone)/Res_Food", game.Show());
+            }
         }
 
         [Fact]
@@ -141,9 +149,18 @@ namespace Tests
         {
             using (TestGame game = Level(1))
             {
-                game.Do("wait 121");
-                Assert.Equal(2, Player.I.currStarsAmount);
+                int[] limits = { TaskManager.I.endCodtitionAmount03, TaskManager.I.endCodtitionAmount02, TaskManager.I.endCodtitionAmount01 };
+                int waited = 0;
+                for (int i = 0; i < 3; i++)
+                {
+                    game.Do("wait " + (limits[i] - 2 - waited));
+                    Assert.Equal(3 - i, Player.I.currStarsAmount);
+                    game.Do("wait 3");
+                    Assert.Equal(2 - i, Player.I.currStarsAmount);
+                    waited = limits[i] + 1;
+                }
                 Assert.DoesNotContain("TimerPanel/Star1", game.Show());
+                Assert.DoesNotContain("TimerPanel/TimeFill", game.Show());
             }
             using (TestGame game = Level(1, GameMode.easyMode))
             {

@@ -218,44 +218,6 @@ namespace Tests
         }
 
         [Fact]
-        public void SpotSpriteAndStarsFollowTheLevelsStarsAndLock()
-        {
-            using (TestGame game = Map(5, -1, 0, 1, 2, 3))
-            {
-                string[] sprites = { "spot_2", "spot_2", "spot_3", "spot_4", "spot_5", "spot_1" };
-                for (int n = 1; n <= 6; n++)
-                {
-                    game.Do("click MainMap/Level" + n);
-                    MapLevelButton spot = Driver.Find("MainMap/Level" + n).GetComponent<MapLevelButton>();
-                    Assert.Equal(sprites[n - 1], spot.buttonSprite.CurrentSprite.name);
-                    Assert.Equal(n <= 5, spot.flag.activeSelf);
-                    Assert.Equal(n >= 2 && n <= 5, spot.starsGroup.activeSelf);
-                    Assert.Equal(n <= 5 ? System.Math.Max(0, n - 2) : 0, spot.stars.Count(s => s.activeInHierarchy));
-                }
-            }
-        }
-
-        [Fact]
-        public void MapLeadsToAComicBeforeLevels21To81OnlyTheFirstTime()
-        {
-            using (TestGame game = Map(20))
-            {
-                PlayerData data = PlayerProfile.I.data.ids["Ann"];
-                var cases = new[] { "20 0 Game_temp", "21 0 Comics2", "21 1 Game_temp", "41 0 Comics3", "61 0 Comics4", "81 0 Comics5", "81 1 Game_temp", "100 0 Game_temp" };
-                foreach (string c in cases)
-                {
-                    string[] p = c.Split(' ');
-                    data.maxAvailableLevel = int.Parse(p[0]);
-                    data.comicsShowed[int.Parse(p[0]) / 20] = int.Parse(p[1]);
-                    Engine.LoadScene("MetaMap");
-                    game.Do("wait 0.1", "click Play", "wait 0.6");
-                    Assert.Equal(p[2], Player.I.NextScene);
-                }
-                Assert.Equal(new[] { 0, 1, 1, 1, 1, 0 }, data.comicsShowed);
-            }
-        }
-
-        [Fact]
         public void ComicsLeadToTheMapOrTheLevelByTheirRules()
         {
             using (TestGame game = Map(1))

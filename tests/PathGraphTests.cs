@@ -8,8 +8,9 @@ namespace Tests
 {
     public class PathGraphTests
     {
-        // A(0,0) - B(100,0) - C(200,0) along the bottom, A - D(100,150) - C over the top, and
-        // E(300,300) joined to nothing.
+        // A(0,0) - B(0,200) - C(100,200) round the corner (300 long), A - D(50,100) - C straight
+        // across (224 long), and E(300,300) joined to nothing. Leave out the hops into A and the
+        // corner looks shorter (100 against 112).
         private static PathGraph MakeGraph()
         {
             Engine.Reset();
@@ -17,9 +18,9 @@ namespace Tests
             var points = new List<LDPathPoint>
             {
                 new LDPathPoint { id = 1, pos_x = 0, pos_y = 0 },
-                new LDPathPoint { id = 2, pos_x = 100, pos_y = 0 },
-                new LDPathPoint { id = 3, pos_x = 200, pos_y = 0 },
-                new LDPathPoint { id = 4, pos_x = 100, pos_y = 150 },
+                new LDPathPoint { id = 2, pos_x = 0, pos_y = 200 },
+                new LDPathPoint { id = 3, pos_x = 100, pos_y = 200 },
+                new LDPathPoint { id = 4, pos_x = 50, pos_y = 100 },
                 new LDPathPoint { id = 5, pos_x = 300, pos_y = 300 }
             };
             var joints = new List<LDPathJoint>
@@ -43,8 +44,8 @@ namespace Tests
         {
             PathGraph graph = MakeGraph();
             PathInfo path = graph.CalculatePath(graph.GetPathPointById(1), graph.GetPathPointById(3));
-            Assert.Equal(new[] { 1, 2, 3 }, Ids(path));
-            Assert.Equal(200f, path.length, 2);
+            Assert.Equal(new[] { 1, 4, 3 }, Ids(path));
+            Assert.Equal(223.61f, path.length, 2);
         }
 
         [Fact]
@@ -53,13 +54,13 @@ namespace Tests
             PathGraph graph = MakeGraph();
             Obstacle stone = new GameObject("Stone").AddComponent<Obstacle>();
             stone.Init(ObjectType.Obst_Stone01);
-            graph.GetPathPointById(2).PointObjects.Add(stone);
+            graph.GetPathPointById(4).PointObjects.Add(stone);
 
             PathInfo path = graph.CalculatePath(graph.GetPathPointById(1), graph.GetPathPointById(3));
-            Assert.Equal(new[] { 1, 4, 3 }, Ids(path));
+            Assert.Equal(new[] { 1, 2, 3 }, Ids(path));
 
-            PathInfo toObstacle = graph.CalculatePath(graph.GetPathPointById(1), graph.GetPathPointById(2));
-            Assert.Equal(new[] { 1, 2 }, Ids(toObstacle));
+            PathInfo toObstacle = graph.CalculatePath(graph.GetPathPointById(1), graph.GetPathPointById(4));
+            Assert.Equal(new[] { 1, 4 }, Ids(toObstacle));
         }
 
         [Fact]

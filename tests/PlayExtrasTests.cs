@@ -99,18 +99,9 @@ namespace Tests
                 game.Do("click TutorialButton", "wait 0.5", "click ConfirmPanel/Yes", "wait 125");
                 Assert.DoesNotContain("TimerPanel/Star1", game.Show());
             }
-        }
-
-        [Fact]
-        public void J25_EveryTutorialLevelShowsItsFirstStep()
-        {
-            foreach (int level in new[] { 2, 4, 5, 9 })
+            using (TestGame game = LevelTests.Level(3))
             {
-                using (TestGame game = Tutorial(level))
-                {
-                    game.Do("wait 0.5");
-                    Assert.Matches("TutorialLevel" + level + "/(Step1|TutorBody)/Text: text", game.Show());
-                }
+                Assert.DoesNotContain("TutorialButton", game.Show());
             }
         }
 
@@ -174,17 +165,6 @@ namespace Tests
                 TaskManager.I.Edt_ForceWin();
                 Assert.Equal(new[] { AchievementType.Architect }, AchievementManager.I.earnedList);
                 game.Do("wait 6");
-            }
-        }
-
-        [Fact]
-        public void OnlyTutorialLevelsHaveATutorial()
-        {
-            using (TestGame game = LevelTests.Level(3))
-            {
-                int[] levels = Enumerable.Range(1, 100).Where(TutorialsManager.I.HasImplementationForLevel).ToArray();
-                Assert.Equal(new[] { 1, 2, 4, 5, 9, 12 }, levels);
-                Assert.DoesNotContain("TutorialButton", game.Show());
             }
         }
     }

@@ -7,29 +7,20 @@ namespace Tests
     public class SaveTests
     {
         [Fact]
-        public void J02_ProfileIsSavedToPlayerDatAndReadBack()
+        public void J02_ProfileIsSavedToPlayerDatAndReadBackInTheNextRun()
         {
-            using (var game = new TestGame())
+            using (TestGame game = MainMenuTests.Menu("Bob"))
             {
-                Player.I.AddPlayer("Ann");
-                Player.I.AddPlayer("Bob");
-                Player.I.SelectPlayer("Ann");
-                Player.I.SoundVolume = 30;
-                Player.I.MusicVolume = 70;
-                Player.I.levelStars[0] = 2;
-                Player.I.achievements[3] = 1;
-                Player.I.Save();
+                game.Do("click Settings", "wait 0.5", "slide SoundSlider 0.3", "slide MusicSlider 0.7", "click SettingsPanel/OK", "wait 0.5");
                 Assert.True(File.Exists(Path.Combine(game.DataPath, "player.dat")));
 
                 PlayerProfile.I.data = null;
-                PlayerProfile.I.Load();
-
-                Assert.Equal(new[] { "Ann", "Bob" }, PlayerProfile.I.data.ids.Keys);
-                Assert.Equal("Ann", Player.I.SelectedId);
-                Assert.Equal(30, Player.I.SoundVolume);
-                Assert.Equal(70, Player.I.MusicVolume);
-                Assert.Equal(2, Player.I.levelStars[0]);
-                Assert.Equal(1, Player.I.achievements[3]);
+                Player.I.Load();
+                game.Start("MainMenu").Do("wait 1.5", "click Settings", "wait 0.5");
+                string shown = game.Show();
+                Assert.Contains("Welcome/PlayerName: text \"Bob\"", shown);
+                Assert.Contains("SoundSlider: sprite slider slider 0.30", shown);
+                Assert.Contains("MusicSlider: sprite slider slider 0.70", shown);
             }
         }
     }

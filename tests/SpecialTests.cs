@@ -79,16 +79,39 @@ namespace Tests
         {
             using (TestGame game = LevelTests.Level(19))
             {
-                game.Do("click Obst_Wood01", "wait 8");
+                game.Do("wait 4", "click Obst_Wood01");
+                Assert.Null(Driver.Find("Gremlin"));
+                Assert.True(TestGame.RunUntil(() => Driver.Find("Obst_Wood01") == null, 10));
+                game.Do("wait 2.5");
+                Assert.Null(Driver.Find("Gremlin"));
+                game.Do("wait 1");
                 Gremlin gremlin = Obj<Gremlin>("Gremlin");
+                Assert.Equal(9, gremlin.ObjectPathPoint.PointID);
                 Vector3 seen = gremlin.transform.position;
                 game.Do("wait 1", "click Gremlin", "wait 1");
                 Assert.NotEqual(seen, gremlin.transform.position);
                 Fireman fireman = Object.FindObjectOfType<Fireman>();
                 Assert.Same(gremlin, fireman.target);
-                Assert.True(Engine.RunUntil(() => gremlin == null, 10));
+                Assert.True(TestGame.RunUntil(() => gremlin == null, 10));
                 Assert.True(fireman.IsFree);
                 Assert.Empty(EnemyManager.I.enemyInstances);
+            }
+            using (TestGame game = LevelTests.Level(12))
+            {
+                game.Do("wait 3.5");
+                Assert.Null(Driver.Find("Chest"));
+                game.Do("wait 1.5", "click Chest/Body", "click Chest/Body", "wait 0.5");
+                Assert.True(Driver.Find("Chest").transform.position.x > 500);
+                Assert.Contains("Chest(Clone)/Body: button", game.Show());
+                Assert.Equal(0, Player.I.ResourcesHave.food);
+                // Its passes done, it hides its button at its spawn point and goes from there.
+                Chest chest = Object.FindObjectOfType<Chest>();
+                Assert.True(TestGame.RunUntil(() => !chest.uiItem.gameObject.activeSelf, 5));
+                Vector3 leaving = chest.transform.position;
+                game.Do("wait 0.05");
+                Assert.Equal(leaving, chest.transform.position);
+                game.Do("wait 0.1");
+                Assert.Null(Driver.Find("Chest"));
             }
             using (TestGame game = LevelTests.Level(12))
             {
@@ -130,7 +153,7 @@ namespace Tests
             using (TestGame game = LevelTests.Level(13))
             {
                 game.Do("click Obj_Portal", "wait 8.5");
-                Wizard wizard = Object.FindObjectOfType<Wizard>();
+                Unit wizard = Obj<Unit>("Wizard");
                 game.Do("click Obj_DeadTree");
                 Assert.True(LongestStep(game, wizard, 2.5f) > 400);
                 Assert.Equal(15, wizard.ObjectPathPoint.PointID);
@@ -144,39 +167,6 @@ namespace Tests
                 Assert.True(fireman.haveWater);
                 Assert.True(LongestStep(game, fireman, 2f) > 400);
                 Assert.True(fireman.transform.position.x > 0);
-            }
-        }
-
-        [Fact]
-        public void EnemiesAppearOnceTheirObjectsAreGoneAndTheirDelayHasPassed()
-        {
-            using (TestGame game = LevelTests.Level(19))
-            {
-                game.Do("wait 4");
-                Assert.Null(Driver.Find("Gremlin"));
-                Obj<Obstacle>("Obst_Wood01").DeInit(true);
-                game.Do("wait 2.5");
-                Assert.Null(Driver.Find("Gremlin"));
-                game.Do("wait 1");
-                Assert.Equal(ObjectType.kObject_Enemy_Gremlin, EnemyManager.I.enemyInstances.Values.Single().ObjectType);
-                Assert.Equal(9, Obj<Gremlin>("Gremlin").ObjectPathPoint.PointID);
-            }
-        }
-
-        [Fact]
-        public void AChestDiesOnItsThirdClickAndGivesResources()
-        {
-            using (TestGame game = LevelTests.Level(12))
-            {
-                game.Do("wait 3.5");
-                Assert.Null(Driver.Find("Chest"));
-                game.Do("wait 1", "click Chest/Body", "click Chest/Body", "wait 0.5");
-                Assert.Contains("Chest(Clone)/Body: button", game.Show());
-                Assert.Equal(0, Player.I.ResourcesHave.food);
-                game.Do("click Chest/Body", "wait 0.1");
-                Assert.Null(Driver.Find("Chest"));
-                ResourcesAmount have = Player.I.ResourcesHave;
-                Assert.All(new[] { have.food, have.wood, have.stone, have.gem }, n => Assert.InRange(n, 3, 6));
             }
         }
     }

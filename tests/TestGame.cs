@@ -41,6 +41,17 @@ namespace Tests
             return Output.ToString().Substring(from);
         }
 
+        // Runs frames until the condition holds or maxSeconds of game time pass; whether it holds.
+        public static bool RunUntil(Func<bool> condition, float maxSeconds)
+        {
+            for (float t = 0; t < maxSeconds; t += Time.deltaTime)
+            {
+                if (condition()) return true;
+                Engine.Step();
+            }
+            return condition();
+        }
+
         public string Show()
         {
             return Driver.Show();

@@ -30,7 +30,7 @@ namespace Play
             EnvObject = env.gameObject;
 
             units[ResourceType.Res_Worker] = Unit<Worker>("Worker");
-            units[ResourceType.Res_Wizard] = Unit<Wizard>("Wizard");
+            units[ResourceType.Res_Wizard] = Unit<Unit>("Wizard");
             units[ResourceType.Res_Humorist] = Unit<Humorist>("Humorist");
             units[ResourceType.Res_Fireman] = FiremanUnit();
 

@@ -17,11 +17,8 @@ public class tk2dUIItem : MonoBehaviour
 
     public GameObject sendMessageTarget;
     public string onDownMessage = "";
-    public string onUpMessage = "";
     public string onClickMessage = "";
     public string onReleaseMessage = "";
-    public string onHoverOverMessage = "";
-    public string onHoverOutMessage = "";
 
     public void SimulateClick()
     {
@@ -47,7 +44,7 @@ public class tk2dUIItem : MonoBehaviour
         {
             return false;
         }
-        Fire(OnUp, onUpMessage);
+        Fire(OnUp, null);
         Fire(OnRelease, onReleaseMessage);
         return true;
     }
@@ -65,7 +62,7 @@ public class tk2dUIItem : MonoBehaviour
     private void FireClick()
     {
         Fire(OnDown, onDownMessage);
-        Fire(OnUp, onUpMessage);
+        Fire(OnUp, null);
         Fire(OnClick, onClickMessage);
         Fire(OnRelease, onReleaseMessage);
     }
@@ -76,7 +73,7 @@ public class tk2dUIItem : MonoBehaviour
         {
             return false;
         }
-        Fire(OnHoverOver, onHoverOverMessage);
+        Fire(OnHoverOver, null);
         return true;
     }
 
@@ -86,7 +83,7 @@ public class tk2dUIItem : MonoBehaviour
         {
             return false;
         }
-        Fire(OnHoverOut, onHoverOutMessage);
+        Fire(OnHoverOut, null);
         return true;
     }
 

@@ -56,14 +56,13 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
     {
         public static Scene GetActiveScene()
         {
-            return new Scene { name = Engine.ActiveScene, buildIndex = Engine.ActiveSceneIndex };
+            return new Scene { name = Engine.ActiveScene };
         }
     }
 }

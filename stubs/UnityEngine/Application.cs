@@ -112,8 +112,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return Engine.DeltaTime; } }
-        public static float time { get { return Engine.time; } }
-        public static int frameCount { get { return Engine.frameCount; } }
     }
 
     public class Camera : Behaviour
@@ -162,7 +160,6 @@ namespace UnityEngine
         public static void Log(object message) { Console.Error.WriteLine(message); }
         public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
-        public static void LogException(Exception e) { Engine.ReportException(e, "LogException"); }
     }
 
     public static class Gizmos
@@ -192,9 +189,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]

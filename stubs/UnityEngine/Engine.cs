@@ -100,16 +100,6 @@ namespace UnityEngine
             for (int i = 0; i < frames && !QuitRequested; i++) Step();
         }
 
-        public static bool RunUntil(Func<bool> condition, float maxSeconds)
-        {
-            for (float t = 0; t < maxSeconds && !QuitRequested; t += DeltaTime)
-            {
-                if (condition()) return true;
-                Step();
-            }
-            return condition();
-        }
-
         public static void Step()
         {
             frameCount++;

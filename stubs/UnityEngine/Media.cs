@@ -31,7 +31,6 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         public int fullPathHash { get; internal set; }
-        public int shortNameHash { get; internal set; }
         public float normalizedTime { get; internal set; }
         public float length { get; internal set; }
     }
@@ -130,7 +129,6 @@ namespace UnityEngine
             return new AnimatorStateInfo
             {
                 fullPathHash = StringToHash("Base Layer." + current),
-                shortNameHash = StringToHash(current ?? string.Empty),
                 normalizedTime = length > 0 ? stateTime / length : 1f,
                 length = length
             };

@@ -1,6 +1,0 @@
-namespace TimeManagerEngine
-{
-    public class Wizard : Unit
-    {
-    }
-}
