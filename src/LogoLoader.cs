@@ -25,6 +25,7 @@ public class LogoLoader : MonoBehaviour {
             FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
             byte[] imageData = new byte[fs.Length];
             fs.Read(imageData,0,(int)fs.Length);
+            fs.Close();
             texture.LoadImage(imageData);
             logoRender.material.mainTexture = texture;
 			logo2Render.sprite = Sprite.Create(texture, new Rect(0,0,texture.width,texture.height), new Vector2(0.5f,0.5f));

@@ -1,5 +1,5 @@
 /*
- * Drives an action-queue tutorial. After a queued action, a coroutine waits for a worker to exist
+ * Drives an action-queue tutorial. After the first queued action, a coroutine waits for a worker to exist
  * and then freezes game time. The third queued action or any dequeue sets the time scale back to
  * 1. Queue and dequeue clicks are forwarded and advance a step. Item clicks use a one-shot
  * return-home subscription, and each return advances a step.
@@ -42,7 +42,10 @@ public class Tutorial5 : TutorialImplementation {
 		Next();
 
 		if(m_IsNeedToRunWaiter)
+		{
+			m_IsNeedToRunWaiter = false;
 			StartCoroutine(Waiter());
+		}
 	}
 
 	public void OnActionDequeuButton_Clicked(tk2dUIItem btn) {
@@ -78,7 +81,6 @@ public class Tutorial5 : TutorialImplementation {
 		}
 		// WaitForSeconds uses scaled time, so this is 0.1 s of game play before the freeze.
 		yield return new WaitForSeconds (0.1f);
-		m_IsNeedToRunWaiter = false;
 		AppTimer.I.gameTimeScale = 0;
 	}
 }

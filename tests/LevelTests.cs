@@ -186,6 +186,15 @@ namespace Tests
                 game.Do("click ConfirmPanel/Yes", "wait 2");
                 Assert.Equal(GameMode.easyMode, Player.I.SelectedGameMode);
                 Assert.Contains("StartPanel/Title", game.Show());
+                // The restarted level's music replaces the first one's: no fade until its clip ends.
+                AudioSource music = AudioManager.I.GetComponent<AudioSource>();
+                float lowest = 1;
+                for (int i = 0; i < 230; i++)
+                {
+                    game.Do("wait 0.5");
+                    lowest = Mathf.Min(lowest, music.volume);
+                }
+                Assert.Equal(0.4f, lowest, 2);
                 game.Do("click StartPanel/OK", "wait 1.5", "click StartMessage/OK", "click Pause", "wait 0.5", "click PausePanel/Restart", "wait 0.5", "click ConfirmPanel/Yes", "wait 2");
                 Assert.Contains("StartPanel/Title", game.Show());
                 game.Do("click StartPanel/OK", "wait 1.5", "click StartMessage/OK", "click Pause", "wait 0.5", "click PausePanel/Menu", "wait 0.5", "click ConfirmPanel/Yes", "wait 5");

@@ -123,14 +123,14 @@ namespace TimeManagerEngine
 				return;
 			}
 
+			if (!cachedAudioClipEntities.ContainsKey(soundId))
+				return;
 			if (freeSoundSources.Count == 0)
 			{
 				freeSoundSources.Add(CreateNewAudioSource());
 			}
 			AudioSource source = freeSoundSources[0];
 			freeSoundSources.Remove(source);
-			if (!cachedAudioClipEntities.ContainsKey(soundId))
-				return;
 			source.clip = cachedAudioClipEntities[soundId].TargetAudioClip;
 			source.volume = cachedAudioClipEntities[soundId].Volume * (Player.Instance.SoundVolume / 100.0f);
 			source.Play();
@@ -155,9 +155,11 @@ namespace TimeManagerEngine
 		{
 			if (musicCoroutine != null)
 				StopCoroutine(musicCoroutine);
+			StopCoroutine("MusicFadeIn");
+			StopCoroutine("MusicFadeOut");
 
 			// Only one PlayingMusic loop runs at a time; a new request cancels the previous loop
-			// mid-fade or mid-wait.
+			// and its fade, mid-fade or mid-wait.
 			musicCoroutine = StartCoroutine(PlayingMusic(musicId));
 		}
 
@@ -174,7 +176,7 @@ namespace TimeManagerEngine
 			if (currentPlayingMusicClip != null)
 			{
 				// Fades the old track down to silence before switching.
-				yield return StartCoroutine(MusicFadeIn());
+				yield return StartCoroutine("MusicFadeIn");
 			}
 
 			while(true)
@@ -186,19 +188,25 @@ namespace TimeManagerEngine
 					musicSource.volume = 0;
 					musicSource.Play();
 				}
+				if (currentPlayingMusicClip == null)
+					yield break;
 				// Each pass restarts the clip at zero volume, fades it up, holds for the clip
 				// length minus 2 s and then fades it down. With one-second fades a pass lasts
 				// about the clip's full length: a 60 s clip fades up for 1 s, holds for 58 s and
 				// fades down for 1 s.
-				yield return StartCoroutine(MusicFadeOut());
+				yield return StartCoroutine("MusicFadeOut");
 				yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length- 2.0f);
-				yield return StartCoroutine(MusicFadeIn());
+				yield return StartCoroutine("MusicFadeIn");
 			}
 		}
 
 		public void PlayGameMusic(int  musicNumber)
 		{
 			_numberOfGameMusic = musicNumber;
+			// A second call replaces the running loop and its fade.
+			StopCoroutine("PlayingGameMusic");
+			StopCoroutine("MusicFadeIn");
+			StopCoroutine("MusicFadeOut");
             // Started by string so that PlayingMusic can stop it by name.
             StartCoroutine("PlayingGameMusic");
         }
@@ -209,7 +217,7 @@ namespace TimeManagerEngine
 			if (musicCoroutine != null)
 			{
 				StopCoroutine(musicCoroutine);
-				yield return StartCoroutine(MusicFadeIn());
+				yield return StartCoroutine("MusicFadeIn");
 				musicCoroutine = null;
 			}
 
@@ -224,9 +232,9 @@ namespace TimeManagerEngine
 				musicSource.volume = 0;
 			    musicSource.loop = true;
 				musicSource.Play();
-				yield return StartCoroutine(MusicFadeOut());
+				yield return StartCoroutine("MusicFadeOut");
 				yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - 2.0f);
-				yield return StartCoroutine(MusicFadeIn());
+				yield return StartCoroutine("MusicFadeIn");
 				yield return new WaitForSeconds(0);
 
 

@@ -52,8 +52,6 @@ namespace TimeManagerEngine
 
 			RunToNextPoint_StartCoroutine ();
 
-			AppTimer.I.event_GameTimeScaleChanged += HandleGameTimeScaleChanged;
-
 			
 		}
 

@@ -28,7 +28,6 @@ namespace TimeManagerEngine
                 if (particleSys.isPlaying)
                 {
                     isFinish = false;
-                    break;
                 }
 
                 yield return 0;

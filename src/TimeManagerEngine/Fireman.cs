@@ -96,6 +96,8 @@ namespace TimeManagerEngine {
 					AddWorkPointToPath(curPath, waterColumnWorkPoint);
 					StartRunToObject(WaterColumnReached, curPath, targetWaterColumn);
 				
+				} else {
+					RunToHouse();
 				}
 			
 			} else {

@@ -490,7 +490,7 @@ namespace TimeManagerEngine
                 case TaskType.remove_troll:
                     return "goal_txt_goal59";
                 case TaskType.restore_castle:
-                    return "goal_txt_goal57";
+                    return "goal_txt_goal58";
                 case TaskType.build_humorist_house01:
                     return "goal_txt_goal62";
                 case TaskType.build_humorist_house02:

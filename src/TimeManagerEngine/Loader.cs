@@ -38,6 +38,7 @@ namespace TimeManagerEngine
                     yield return new WaitForSeconds(0.2f);
                     async.allowSceneActivation = true; //setting it to true will load the scene
                 }
+                yield return null;
             }
 
         }

@@ -62,6 +62,7 @@ namespace TimeManagerEngine
 		{
 			pathPoints.Clear();
 			pathJoints.Clear();
+			pathPointsToFind.Clear();
 		}
 		
 		public void LoadData(List<LDPathPoint> path_points, List<LDPathJoint> path_joints)

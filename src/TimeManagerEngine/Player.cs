@@ -455,8 +455,9 @@ namespace TimeManagerEngine
         public bool DecreaseResources(ResourcesAmount resourcesToDecrease, Vector3 effPos)
         {
             // forced lets the subtraction go ahead even when IsEnoughResources fails; for example,
-            // 3 wood minus 5 is computed as -2 in this call.
-            bool result = resourcesHave.DecreaseResources(resourcesToDecrease, true);
+            // 3 wood minus 5 is computed as -2, clamped to 0 below, and the call returns false.
+            bool result = resourcesHave.IsEnoughResources(resourcesToDecrease);
+            resourcesHave.DecreaseResources(resourcesToDecrease, true);
 
             if (!result)
             {
@@ -545,6 +546,7 @@ namespace TimeManagerEngine
                     playerData.levelUnlock[i] = 0;
                 }
             }
+            playerData.levelUnlockBonus = new int[Player.MAX_LEVEL_BONUS];
             playerData.achievements = new int[23];
             for (i = 0; i < 23; i++)
             {
@@ -699,9 +701,10 @@ namespace TimeManagerEngine
             {
                 BinaryFormatter bf = new BinaryFormatter();
                 bf.Binder = new SaveDataBinder();
-                FileStream file = File.Open(Application.persistentDataPath + "/player.dat", FileMode.Open);
-                data = (GameData)bf.Deserialize(file);
-                file.Close();
+                using (FileStream file = File.Open(Application.persistentDataPath + "/player.dat", FileMode.Open))
+                {
+                    data = (GameData)bf.Deserialize(file);
+                }
             }
             else
             {

@@ -36,6 +36,11 @@ namespace TimeManagerEngine
         public override void DoDestroy()
         {
             Player.I.event_resourcesAmountChanged -= Handleevent_resourcesAmountChanged;
+            if (wqLocalSingletonBehaviour<GameLogicManager>.Inited)
+            {
+                wqLocalSingletonBehaviour<GameLogicManager>.I.event_afterObjectCreated -= Handleevent_afterObjectCreated;
+                wqLocalSingletonBehaviour<GameLogicManager>.I.event_beforeObjectDestroyed -= Handleevent_beforeObjectDestroyed;
+            }
             base.DoDestroy();
         }
 
