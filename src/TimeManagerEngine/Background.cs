@@ -60,9 +60,9 @@ namespace TimeManagerEngine
                 {
                     backSprite.SetSprite(backAtlas, "bg_world_5");
 
-                    if (m_ParticlesPack04 != null)
+                    if (m_ParticlesPack05 != null)
                     {
-                        m_ParticlesPack04.SetActive(true);
+                        m_ParticlesPack05.SetActive(true);
                     }
                 }
             }
@@ -73,9 +73,9 @@ namespace TimeManagerEngine
                 {
                     backSprite.SetSprite(backAtlas, "bg_world_5");
 
-                    if (m_ParticlesPack04 != null)
+                    if (m_ParticlesPack05 != null)
                     {
-                        m_ParticlesPack04.SetActive(true);
+                        m_ParticlesPack05.SetActive(true);
                     }
                 }
                 else

@@ -16,7 +16,14 @@ namespace TimeManagerEngine
         private float trophiesOffsetX = 160.0f;
 
         private Vector3 pos = Vector3.zero;
+        private Vector3 trophiesGroupPos;
         private int counter = 0;
+
+        protected override void Awake()
+        {
+            base.Awake();
+            trophiesGroupPos = trophiesGroup.transform.localPosition;
+        }
 
         protected override void OnStartShow()
         {
@@ -26,6 +33,12 @@ namespace TimeManagerEngine
             buttonGroupExpert.SetActive(Player.Instance.currStarsAmount >= 3);
 
             trophiesOffsetX = Mathf.Abs(trophies[0].transform.localPosition.x);
+
+            _blockNextLevel = false;
+            for (i = 0; i < stars.Length; i++)
+            {
+                stars[i].SetActive(false);
+            }
 
             counter = 0;
             for (i = 0; i < trophies.Length; i++)
@@ -42,7 +55,7 @@ namespace TimeManagerEngine
                 }
             }
 
-            pos = trophiesGroup.transform.localPosition;
+            pos = trophiesGroupPos;
             if (counter == 1)
             {
                 pos.x += trophiesOffsetX;

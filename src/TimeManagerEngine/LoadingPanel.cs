@@ -11,6 +11,12 @@ namespace TimeManagerEngine
         private bool m_Show;
         private bool m_Hide;
 
+        protected override void Awake()
+        {
+            base.Awake();
+            m_Animation = GetComponent<Animation>();
+        }
+
         protected override void OnStartShow()
         {
             m_Animation.Play("Show");

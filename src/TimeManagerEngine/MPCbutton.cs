@@ -194,6 +194,9 @@ namespace TimeManagerEngine
 
         void ChangeTexture()
         {
+            // Until both textures have loaded, Start applies the state when they have.
+            if (normalState == null || activeState == null)
+                return;
             uiItem = GetComponent<tk2dUIItem>();
             uiItem.enabled = true;
             if (this.buttonState == eMPCButtonState.kHoverOver)

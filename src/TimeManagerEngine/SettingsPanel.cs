@@ -123,6 +123,8 @@ namespace TimeManagerEngine
             Player.Instance.MusicVolume = musicVolumeCachedValue;
 
             Player.Instance.Fullscreen = fullscreenCachedValue;
+            systemCursorToggle.IsOn = systemCursorCachedValue;
+            OnToggleSystemCursor_Changed(systemCursorToggle);
 
             Player.Instance.Save();
 

@@ -9,7 +9,8 @@ namespace TimeManagerEngine
         
         public void UpdateTimer(TimeSpan t)
         {
-            timerLabel.text = string.Format("{0:D2}:{1:D2}", t.Minutes, t.Seconds + 1);
+            t = TimeSpan.FromSeconds(Math.Floor(t.TotalSeconds) + 1);
+            timerLabel.text = string.Format("{0:D2}:{1:D2}", t.Minutes, t.Seconds);
         }
     }
 }

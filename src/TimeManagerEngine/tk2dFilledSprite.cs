@@ -95,14 +95,14 @@ namespace TimeManagerEngine
             CreateCollider();
         }
 
-        public static new tk2dSprite AddComponent(GameObject go, tk2dSpriteCollectionData spriteCollection, int spriteId)
-        { return tk2dBaseSprite.AddComponent<tk2dSprite>(go, spriteCollection, spriteId); }
+        public static new tk2dFilledSprite AddComponent(GameObject go, tk2dSpriteCollectionData spriteCollection, int spriteId)
+        { return tk2dBaseSprite.AddComponent<tk2dFilledSprite>(go, spriteCollection, spriteId); }
 
-        public static new tk2dSprite AddComponent(GameObject go, tk2dSpriteCollectionData spriteCollection, string spriteName)
-        { return tk2dBaseSprite.AddComponent<tk2dSprite>(go, spriteCollection, spriteName); }
+        public static new tk2dFilledSprite AddComponent(GameObject go, tk2dSpriteCollectionData spriteCollection, string spriteName)
+        { return tk2dBaseSprite.AddComponent<tk2dFilledSprite>(go, spriteCollection, spriteName); }
 
         public static new GameObject CreateFromTexture(Texture texture, tk2dSpriteCollectionSize size, Rect region, Vector2 anchor)
-        { return tk2dBaseSprite.CreateFromTexture<tk2dSprite>(texture, size, region, anchor); }
+        { return tk2dBaseSprite.CreateFromTexture<tk2dFilledSprite>(texture, size, region, anchor); }
 
         protected override void UpdateGeometry() { UpdateGeometryImpl(); }
         protected override void UpdateColors() { UpdateColorsImpl(); }
