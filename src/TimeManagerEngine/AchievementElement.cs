@@ -16,9 +16,9 @@ namespace TimeManagerEngine
         private void OnEnable()
         { UpdateGraphics(); }
 
-		public void Init(AchievementType val)
+		public void Init(AchievementType achievementType)
 		{
-			type = val;
+			type = achievementType;
             UpdateGraphics();
 		}
 

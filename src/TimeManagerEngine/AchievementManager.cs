@@ -17,8 +17,8 @@ namespace TimeManagerEngine
 		int i;
 		int j;
 		int n;
-		int counter;
-		int counter2;
+		int threeStarCount;
+		int earnedCount;
 
 
 		/// <summary>
@@ -107,17 +107,17 @@ namespace TimeManagerEngine
 			// Slot 22 is still below 1 inside this branch, so the count covers only the other
 			// slots. Reaching 22 earned entries grants Hero, which is queued after the award that
 			// triggered it.
-			if (Player.I.achievements [22] < 1)
+			if (Player.I.achievements [(int)AchievementType.Hero] < 1)
 			{
-				counter2 = 0;
+				earnedCount = 0;
 				for (j = 0; j < Player.I.achievements.Length; j++)
 				{
 					if (Player.I.achievements [j] >= 1)
-						counter2++;
+						earnedCount++;
 				}
-				if (counter2 >= 22)
+				if (earnedCount >= 22)
 				{
-					Player.I.achievements [22] = 1;
+					Player.I.achievements [(int)AchievementType.Hero] = 1;
 					showList.Add (AchievementType.Hero);
 					earnedList.Add (AchievementType.Hero);
 				}
@@ -153,11 +153,11 @@ namespace TimeManagerEngine
 
 		void Handleevent_tasksCompleted ()
 		{
-			counter = 0;
+			threeStarCount = 0;
 			for (n = 0; n < Player.I.levelStars.Length; n++)
 			{
 				if (Player.I.levelStars [n] >= 3)
-					counter++;
+					threeStarCount++;
 			}
 			// CurrentLevel is treated as 1-based here. A three-star run on a level whose stored
 			// stars are under 3 adds one, so that level counts once either way. For example, 9
@@ -166,30 +166,30 @@ namespace TimeManagerEngine
 			if (Player.I.levelStars [Player.I.CurrentLevel - 1] < 3)
 			{
 				if (Player.I.currStarsAmount >= 3)
-					counter++;
+					threeStarCount++;
 			}
 
 			// Every threshold that is met calls EarnAchievement, so lower tiers already held are
 			// awarded again as no-ops.
-			if (counter >= 5)
+			if (threeStarCount >= 5)
 				EarnAchievement (AchievementType.Expert5);
 			
-			if (counter >= 10)
+			if (threeStarCount >= 10)
 				EarnAchievement (AchievementType.Expert10);
 			
-			if (counter >= 20)
+			if (threeStarCount >= 20)
 				EarnAchievement (AchievementType.Expert20);
 			
-			if (counter >= 40)
+			if (threeStarCount >= 40)
 				EarnAchievement (AchievementType.Expert40);
 			
-			if (counter >= 60)
+			if (threeStarCount >= 60)
 				EarnAchievement (AchievementType.Expert60);
 			
-			if (counter >= 80)
+			if (threeStarCount >= 80)
 				EarnAchievement (AchievementType.Expert80);
 			
-			if (counter >= 100)
+			if (threeStarCount >= 100)
 				EarnAchievement (AchievementType.Expert100);
 
 
