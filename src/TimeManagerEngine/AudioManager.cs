@@ -54,8 +54,7 @@ namespace TimeManagerEngine
         private AudioSource musicSource;
         private Dictionary<AudioClipId, AudioClipEntity> cachedAudioClipEntities;
         private AudioClipEntity currentPlayingMusicClip;
-        // GameMusic Count
-        private int _numberOfGameMusic;
+        private int _gameMusicIndex;
         /// <summary>
         /// True while PlayingGameMusic owns musicSource; it tells PlayingMusic to stop that
         /// coroutine by name first.
@@ -202,7 +201,7 @@ namespace TimeManagerEngine
 
 		public void PlayGameMusic(int  musicNumber)
 		{
-			_numberOfGameMusic = musicNumber;
+			_gameMusicIndex = musicNumber;
 			// A second call replaces the running loop and its fade.
 			StopCoroutine("PlayingGameMusic");
 			StopCoroutine("MusicFadeIn");
@@ -225,9 +224,9 @@ namespace TimeManagerEngine
 			while (true)
 			{
                 print("Play");
-                // _numberOfGameMusic indexes gameMusicIds, and the id found there must be in the
+                // _gameMusicIndex indexes gameMusicIds, and the id found there must be in the
                 // lookup built in DoAwake.
-                currentPlayingMusicClip = cachedAudioClipEntities[gameMusicIds[_numberOfGameMusic]];
+                currentPlayingMusicClip = cachedAudioClipEntities[gameMusicIds[_gameMusicIndex]];
 				musicSource.clip = currentPlayingMusicClip.TargetAudioClip;
 				musicSource.volume = 0;
 			    musicSource.loop = true;
