@@ -156,7 +156,7 @@ namespace TimeManagerEngine
                         {
                             Obstacle fern = path[0].PointObjects.Find(obstacle => obstacle.ObjectType == ObjectType.Obst_Fern01) as Obstacle;
 
-                            if (fern&&!((fern).IsOpened))
+                            if (fern&&!fern.IsOpened)
                             {
                                 if (this is Fireman)
                                 {
@@ -239,7 +239,7 @@ namespace TimeManagerEngine
 
         private IEnumerator CheckObstacleRemoved(Obstacle targetObstacle)
         {
-            while ( !((targetObstacle).IsOpened) )
+            while ( !targetObstacle.IsOpened )
             {
                 yield return null;
             }
@@ -250,14 +250,14 @@ namespace TimeManagerEngine
 
         protected void LookAt(Vector3 pos)
         {
-            Vector3 spawnPos = pos;
-            spawnPos.z = WorkersLayer.z;
-            spawnPos -= transform.position;
-            spawnPos.Normalize();
+            Vector3 direction = pos;
+            direction.z = WorkersLayer.z;
+            direction -= transform.position;
+            direction.Normalize();
 
-            float angle = Mathf.Acos(Vector3.Dot(spawnPos, Vector3.up))*Mathf.Rad2Deg;
+            float angle = Mathf.Acos(Vector3.Dot(direction, Vector3.up))*Mathf.Rad2Deg;
 
-            if (spawnPos.x < 0)
+            if (direction.x < 0)
                 angle *= -1;
 
             modelTransfrom.localEulerAngles = new Vector3(0, angle, 0);
@@ -338,15 +338,15 @@ namespace TimeManagerEngine
 
         #endregion
         
-        public void SetVisibleCharacterModel(bool val)
+        public void SetVisibleCharacterModel(bool visible)
         {
-            modelTransfrom.gameObject.SetActive(val);
-            modelShadow.SetActive(val);
+            modelTransfrom.gameObject.SetActive(visible);
+            modelShadow.SetActive(visible);
         }
 
-        public void SetPause(bool move)
+        public void SetPause(bool paused)
         {
-            isRunPaused = move;
+            isRunPaused = paused;
         }
 
         public void ContinueRunAnimation()

@@ -182,12 +182,12 @@ namespace TimeManagerEngine
 
 		}
 
-		void HandleGameTimeScaleChanged(float val)
+		void HandleGameTimeScaleChanged(float scale)
 		{
 			if (animator == null)
 				return;
 
-			if (Mathf.Approximately(val, 0.0f))
+			if (Mathf.Approximately(scale, 0.0f))
 			{
 				prevAnimNameHash = animator.GetCurrentAnimatorStateInfo(0).fullPathHash;
 				prevAnimTime = animator.GetCurrentAnimatorStateInfo(0).normalizedTime;
