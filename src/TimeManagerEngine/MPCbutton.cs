@@ -34,8 +34,8 @@ namespace TimeManagerEngine
         public Transform buttonTransform;
         public BoxCollider buttonCollider;
 
-        private Texture2D normalState;
-        private Texture2D activeState;
+        private Texture2D normalTexture;
+        private Texture2D activeTexture;
 
         private tk2dUIItem uiItem;
         eMPCButtonState buttonState = eMPCButtonState.kNormal;
@@ -64,7 +64,7 @@ namespace TimeManagerEngine
 
             yield return StartCoroutine(LoadTextures());
 
-            if (normalState == null || activeState == null)
+            if (normalTexture == null || activeTexture == null)
             {
                 gameObject.SetActive(false);
                 yield break;
@@ -129,7 +129,7 @@ namespace TimeManagerEngine
             // button.
             if (string.IsNullOrEmpty(www.error) && www.texture != null)
             {
-                normalState = www.texture;
+                normalTexture = www.texture;
             }
 
             // The second image is used only for the hover state.
@@ -142,7 +142,7 @@ namespace TimeManagerEngine
 
             if (string.IsNullOrEmpty(www.error) && www.texture != null)
             {
-                activeState = www.texture;
+                activeTexture = www.texture;
             }
         }
 
@@ -195,7 +195,7 @@ namespace TimeManagerEngine
         void ChangeTexture()
         {
             // Until both textures have loaded, Start applies the state when they have.
-            if (normalState == null || activeState == null)
+            if (normalTexture == null || activeTexture == null)
                 return;
             uiItem = GetComponent<tk2dUIItem>();
             uiItem.enabled = true;
@@ -203,40 +203,40 @@ namespace TimeManagerEngine
             {
                 // Quad scale and collider size equal the texture's pixel dimensions. For example,
                 // a 240x90 texture gives a scale of (240, 90, 1) and the same collider size.
-                scale.x = activeState.width;
-                scale.y = activeState.height;
+                scale.x = activeTexture.width;
+                scale.y = activeTexture.height;
                 buttonTransform.localScale = scale;
                 buttonCollider.size = scale;
-                buttonMaterial.mainTexture = activeState;
+                buttonMaterial.mainTexture = activeTexture;
                 uiItem.enabled = true;
             }
             else if (this.buttonState == eMPCButtonState.kPressed)
             {
-                scale.x = normalState.width;
-                scale.y = normalState.height;
+                scale.x = normalTexture.width;
+                scale.y = normalTexture.height;
                 buttonTransform.localScale = scale;
                 buttonCollider.size = scale;
-                buttonMaterial.mainTexture = normalState;
+                buttonMaterial.mainTexture = normalTexture;
                 uiItem.enabled = true;
             }
             else if (this.buttonState == eMPCButtonState.kDisabled)
             {
-                scale.x = normalState.width;
-                scale.y = normalState.height;
+                scale.x = normalTexture.width;
+                scale.y = normalTexture.height;
                 buttonTransform.localScale = scale;
                 buttonCollider.size = scale;
-                buttonMaterial.mainTexture = normalState;
+                buttonMaterial.mainTexture = normalTexture;
                 // Disabling the UI item stops further input events; every other state turns it
                 // back on at the top of the method.
                 uiItem.enabled = false;
             }
             else
             {
-                scale.x = normalState.width;
-                scale.y = normalState.height;
+                scale.x = normalTexture.width;
+                scale.y = normalTexture.height;
                 buttonTransform.localScale = scale;
                 buttonCollider.size = scale;
-                buttonMaterial.mainTexture = normalState;
+                buttonMaterial.mainTexture = normalTexture;
             }
         }
 
