@@ -35,7 +35,7 @@ namespace TimeManagerEngine
 
 			StartCoroutine(FadeIn());
 
-		    if ((int)AudioManager.PrevScene == 0)
+		    if (AudioManager.PrevScene == AudioManager.SceneForMusicEnum.GameComics)
 		    {
                 wqGlobalSingletonBehaviour<AudioManager>.I.PlayMusic(AudioClipId.music_main_menu);
             }

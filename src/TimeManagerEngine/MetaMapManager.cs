@@ -181,7 +181,7 @@ namespace TimeManagerEngine
 
         public void SwitchMaps()
         {
-            if (Player.Instance.MaxAvailableLevel == 100)
+            if (Player.Instance.MaxAvailableLevel == Player.MAX_LEVEL)
             {
                 if (Player.I.SelectedLevelsMode == LevelsModeEnum.mainLevels)
                 {
@@ -223,7 +223,7 @@ namespace TimeManagerEngine
             
             if (Input.GetKeyDown (KeyCode.O))
             {
-                Player.Instance.MaxAvailableLevel = 100;
+                Player.Instance.MaxAvailableLevel = Player.MAX_LEVEL;
                 Debug.Log("GetKeyDown(KeyCode.O)");
 
                 for (int i = 0; i < Player.Instance.levelStars.Length; i++) 
