@@ -51,7 +51,7 @@ namespace TimeManagerEngine
 
         public BaseMapObject CreateObject(ObjectType type, PathPoint point, Vector3 pos, int id, int info1, int info2, ObjectType objToBuild, List<Unit> workers)
         {
-            GameObject go = Instantiate(GetPrefab(type), pos, Quaternion.identity) as GameObject;
+            GameObject go = Instantiate(GetPrefab(type), pos, Quaternion.identity);
             go.transform.parent = transform;
             BaseMapObject obj = go.GetComponent<BaseMapObject>();
             obj.ObjectID = id;

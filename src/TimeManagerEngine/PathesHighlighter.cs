@@ -25,7 +25,7 @@ namespace TimeManagerEngine
             {
                 foreach (PathPoint point in path)
                 {
-                    GameObject mark = Instantiate(markPrefab, point.PointPosition, Quaternion.identity) as GameObject;
+                    GameObject mark = Instantiate(markPrefab, point.PointPosition, Quaternion.identity);
                     mark.transform.parent = transform;
                     marks.Add(mark);
                 }

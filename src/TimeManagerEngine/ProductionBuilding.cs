@@ -215,7 +215,7 @@ namespace TimeManagerEngine
 
 			resSpawnPnt.z -= 9.5f;
 			
-			var resGameObj = Instantiate( resPrefab, resSpawnPnt, Quaternion.identity ) as GameObject;
+			var resGameObj = Instantiate( resPrefab, resSpawnPnt, Quaternion.identity );
 			resGameObj.transform.parent = this.transform;
 			
 			product = resGameObj.GetComponent<BaseObject>();
