@@ -63,8 +63,7 @@ namespace TimeManagerEngine
         public event Action event_tutorial_enabled_changed;
 
         /// <summary>
-        /// Array sizes and limits. The setters below write 1, 100 and 10 as literals, so changing
-        /// MIN_LEVEL, MAX_LEVEL or MAX_LEVEL_BONUS alone does not change their clamping.
+        /// Array sizes and limits.
         /// </summary>
         public const int MAX_IDS = 3;
         public const int MIN_LEVEL = 1;
@@ -198,14 +197,14 @@ namespace TimeManagerEngine
                 // currentLevel to 1 and leaves a maximum of 1 or more unchanged.
                 PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].currentLevel = value;
 
-                if (PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].currentLevel < 1)
+                if (PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].currentLevel < MIN_LEVEL)
                 {
-                    PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].currentLevel = 1;
+                    PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].currentLevel = MIN_LEVEL;
                 }
 
-                if (PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].currentLevel > 100)
+                if (PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].currentLevel > MAX_LEVEL)
                 {
-                    PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].currentLevel = 100;
+                    PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].currentLevel = MAX_LEVEL;
                 }
 
                 MaxAvailableLevel = value;
@@ -222,14 +221,14 @@ namespace TimeManagerEngine
                 // 10 and lifts maxAvailableLevelBonus to at most 10.
                 PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].currentLevelBonus = value;
 
-                if (PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].currentLevelBonus < 1)
+                if (PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].currentLevelBonus < MIN_LEVEL)
                 {
-                    PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].currentLevelBonus = 1;
+                    PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].currentLevelBonus = MIN_LEVEL;
                 }
 
-                if (PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].currentLevelBonus > 10)
+                if (PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].currentLevelBonus > MAX_LEVEL_BONUS)
                 {
-                    PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].currentLevelBonus = 10;
+                    PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].currentLevelBonus = MAX_LEVEL_BONUS;
                 }
 
                 MaxAvailableLevelBonus = value;
@@ -251,14 +250,14 @@ namespace TimeManagerEngine
                     PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].maxAvailableLevel = value;
                 }
 
-                if (PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].maxAvailableLevel < 1)
+                if (PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].maxAvailableLevel < MIN_LEVEL)
                 {
-                    PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].maxAvailableLevel = 1;
+                    PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].maxAvailableLevel = MIN_LEVEL;
                 }
 
-                if (PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].maxAvailableLevel > 100)
+                if (PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].maxAvailableLevel > MAX_LEVEL)
                 {
-                    PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].maxAvailableLevel = 100;
+                    PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].maxAvailableLevel = MAX_LEVEL;
                 }
             }
         }
@@ -276,14 +275,14 @@ namespace TimeManagerEngine
                     PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].maxAvailableLevelBonus = value;
                 }
 
-                if (PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].maxAvailableLevelBonus < 1)
+                if (PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].maxAvailableLevelBonus < MIN_LEVEL)
                 {
-                    PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].maxAvailableLevelBonus = 1;
+                    PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].maxAvailableLevelBonus = MIN_LEVEL;
                 }
 
-                if (PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].maxAvailableLevelBonus > 10)
+                if (PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].maxAvailableLevelBonus > MAX_LEVEL_BONUS)
                 {
-                    PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].maxAvailableLevelBonus = 10;
+                    PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].maxAvailableLevelBonus = MAX_LEVEL_BONUS;
                 }
             }
         }

@@ -56,7 +56,7 @@ namespace TimeManagerEngine
 
         private void UpdateButtons()
         {
-            if (Player.Instance.Ids.Count >= 3)
+            if (Player.Instance.Ids.Count >= Player.MAX_IDS)
             {
                 buttonNew.ButtonState = tk2dSpriteButton.eButtonState.kDisabled;
             }
