@@ -460,7 +460,7 @@ namespace TimeManagerEngine
 
             if (!result)
             {
-                for (int i = 0; i < 8; i++)
+                for (int i = 0; i < (int)ResourceType.Res_Count; i++)
                 {
                     resourcesHave[i] = Mathf.Max(0, resourcesHave[i]);
                 }
@@ -857,7 +857,7 @@ namespace TimeManagerEngine
         /// A loop counter shared by the methods below instead of a local variable.
         /// </summary>
         private int i;
-        private int[] resources = new int[8];
+        private int[] resources = new int[(int)ResourceType.Res_Count];
 
         public ResourcesAmount()
         {
@@ -869,7 +869,7 @@ namespace TimeManagerEngine
         /// </summary>
         public ResourcesAmount(ResourcesAmount clone) : this()
         {
-            for (i = 0; i < 8; i++)
+            for (i = 0; i < (int)ResourceType.Res_Count; i++)
             {
                 resources[i] = clone[i];
             }
@@ -892,7 +892,7 @@ namespace TimeManagerEngine
 
         public void Clear()
         {
-            for (i = 0; i < 8; i++)
+            for (i = 0; i < (int)ResourceType.Res_Count; i++)
             {
                 resources[i] = 0;
             }
@@ -905,7 +905,7 @@ namespace TimeManagerEngine
         /// </summary>
         public bool IsEnoughResources(ResourcesAmount resourcesToDecrease, bool ignoreWorkers = false)
         {
-            for (i = 0; i < 8; i++)
+            for (i = 0; i < (int)ResourceType.Res_Count; i++)
             {
                 if (resources[i] < resourcesToDecrease[i])
                 {
@@ -934,7 +934,7 @@ namespace TimeManagerEngine
 
         public void AddResources(ResourcesAmount resourcesToAdd)
         {
-            for (i = 0; i < 8; i++)
+            for (i = 0; i < (int)ResourceType.Res_Count; i++)
             {
                 resources[i] += resourcesToAdd[i];
             }
@@ -949,7 +949,7 @@ namespace TimeManagerEngine
             bool hasEnoughResources = IsEnoughResources(resourcesToDecrease);
             if (hasEnoughResources || forced)
             {
-                for (i = 0; i < 8; i++)
+                for (i = 0; i < (int)ResourceType.Res_Count; i++)
                 {
                     resources[i] -= resourcesToDecrease[i];
                 }
@@ -974,7 +974,7 @@ namespace TimeManagerEngine
 
         public ResourcesAmount ResetAllButWorkers()
         {
-            for (i = 0; i < 8; i++)
+            for (i = 0; i < (int)ResourceType.Res_Count; i++)
             {
                 bool workerResource = i == (int)ResourceType.Res_Worker || i == (int)ResourceType.Res_Wizard ||
                     i == (int)ResourceType.Res_Fireman || i == (int)ResourceType.Res_Humorist;
