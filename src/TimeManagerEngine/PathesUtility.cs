@@ -24,8 +24,8 @@ namespace TimeManagerEngine
             ActionType availableAction = wqLocalSingletonBehaviour<GameLogicManager>.I.GetAvailableAction(obj, false);
             ResourcesAmount workersAmountForAction = wqLocalSingletonBehaviour<GameLogicManager>.I.GetWorkersAmountForAction(obj, availableAction);
             var pathesToPerformAction = wqLocalSingletonBehaviour<ObjectsManager>.I.GetPathesToPerformAction(obj, workersAmountForAction.WorkersTypes, true);
-            var list = pathesToPerformAction.Keys.Where((PathInfo a) => a.ContainsObstacle).ToList<PathInfo>();
-            wqLocalSingletonBehaviour<PathesHighlighter>.I.HighlightPathes(list);
+            var pathesWithObstacle = pathesToPerformAction.Keys.Where((PathInfo a) => a.ContainsObstacle).ToList<PathInfo>();
+            wqLocalSingletonBehaviour<PathesHighlighter>.I.HighlightPathes(pathesWithObstacle);
         }
     }
 }

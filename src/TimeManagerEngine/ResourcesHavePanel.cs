@@ -24,12 +24,12 @@ namespace TimeManagerEngine
             }
         }
 
-        void Handleevent_resourcesAmountChanged (ResourcesAmount obj)
+        void Handleevent_resourcesAmountChanged (ResourcesAmount amount)
         {
-            valueFood.text = obj.food.ToString();
-            valueWood.text = obj.wood.ToString();
-            valueStone.text = obj.stone.ToString();
-            valueGem.text = obj.gem.ToString();
+            valueFood.text = amount.food.ToString();
+            valueWood.text = amount.wood.ToString();
+            valueStone.text = amount.stone.ToString();
+            valueGem.text = amount.gem.ToString();
 
             valueFood.Commit();
             valueWood.Commit();
