@@ -116,7 +116,7 @@ namespace TimeManagerEngine
 		}
 		
 		//
-		// nearest neighbor
+		// shortest path
 		//
 		public PathInfo CalculatePath(PathPoint fromPnt, PathPoint toPnt, bool ignoreObstacles = false)
 		{
