@@ -15,7 +15,7 @@ namespace TimeManagerEngine
 
         private int i;
 
-        bool _btnOkCkicked;
+        bool _btnOkClicked;
 
         void OnEnable ()
         {
@@ -76,12 +76,12 @@ namespace TimeManagerEngine
 
         public void OnButtonOk_Click()
         {
-            if (!_btnOkCkicked)
+            if (!_btnOkClicked)
             {
                 GameGUIManager.Instance.windowManager.HideWnd(this);
                 GameGUIManager.Instance.ShowGamePanel();
 
-                _btnOkCkicked = true;
+                _btnOkClicked = true;
             }
         }
     }

@@ -28,7 +28,7 @@ namespace TimeManagerEngine
         [HideInInspector]
         public int[] taskHaveAmount = new int[maxNumTasks];
 
-        private Dictionary<int, ResourceType> resoursesIndexes = new Dictionary<int, ResourceType>();
+        private Dictionary<int, ResourceType> resourcesIndexes = new Dictionary<int, ResourceType>();
         private Dictionary<int, ObjectType> objectsIndexes = new Dictionary<int, ObjectType>();
 
         private int i;
@@ -60,7 +60,7 @@ namespace TimeManagerEngine
             }
 
             objectsIndexes.Clear();
-            resoursesIndexes.Clear();
+            resourcesIndexes.Clear();
 
             Player.I.event_resourcesAmountChanged -= Handleevent_resourcesAmountChanged;
             wqLocalSingletonBehaviour<GameLogicManager>.I.event_afterObjectCreated -= Handleevent_afterObjectCreated;
@@ -180,16 +180,16 @@ namespace TimeManagerEngine
                     break;
 
                 case TaskType.gather_food:
-                    resoursesIndexes.Add(index, ResourceType.Res_Food);
+                    resourcesIndexes.Add(index, ResourceType.Res_Food);
                     break;
                 case TaskType.gather_gem:
-                    resoursesIndexes.Add(index, ResourceType.Res_Gem);
+                    resourcesIndexes.Add(index, ResourceType.Res_Gem);
                     break;
                 case TaskType.gather_stone:
-                    resoursesIndexes.Add(index, ResourceType.Res_Stone);
+                    resourcesIndexes.Add(index, ResourceType.Res_Stone);
                     break;
                 case TaskType.gather_wood:
-                    resoursesIndexes.Add(index, ResourceType.Res_Wood);
+                    resourcesIndexes.Add(index, ResourceType.Res_Wood);
                     break;
 
                 case TaskType.build_bridge:
@@ -281,12 +281,12 @@ namespace TimeManagerEngine
         {
             for (i = 0; i < maxNumTasks; i++)
             {
-                if (!resoursesIndexes.ContainsKey(i))
+                if (!resourcesIndexes.ContainsKey(i))
                 {
                     continue;
                 }
 
-                taskHaveAmount[i] = Player.I.ResourcesHave[(int)resoursesIndexes[i]];
+                taskHaveAmount[i] = Player.I.ResourcesHave[(int)resourcesIndexes[i]];
 
                 if (event_taskChanged != null)
                     event_taskChanged();

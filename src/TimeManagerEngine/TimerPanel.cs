@@ -18,7 +18,7 @@ namespace TimeManagerEngine
         private float levelTime;
         private int currIndex;
         private float[] progressValue = new float[]{0.5f, 0.2f, 0f};
-        private bool[] isNeedHidding = new bool[]{true, true, true};
+        private bool[] isNeedHiding = new bool[]{true, true, true};
         private bool[] isNeedAnimating = new bool[]{true, true, true};
         private bool[] isNeedAlert = new bool[]{true, true, true};
 
@@ -102,28 +102,28 @@ namespace TimeManagerEngine
                     isNeedAlert[2] = false;
                 }
 
-                if (isNeedHidding[0] == true && levelTime >= TaskManager.Instance.endCodtitionAmount03)
+                if (isNeedHiding[0] == true && levelTime >= TaskManager.Instance.endCodtitionAmount03)
                 {
                     Player.Instance.currStarsAmount = 2;
 
-                    isNeedHidding[0] = false;
+                    isNeedHiding[0] = false;
                     StartCoroutine(IE_HideStar(0));
                     currIndex = 1;
                 }
-                else if (isNeedHidding[1] == true && levelTime >= TaskManager.Instance.endCodtitionAmount02)
+                else if (isNeedHiding[1] == true && levelTime >= TaskManager.Instance.endCodtitionAmount02)
                 {
                     Player.Instance.currStarsAmount = 1;
 
-                    isNeedHidding[1] = false;
+                    isNeedHiding[1] = false;
                     StartCoroutine(IE_HideStar(1));
                     currIndex = 2;
                 }
 
-                else if (isNeedHidding[2] == true && levelTime >= TaskManager.Instance.endCodtitionAmount01)
+                else if (isNeedHiding[2] == true && levelTime >= TaskManager.Instance.endCodtitionAmount01)
                 {
                     Player.Instance.currStarsAmount = 0;
 
-                    isNeedHidding[2] = false;
+                    isNeedHiding[2] = false;
                     StartCoroutine(IE_HideStar(2));
                     currIndex = 3;
                 }

@@ -16,8 +16,8 @@ namespace TimeManagerEngine
         public Material sourceMat;
         [SerializeField] private MeshRenderer render;
 
-        private float PirateAlfa = 255f;
-        private bool _pirateDisaapear;
+        private float PirateAlpha = 255f;
+        private bool _pirateDisappear;
         public float DisaapearSpeed;
         public Animator PirateAnimator; 
 
@@ -58,16 +58,16 @@ namespace TimeManagerEngine
 
         private void LateUpdate()
         { 
-            if (_pirateDisaapear)
+            if (_pirateDisappear)
             {
-                PirateAlfa = Math.Max(PirateAlfa - Time.deltaTime * DisaapearSpeed, 1);
+                PirateAlpha = Math.Max(PirateAlpha - Time.deltaTime * DisaapearSpeed, 1);
                 foreach (var rend in Pirate)
                 {
-                    rend.material.color = (Color) new Color32(255, 255, 255, (byte) PirateAlfa);
+                    rend.material.color = (Color) new Color32(255, 255, 255, (byte) PirateAlpha);
                 }
-                if (PirateAlfa <= 1)
+                if (PirateAlpha <= 1)
                 {
-                    _pirateDisaapear = false;
+                    _pirateDisappear = false;
                     DeInit(true,0.1f);
                 }
             }
@@ -117,7 +117,7 @@ namespace TimeManagerEngine
 
         public void OnPirateStartMove()
         {
-            _pirateDisaapear = true;
+            _pirateDisappear = true;
             Shadow.gameObject.SetActive(false);
         }
     }
