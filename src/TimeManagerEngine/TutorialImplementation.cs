@@ -23,7 +23,7 @@ namespace TimeManagerEngine
 	    {
 			pinchCamera = FindObjectOfType<PinchToZoomCamera2DTK>();
 			tutorials	= new List<GameObject>();
-			Main();
+			FindTimerPanel();
 
 			// set all disabled -> add to stack
 			foreach (Transform tut in transform)
@@ -33,7 +33,7 @@ namespace TimeManagerEngine
 			}
 		}
 
-		void Main()
+		void FindTimerPanel()
 		{
 			m_TimerPanel = FindObjectOfType<TimerPanel>();
 
@@ -118,7 +118,7 @@ namespace TimeManagerEngine
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			List<GameObject> clickedAllowedObjects = new List<GameObject>();
 			
-			//deactivate allowed object's button
+			//click each allowed object's button once
 			foreach (RaycastHit hit in Physics.RaycastAll(ray))
 			{
 				tk2dUIItem comp = hit.transform.GetComponent<tk2dUIItem>();

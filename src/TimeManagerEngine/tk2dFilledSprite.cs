@@ -228,7 +228,7 @@ namespace TimeManagerEngine
             float errorMultiplier = 0.1f;
             var sprDef = CurrentSprite;
             Vector3 scale = new Vector3(Mathf.Abs(_scale.x), Mathf.Abs(_scale.y), Mathf.Abs(_scale.z));
-            Vector3 child = Vector3.Scale(sprDef.untrimmedBoundsData[0], _scale) - 0.5f * Vector3.Scale(sprDef.untrimmedBoundsData[1], scale);
+            Vector3 oldMin = Vector3.Scale(sprDef.untrimmedBoundsData[0], _scale) - 0.5f * Vector3.Scale(sprDef.untrimmedBoundsData[1], scale);
             Vector3 oldDimensions = Vector3.Scale(sprDef.untrimmedBoundsData[1], scale);
             Vector3 newDimensions = oldDimensions + dMax - dMin;
 
@@ -254,8 +254,8 @@ namespace TimeManagerEngine
             }
 
             Vector2 ratio = new Vector3((Mathf.Approximately(scale.x, 0)) ? 0 : newScale.x / scale.x, (Mathf.Approximately(scale.y, 0)) ? 0 : newScale.y / scale.y);
-            Vector3 child2 = new Vector3(child.x * ratio.x, child.y * ratio.y);
-            Vector3 offset = dMin + child - child2;
+            Vector3 newMin = new Vector3(oldMin.x * ratio.x, oldMin.y * ratio.y);
+            Vector3 offset = dMin + oldMin - newMin;
             offset.z = 0;
 
             transform.position = transform.TransformPoint(offset);
