@@ -27,7 +27,7 @@ namespace TimeManagerEngine
             else
             {
                 textTitle.text = string.Format(LocalizationManager.GetLocalizedString("goal_txt_header"), Player.Instance.CurrentLevelBonus + 100);
-                startLevelText.text = LocalizationManager.GetLocalizedString("start_txt_levelBonus" + Player.Instance.CurrentLevelBonus.ToString("00"));;
+                startLevelText.text = LocalizationManager.GetLocalizedString("start_txt_levelBonus" + Player.Instance.CurrentLevelBonus.ToString("00"));
             }
 
             textTitle.Commit();

@@ -77,7 +77,7 @@ namespace TimeManagerEngine
             //fill tasks
             for (i = 0; i < level_tasks.Count; i++)
             {
-                if (i >= 6)
+                if (i >= maxNumTasks)
                     break;
 
                 taskType[i] = level_tasks[i].task_type;

@@ -63,7 +63,7 @@ namespace TimeManagerEngine
                 PirateAlpha = Math.Max(PirateAlpha - Time.deltaTime * DisaapearSpeed, 1);
                 foreach (var rend in Pirate)
                 {
-                    rend.material.color = (Color) new Color32(255, 255, 255, (byte) PirateAlpha);
+                    rend.material.color = new Color32(255, 255, 255, (byte) PirateAlpha);
                 }
                 if (PirateAlpha <= 1)
                 {
@@ -111,7 +111,7 @@ namespace TimeManagerEngine
         private IEnumerator DeathEffect(float delay)
         {
             yield return new WaitForSeconds(delay);
-            EffectBase eff = wqLocalSingletonBehaviour<EffectManager>.I.CreateEffect(EffectType.kEffect_Butterflies, transform.position, null, true);
+            wqLocalSingletonBehaviour<EffectManager>.I.CreateEffect(EffectType.kEffect_Butterflies, transform.position, null, true);
             render.enabled = false;
         }
 

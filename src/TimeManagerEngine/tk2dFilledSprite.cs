@@ -337,8 +337,7 @@ namespace TimeManagerEngine
                 positions[indices[3]] -= (positions[indices[3]] - positions[indices[2]]) * (1 - fillValue);
             }
 
-            var n = sprDef.normals.Length;
-            if (normals.Length == n)
+            if (normals.Length == sprDef.normals.Length)
             {
                 for (int i = 0; i < normals.Length; ++i)
                 {
@@ -346,8 +345,7 @@ namespace TimeManagerEngine
                 }
             }
 
-            var t = sprDef.tangents.Length;
-            if (tangents.Length == t)
+            if (tangents.Length == sprDef.tangents.Length)
             {
                 for (int i = 0; i < tangents.Length; ++i)
                 {
