@@ -128,7 +128,7 @@ namespace TimeManagerEngine
             {
                 return;
             }
-            GameObject panel = Instantiate(ActionPanelsManager.I.workPanel, queued.obj.transform.position + ActionPanelsManager.I.PanelOffset, Quaternion.identity) as GameObject;
+            GameObject panel = Instantiate(ActionPanelsManager.I.workPanel, queued.obj.transform.position + ActionPanelsManager.I.PanelOffset, Quaternion.identity);
             panel.SetActive(true);
             queued.panel = panel.GetComponent<WorkPanel>();
             ProductionBuilding production = queued.obj as ProductionBuilding;

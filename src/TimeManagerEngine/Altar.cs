@@ -13,7 +13,7 @@ namespace TimeManagerEngine
             isRestored = true;
             spriteObject.SetSprite(objectsAtlas, "altar_restored");
             ObjectType type = ObjectType.Res_Food + additionalInfo_2;
-            GameObject go = Instantiate(ObjectsManager.I.GetPrefab(type), transform.position + new Vector3(70, -40, -10), Quaternion.identity) as GameObject;
+            GameObject go = Instantiate(ObjectsManager.I.GetPrefab(type), transform.position + new Vector3(70, -40, -10), Quaternion.identity);
             go.transform.parent = transform.parent;
             Obstacle resource = go.GetComponent<Obstacle>();
             resource.ObjectID = Mathf.Abs(go.GetHashCode());

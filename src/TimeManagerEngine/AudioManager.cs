@@ -154,8 +154,8 @@ namespace TimeManagerEngine
 		{
 			if (musicCoroutine != null)
 				StopCoroutine(musicCoroutine);
-			StopCoroutine("MusicFadeIn");
 			StopCoroutine("MusicFadeOut");
+			StopCoroutine("MusicFadeIn");
 
 			// Only one PlayingMusic loop runs at a time; a new request cancels the previous loop
 			// and its fade, mid-fade or mid-wait.
@@ -175,7 +175,7 @@ namespace TimeManagerEngine
 			if (currentPlayingMusicClip != null)
 			{
 				// Fades the old track down to silence before switching.
-				yield return StartCoroutine("MusicFadeIn");
+				yield return StartCoroutine("MusicFadeOut");
 			}
 
 			while(true)
@@ -193,9 +193,9 @@ namespace TimeManagerEngine
 				// length minus 2 s and then fades it down. With one-second fades a pass lasts
 				// about the clip's full length: a 60 s clip fades up for 1 s, holds for 58 s and
 				// fades down for 1 s.
-				yield return StartCoroutine("MusicFadeOut");
-				yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length- 2.0f);
 				yield return StartCoroutine("MusicFadeIn");
+				yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length- 2.0f);
+				yield return StartCoroutine("MusicFadeOut");
 			}
 		}
 
@@ -204,8 +204,8 @@ namespace TimeManagerEngine
 			_gameMusicIndex = musicNumber;
 			// A second call replaces the running loop and its fade.
 			StopCoroutine("PlayingGameMusic");
-			StopCoroutine("MusicFadeIn");
 			StopCoroutine("MusicFadeOut");
+			StopCoroutine("MusicFadeIn");
             // Started by string so that PlayingMusic can stop it by name.
             StartCoroutine("PlayingGameMusic");
         }
@@ -216,7 +216,7 @@ namespace TimeManagerEngine
 			if (musicCoroutine != null)
 			{
 				StopCoroutine(musicCoroutine);
-				yield return StartCoroutine("MusicFadeIn");
+				yield return StartCoroutine("MusicFadeOut");
 				musicCoroutine = null;
 			}
 
@@ -231,9 +231,9 @@ namespace TimeManagerEngine
 				musicSource.volume = 0;
 			    musicSource.loop = true;
 				musicSource.Play();
-				yield return StartCoroutine("MusicFadeOut");
-				yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - 2.0f);
 				yield return StartCoroutine("MusicFadeIn");
+				yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - 2.0f);
+				yield return StartCoroutine("MusicFadeOut");
 				yield return new WaitForSeconds(0);
 
 
@@ -246,7 +246,7 @@ namespace TimeManagerEngine
 		/// For example, a target of 0.4 with 0.5 s elapsed gives 0.2. The last line forces an exact
 		/// 0.
 		/// </summary>
-		private IEnumerator MusicFadeIn()
+		private IEnumerator MusicFadeOut()
 		{
 			float elapsedTime = 0;
 			while (elapsedTime <= FADE_TIME_SECONDS)
@@ -265,7 +265,7 @@ namespace TimeManagerEngine
 		/// example, a start of 0 and a target of 0.4 give 0.1 after 0.25 s. The last line snaps to
 		/// the target because the final frame can stop short of it.
 		/// </summary>
-		private IEnumerator MusicFadeOut()
+		private IEnumerator MusicFadeIn()
 		{
 			float elapsedTime = 0;
 			float cachedVolume = musicSource.volume;

@@ -14,7 +14,7 @@ namespace TimeManagerEngine
         {
             foreach (LDGridCell cell in gridCells)
             {
-                GameObject go = Instantiate(cellPrefab, new Vector3(cell.x, cell.y, transform.position.z), Quaternion.identity) as GameObject;
+                GameObject go = Instantiate(cellPrefab, new Vector3(cell.x, cell.y, transform.position.z), Quaternion.identity);
                 go.transform.parent = transform;
                 cells.Add(go);
             }

@@ -21,7 +21,7 @@ namespace TimeManagerEngine
             }
             while (workers.Count < level)
             {
-                GameObject go = Instantiate(unitPrefab, ObjectPathPoint.PointPosition + BaseMoveableObject.WorkersLayer, Quaternion.identity) as GameObject;
+                GameObject go = Instantiate(unitPrefab, ObjectPathPoint.PointPosition + BaseMoveableObject.WorkersLayer, Quaternion.identity);
                 Unit unit = go.GetComponent<Unit>();
                 unit.home = this;
                 unit.unitType = workerType;

@@ -68,7 +68,7 @@ namespace TimeManagerEngine
         #endregion
 
         #region Main
-		private void Main()
+		private void UpdateHumoristIcon()
 		{
 			if (m_HumoristIcon)
 			{
@@ -80,7 +80,7 @@ namespace TimeManagerEngine
 		protected override void Update()
 		{
 			base.Update();
-			Main();
+			UpdateHumoristIcon();
 			
 			if (ShouldProduce())
 			{

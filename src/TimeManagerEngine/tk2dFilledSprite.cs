@@ -355,7 +355,7 @@ namespace TimeManagerEngine
         }
 
         [ContextMenu("TEMP")]
-        public void temp()
+        public void MarkVertices()
         {
             for (var i = 0; i < mesh.vertices.Length; i++)
             {
