@@ -58,7 +58,7 @@ namespace TimeManagerEngine
 
             //Show give resources
             counter = 0;
-            for (i = (int)ResourceType.kFood; i < (int)ResourceType.TOTAL; i++)
+            for (i = (int)ResourceType.Res_Food; i < (int)ResourceType.Res_Count; i++)
             {
                 if (give != null)
                 {
@@ -90,11 +90,11 @@ namespace TimeManagerEngine
             }
             //Show need resources
             resIndexes.Clear();
-            for (i = (int)ResourceType.kFood; i < (int)ResourceType.TOTAL; i++)
+            for (i = (int)ResourceType.Res_Food; i < (int)ResourceType.Res_Count; i++)
             {
                 if (need[i] > 0)
                 {
-                    if (i == (int)ResourceType.kLetter5 || i == (int)ResourceType.kLetter6 || i == (int)ResourceType.kLetter7)
+                    if (i == (int)ResourceType.Res_Worker || i == (int)ResourceType.Res_Fireman || i == (int)ResourceType.Res_Wizard)
                     {
                         resIndexes.Insert(0, i);
                     }

@@ -398,7 +398,7 @@ namespace TimeManagerEngine
 
             //Show panel out
             counter = 0;
-            for (i = (int)ResourceType.kFood; i < (int)ResourceType.TOTAL; i++)
+            for (i = (int)ResourceType.Res_Food; i < (int)ResourceType.Res_Count; i++)
             {
                 if (resNeed[i] > 0)
                 {

@@ -1,6 +1,5 @@
 /*
- * Indexes into ResourcesAmount: the four goods, then the four kinds of workers. kFood and TOTAL are
- * loop bounds, kLetter5..7 the worker slots that InfoPanel lists first.
+ * Indexes into ResourcesAmount: the four goods, then the four kinds of workers.
  */
 namespace TimeManagerEngine
 {
@@ -14,12 +13,6 @@ namespace TimeManagerEngine
         Res_Fireman = 5,
         Res_Wizard = 6,
         Res_Humorist = 7,
-        Res_Count = 8,
-
-        kFood = 0,
-        TOTAL = 8,
-        kLetter5 = 4,
-        kLetter6 = 5,
-        kLetter7 = 6
+        Res_Count = 8
     }
 }
