@@ -88,7 +88,7 @@ namespace TimeManagerEngine
 
         public EffectBase CreateEffect(EffectType type, bool isAutoPlay = true)
         {
-            effectObj = Instantiate(prefabsList[(int)type]) as GameObject;
+            effectObj = Instantiate(prefabsList[(int)type]);
             effect = effectObj.GetComponent<EffectBase>();
 
             effectsList.Add(effect);
@@ -102,7 +102,7 @@ namespace TimeManagerEngine
 
         public EffectBase CreateEffect(EffectType type, Transform parent, bool isAutoPlay = true)
         {
-            effectObj = Instantiate(prefabsList[(int)type]) as GameObject;
+            effectObj = Instantiate(prefabsList[(int)type]);
             effect = effectObj.GetComponent<EffectBase>();
 
             if (parent != null)
@@ -121,7 +121,7 @@ namespace TimeManagerEngine
 
         public EffectBase CreateEffect(EffectType type, Vector3 worldPos, Transform parent = null, bool isAutoPlay = true)
         {
-            effectObj = Instantiate(prefabsList[(int)type], worldPos, Quaternion.identity) as GameObject;
+            effectObj = Instantiate(prefabsList[(int)type], worldPos, Quaternion.identity);
             effect = effectObj.GetComponent<EffectBase>();
 
             if (parent != null)

@@ -36,7 +36,7 @@ namespace TimeManagerEngine
                     tempPos.z = transform.position.z + 1.0f;
                 }
 
-                tempGameObj = Instantiate(baseEnvObjectPrefab, tempPos, Quaternion.identity) as GameObject;
+                tempGameObj = Instantiate(baseEnvObjectPrefab, tempPos, Quaternion.identity);
                 tempGameObj.transform.parent = transform;
                 tempEnvObj = tempGameObj.GetComponent<BaseEnvObject>();
                 tempEnvObj.ObjectID = obj.id;

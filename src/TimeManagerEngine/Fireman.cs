@@ -71,7 +71,7 @@ namespace TimeManagerEngine {
 
 					PathInfo curPath = PathGraph.I.CalculatePath(ObjectPathPoint, column.ObjectPathPoint);
 
-					if (curPath.length != (float)PathPointToFind.PNT_NO_WAY) {
+					if (curPath.length != PathPointToFind.PNT_NO_WAY) {
 					
 						if (selectedPath == null || curPath.length < selectedPath.length) {
 
