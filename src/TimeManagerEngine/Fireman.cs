@@ -69,14 +69,14 @@ namespace TimeManagerEngine {
 			
 				foreach (var column in columns) {
 
-					PathInfo curPath = PathGraph.I.CalculatePath(ObjectPathPoint, column.ObjectPathPoint);
+					PathInfo columnPath = PathGraph.I.CalculatePath(ObjectPathPoint, column.ObjectPathPoint);
 
-					if (curPath.length != PathPointToFind.PNT_NO_WAY) {
+					if (columnPath.length != PathPointToFind.PNT_NO_WAY) {
 					
-						if (selectedPath == null || curPath.length < selectedPath.length) {
+						if (selectedPath == null || columnPath.length < selectedPath.length) {
 
 							targetWaterColumn = column;
-							selectedPath = curPath;
+							selectedPath = columnPath;
 						
 						}
 					
@@ -145,9 +145,9 @@ namespace TimeManagerEngine {
 			PathInfo path = new PathInfo();
 			PathPoint startPoint = new PathPoint();
 			startPoint.PointID = -1;
-			Vector3 starPos = transform.position;
-			starPos.z = ObjectPathPoint.PointPosition.z;
-			startPoint.PointPosition = starPos;
+			Vector3 startPos = transform.position;
+			startPos.z = ObjectPathPoint.PointPosition.z;
+			startPoint.PointPosition = startPos;
 			path.Add(startPoint);
 			PathPoint endPoint = new PathPoint();
 			endPoint.PointID = -2;

@@ -263,14 +263,14 @@ namespace TimeManagerEngine
             string typeStr = type.ToString();
             string postfix = typeStr.Substring(typeStr.Length - 2, 2);
             string nameWithoutPostfix = typeStr.Substring(0, typeStr.Length - 2);
-            int num = 0;
-            if (!int.TryParse(postfix, out num))
+            int level = 0;
+            if (!int.TryParse(postfix, out level))
             {
                 return ObjectType.Obj_None;
             }
             ObjectType upgradeType = ObjectType.Obj_None;
-            ++num;
-            string nextUpgradeTypeStr = nameWithoutPostfix + num.ToString("D2");
+            ++level;
+            string nextUpgradeTypeStr = nameWithoutPostfix + level.ToString("D2");
             if (Enum.IsDefined(typeof(ObjectType), nextUpgradeTypeStr))
             {
                 upgradeType = (ObjectType)Enum.Parse(typeof(ObjectType), nextUpgradeTypeStr);
