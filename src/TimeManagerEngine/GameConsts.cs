@@ -78,8 +78,7 @@ namespace TimeManagerEngine
 
         public static bool IsResource(ObjectType objType)
         {
-            string str = objType.ToString();
-            return str.StartsWith("Res_");
+            return objType.ToString().StartsWith("Res_");
         }
 
         public static bool IsFood(ObjectType objType)
