@@ -206,7 +206,7 @@ namespace TimeManagerEngine
 					Application.LoadLevel(Application.loadedLevel);
 					yield break;
 				}
-				else if (!isRestart && currLevel == 100 && Player.Instance.SelectedLevelsMode == LevelsModeEnum.mainLevels)
+				else if (!isRestart && currLevel == Player.MAX_LEVEL && Player.Instance.SelectedLevelsMode == LevelsModeEnum.mainLevels)
 				{
 					Player.Instance.NextScene = "Comics6";
 					Player.Instance.comicsShowed[5] = 1;
