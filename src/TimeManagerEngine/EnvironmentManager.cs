@@ -31,7 +31,7 @@ namespace TimeManagerEngine
                 tempPos.y = obj.pos_y;
                 tempPos.z = transform.position.z + tempPos.y * 0.0001f;
 
-                if (obj.type == 35 || obj.type == 36)
+                if (obj.type == (int)EnvironmentType.Env_road_1 || obj.type == (int)EnvironmentType.Env_road_2)
                 {
                     tempPos.z = transform.position.z + 1.0f;
                 }
