@@ -188,7 +188,7 @@ namespace TimeManagerEngine
             {
                 reward = ObjectsDataManager.I.GetReward(TableType(action, obj), TableAction(action, obj));
             }
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < (int)ResourceType.Res_Count; i++)
             {
                 reward[i] *= obj.RewardMultiplier;
             }
@@ -227,7 +227,7 @@ namespace TimeManagerEngine
                     break;
                 case ActionType.Act_Obst_Remove:
                     ResourcesAmount give = GetReward(action, obj);
-                    for (int i = 0; i < 8; i++)
+                    for (int i = 0; i < (int)ResourceType.Res_Count; i++)
                     {
                         give[i] *= Mathf.Max(1, unitsCount);
                     }
