@@ -20,7 +20,7 @@ namespace TimeManagerEngine
         private float maxPosX = 700;
         private bool[] isTaskAnimate;
         private bool[] isTaskFinished;
-        private int taskTotalAmount;
+        private int taskRemainingAmount;
         private int i;
         private Bounds textBoundsPrev = new Bounds();
         private Bounds textBoundsCurr = new Bounds();
@@ -46,18 +46,18 @@ namespace TimeManagerEngine
             {
                 if (!isTaskFinished[i] && (TaskType)TaskManager.Instance.taskType[i] != TaskType.None)
                 {
-                    taskTotalAmount = Mathf.Max(0, TaskManager.Instance.taskAmount[i] - TaskManager.Instance.taskHaveAmount[i]);
+                    taskRemainingAmount = Mathf.Max(0, TaskManager.Instance.taskAmount[i] - TaskManager.Instance.taskHaveAmount[i]);
 
                     if (i == 4)
-                        print("taskTotalAmount  " + taskTotalAmount);
+                        print("taskRemainingAmount  " + taskRemainingAmount);
 
-                    if (taskTotalAmount > 0)
+                    if (taskRemainingAmount > 0)
                     {
-                        tasks[i].text = "^cFFFF" + LocalizationManager.GetLocalizedString(GameConsts.TaskToString(TaskManager.Instance.taskType[i])) + "^cdf9f " + "(" + taskTotalAmount.ToString() + ")";
+                        tasks[i].text = "^cFFFF" + LocalizationManager.GetLocalizedString(GameConsts.TaskToString(TaskManager.Instance.taskType[i])) + "^cdf9f " + "(" + taskRemainingAmount.ToString() + ")";
                     }
                     else if (!isTaskAnimate[i])
                     {
-                        tasks[i].text = "^c440F" + LocalizationManager.GetLocalizedString(GameConsts.TaskToString(TaskManager.Instance.taskType[i])) + " " + "(" + taskTotalAmount.ToString() + ")";
+                        tasks[i].text = "^c440F" + LocalizationManager.GetLocalizedString(GameConsts.TaskToString(TaskManager.Instance.taskType[i])) + " " + "(" + taskRemainingAmount.ToString() + ")";
                         TaskManager.I.taskAmount[i] = 0;
 
                         isTaskAnimate[i] = true;
