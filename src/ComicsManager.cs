@@ -67,7 +67,7 @@ public class ComicsManager : MonoBehaviour
     {
 	    // Goes to MetaMap when MaxAvailableLevel is 1 or CurrentLevel is 100, and to Game_temp
 	    // otherwise.
-	    if (Player.I.MaxAvailableLevel == 1 || Player.I.CurrentLevel == 100)
+	    if (Player.I.MaxAvailableLevel == Player.MIN_LEVEL || Player.I.CurrentLevel == Player.MAX_LEVEL)
 		    Player.I.NextScene = "MetaMap";
 	    else
 		    Player.I.NextScene = "Game_temp";

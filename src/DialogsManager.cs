@@ -26,11 +26,11 @@ public class DialogsManager : MonoBehaviour
         for (int i = 0; i < DialogsArr.Length; i++)
         {
             // A dialog matches when its mode equals the selected mode and either that mode is
-            // value 0 with TargetLevel equal to CurrentLevel, or it is bonusLevels with
+            // mainLevels with TargetLevel equal to CurrentLevel, or it is bonusLevels with
             // TargetLevel equal to CurrentLevelBonus. Example: bonusLevels with CurrentLevelBonus
             // 3 matches TargetLevel 3.
             if ((DialogsArr[i].TargetLevel == Player.I.CurrentLevel &&
-               DialogsArr[i].TargetLevelType == Player.I.SelectedLevelsMode && (int)DialogsArr[i].TargetLevelType == 0) ||
+               DialogsArr[i].TargetLevelType == Player.I.SelectedLevelsMode && DialogsArr[i].TargetLevelType == LevelsModeEnum.mainLevels) ||
               (DialogsArr[i].TargetLevel == Player.I.CurrentLevelBonus &&
               DialogsArr[i].TargetLevelType == Player.I.SelectedLevelsMode && (DialogsArr[i].TargetLevelType == LevelsModeEnum.bonusLevels) ))
             {
@@ -48,9 +48,9 @@ public class DialogsManager : MonoBehaviour
         ShowStartMesage();
     }
 
-    public void ShowDialog(int dialogNumger)
+    public void ShowDialog(int dialogNumber)
     {
-        Instantiate(DialogsArr[dialogNumger], transform);
+        Instantiate(DialogsArr[dialogNumber], transform);
         Shadow.SetActive(true);
     }
 

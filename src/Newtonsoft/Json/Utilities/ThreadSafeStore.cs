@@ -25,9 +25,9 @@ namespace Newtonsoft.Json.Utilities
     {
       if (this._store != null)
       {
-        TValue obj;
-        if (this._store.TryGetValue(key, out obj))
-          return obj;
+        TValue value;
+        if (this._store.TryGetValue(key, out value))
+          return value;
         return this.AddValue(key);
       }
       return this.AddValue(key);
@@ -37,24 +37,24 @@ namespace Newtonsoft.Json.Utilities
     {
       // The creator runs outside the lock, so concurrent misses on one key may each build a value;
       // whichever is stored first is returned to all of them.
-      TValue obj1 = this._creator(key);
+      TValue value = this._creator(key);
       lock (this._lock)
       {
         if (this._store == null)
         {
           this._store = new Dictionary<TKey, TValue>();
-          this._store[key] = obj1;
+          this._store[key] = value;
         }
         else
         {
-          TValue obj2;
-          if (this._store.TryGetValue(key, out obj2))
-            return obj2;
-          Dictionary<TKey, TValue> dictionary = new Dictionary<TKey, TValue>((IDictionary<TKey, TValue>) this._store);
-          dictionary[key] = obj1;
+          TValue stored;
+          if (this._store.TryGetValue(key, out stored))
+            return stored;
+          Dictionary<TKey, TValue> dictionary = new Dictionary<TKey, TValue>(this._store);
+          dictionary[key] = value;
           this._store = dictionary;
         }
-        return obj1;
+        return value;
       }
     }
   }
