@@ -26,8 +26,8 @@ namespace UnityEngine
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public override bool Equals(object o) { return o is Vector2 && this == (Vector2)o; }
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
-        public override string ToString() { return "(" + F(x) + ", " + F(y) + ")"; }
-        internal static string F(float v) { return v.ToString("F1", CultureInfo.InvariantCulture); }
+        public override string ToString() { return "(" + Format(x) + ", " + Format(y) + ")"; }
+        internal static string Format(float v) { return v.ToString("F1", CultureInfo.InvariantCulture); }
     }
 
     public struct Vector3
@@ -90,7 +90,7 @@ namespace UnityEngine
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
         public override bool Equals(object o) { return o is Vector3 && this == (Vector3)o; }
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
-        public override string ToString() { return "(" + Vector2.F(x) + ", " + Vector2.F(y) + ", " + Vector2.F(z) + ")"; }
+        public override string ToString() { return "(" + Vector2.Format(x) + ", " + Vector2.Format(y) + ", " + Vector2.Format(z) + ")"; }
     }
 
     public struct Vector4
