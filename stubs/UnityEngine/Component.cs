@@ -66,8 +66,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName, object value)
         {
-            object result = Messages.Invoke(this, methodName, value);
-            IEnumerator routine = result as IEnumerator;
+            IEnumerator routine = Messages.Invoke(this, methodName, value) as IEnumerator;
             if (routine == null)
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started");

@@ -300,8 +300,7 @@ namespace UnityEngine
                 {
                     if (b.started || b.destroyed || !b.enabledField || !b.gameObject.activeInHierarchy) continue;
                     b.started = true;
-                    object result = Messages.Invoke(b, "Start", null);
-                    var routine = result as System.Collections.IEnumerator;
+                    var routine = Messages.Invoke(b, "Start", null) as System.Collections.IEnumerator;
                     if (routine != null && b is MonoBehaviour) Coroutines.Start((MonoBehaviour)b, routine, null);
                 }
             }
