@@ -1,4 +1,4 @@
-// Stand-in for DOTween: the hidden object that plays the tweens. It is made with the first tween,
+// Stand-in for DOTween: the hidden object that plays the tweens. It is made by Init or with the first tween,
 // survives scene loads, and each Update moves every live tween on by Time.deltaTime. A tween
 // whose target was destroyed stops.
 using System;
