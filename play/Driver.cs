@@ -266,7 +266,7 @@ namespace Play
             var sb = new StringBuilder();
             for (int i = 0; i < text.Length; i++)
             {
-                if (text[i] == '^' && i + 1 < text.Length && text[i + 1] == 'c' && i + 5 < text.Length + 0)
+                if (text[i] == '^' && i + 1 < text.Length && text[i + 1] == 'c' && i + 5 < text.Length)
                 {
                     i += 5;
                     continue;

@@ -1,6 +1,6 @@
 // The prefabs of a level (prefabs are assets in Unity, kept out of the scene): one for each map
-// object type and enemy, the units of each house kind, the effects EffectManager lists, the work
-// panel's grid cell, path mark and environment object. Art is blank: each sprite is named for its type.
+// object type and enemy, the units of each house kind, the effects EffectManager lists, the hex
+// grid's cell, the path mark and the environment object. Art is blank: each sprite is named for its type.
 using System.Collections.Generic;
 using TimeManagerEngine;
 using UnityEngine;
