@@ -15,9 +15,9 @@ namespace Play
             Globals.Ensure();
             Globals.Camera();
             GameObject game = Build.Go("Game");
-            Transform t = game.transform;
+            Transform root = game.transform;
 
-            Background background = Build.Go("Background", t).AddComponent<Background>();
+            Background background = Build.Go("Background", root).AddComponent<Background>();
             background.backAtlas = Build.Atlas("backgrounds");
             background.backSprite = tk2dBaseSprite.AddComponent<tk2dSprite>(background.gameObject, background.backAtlas, "bg_world_1");
             background.m_ParticlesPack01 = Build.Particles("Particles1", background.transform, 1f, false).gameObject;
@@ -26,40 +26,40 @@ namespace Play
             background.m_ParticlesPack04 = Build.Particles("Particles4", background.transform, 1f, false).gameObject;
             background.m_ParticlesPack05 = Build.Particles("Particles5", background.transform, 1f, false).gameObject;
 
-            DialogsManager dialogs = Gui(t);
+            DialogsManager dialogs = Gui(root);
             GamePrefabs prefabs = new GamePrefabs(Build.Go("Prefabs"));
             GameTutorials.Dialogs(dialogs, prefabs.Root);
-            GameTutorials.Create(t);
+            GameTutorials.Create(root);
 
-            Build.Go("ScheduleHelper", t).AddComponent<ScheduleHelper>();
-            Build.Go("LevelDataManager", t).AddComponent<LevelDataManager>();
-            Build.Go("TaskManager", t).AddComponent<TaskManager>();
-            Build.Go("GameLogicManager", t).AddComponent<GameLogicManager>();
-            Build.Go("ActionsQueueManager", t).AddComponent<ActionsQueueManager>();
-            Build.Go("ObjectsDataManager", t).AddComponent<ObjectsDataManager>();
-            Build.Go("BoostsManager", t).AddComponent<BoostsManager>();
-            Build.Go("PathGraph", t).AddComponent<PathGraph>();
-            Build.Go("PathesUtility", t).AddComponent<PathesUtility>();
-            Build.Go("EnemyManager", t).AddComponent<EnemyManager>();
-            ObjectsManager objects = Build.Go("Objects", t).AddComponent<ObjectsManager>();
+            Build.Go("ScheduleHelper", root).AddComponent<ScheduleHelper>();
+            Build.Go("LevelDataManager", root).AddComponent<LevelDataManager>();
+            Build.Go("TaskManager", root).AddComponent<TaskManager>();
+            Build.Go("GameLogicManager", root).AddComponent<GameLogicManager>();
+            Build.Go("ActionsQueueManager", root).AddComponent<ActionsQueueManager>();
+            Build.Go("ObjectsDataManager", root).AddComponent<ObjectsDataManager>();
+            Build.Go("BoostsManager", root).AddComponent<BoostsManager>();
+            Build.Go("PathGraph", root).AddComponent<PathGraph>();
+            Build.Go("PathesUtility", root).AddComponent<PathesUtility>();
+            Build.Go("EnemyManager", root).AddComponent<EnemyManager>();
+            ObjectsManager objects = Build.Go("Objects", root).AddComponent<ObjectsManager>();
             objects.prefabs = prefabs.Objects;
-            HexGrid grid = Build.Go("HexGrid", t).AddComponent<HexGrid>();
+            HexGrid grid = Build.Go("HexGrid", root).AddComponent<HexGrid>();
             grid.cellPrefab = prefabs.Cell;
-            PathesHighlighter highlighter = Build.Go("PathesHighlighter", t).AddComponent<PathesHighlighter>();
+            PathesHighlighter highlighter = Build.Go("PathesHighlighter", root).AddComponent<PathesHighlighter>();
             highlighter.markPrefab = prefabs.PathMark;
-            EnvironmentManager environment = Build.Go("Environment", t).AddComponent<EnvironmentManager>();
+            EnvironmentManager environment = Build.Go("Environment", root).AddComponent<EnvironmentManager>();
             environment.baseEnvObjectPrefab = prefabs.EnvObject;
-            prefabs.Effects(Build.Go("EffectManager", t).AddComponent<EffectManager>());
+            prefabs.Effects(Build.Go("EffectManager", root).AddComponent<EffectManager>());
         }
 
         private static DialogsManager Gui(Transform parent)
         {
             GameObject gui = Build.Go("GUI", parent, 0, 0);
             GameGUIManager manager = gui.AddComponent<GameGUIManager>();
-            Transform g = gui.transform;
+            Transform guiRoot = gui.transform;
 
             // The panels that slide in once the level starts.
-            GameObject bottom = Build.Go("BottomPanel", g, 0, -330);
+            GameObject bottom = Build.Go("BottomPanel", guiRoot, 0, -330);
             bottom.transform.localPosition = new Vector3(0, -330, -20);
             Build.Set(manager, "bottomPanelAnim", Build.Anim(bottom, "bottom_panel_show", 0.5f, "bottom_panel_hide", 0.5f));
             Build.Button("Pause", bottom.transform, manager, "OpenPausePanel", 600, 0);
@@ -69,7 +69,7 @@ namespace Play
             Tasks(bottom.transform);
             Boosts(bottom.transform);
 
-            GameObject resources = Build.Go("ResourcesPanel", g, -450, 340);
+            GameObject resources = Build.Go("ResourcesPanel", guiRoot, -450, 340);
             Build.Set(manager, "resourcesPanelAnim", Build.Anim(resources, "resource_panel_show", 0.5f, "resource_panel_hide", 0.5f));
             ResourcesHavePanel have = resources.AddComponent<ResourcesHavePanel>();
             have.valueFood = Build.Text("Food", resources.transform, "0", 0, 0);
@@ -77,28 +77,28 @@ namespace Play
             have.valueStone = Build.Text("Stone", resources.transform, "0", 200, 0);
             have.valueGem = Build.Text("Gem", resources.transform, "0", 300, 0);
 
-            GameObject timerRoot = Build.Go("TimerPanelRoot", g, 450, 340);
+            GameObject timerRoot = Build.Go("TimerPanelRoot", guiRoot, 450, 340);
             Build.Set(manager, "timerPanelAnim", Build.Anim(timerRoot, "timer_panel_show", 0.5f, "timer_panel_hide", 0.5f));
             Timer(timerRoot.transform);
 
-            Info(g);
-            Actions(g);
+            Info(guiRoot);
+            Actions(guiRoot);
 
-            GameAchievementPanel achievementPanel = Build.Go("GameAchievementPanel", g, 0, 200).AddComponent<GameAchievementPanel>();
+            GameAchievementPanel achievementPanel = Build.Go("GameAchievementPanel", guiRoot, 0, 200).AddComponent<GameAchievementPanel>();
             achievementPanel.anim = Build.Anim(achievementPanel.gameObject, "game_achievement_show", 0.5f, "game_achievement_hide", 0.5f);
             achievementPanel.trophieIcon = Play.Windows.Trophy("Trophy", achievementPanel.transform, AchievementType.Expert5, 0, 0, 1f);
-            Build.Go("AchievementManager", g).AddComponent<AchievementManager>().panel = achievementPanel;
-            Play.Windows.Description(g);
+            Build.Go("AchievementManager", guiRoot).AddComponent<AchievementManager>().panel = achievementPanel;
+            Play.Windows.Description(guiRoot);
 
-            TestTimer testTimer = Build.Go("ElapsedTime", g, 0, 340).AddComponent<TestTimer>();
+            TestTimer testTimer = Build.Go("ElapsedTime", guiRoot, 0, 340).AddComponent<TestTimer>();
             testTimer.TimerCountText = testTimer.gameObject.AddComponent<UnityEngine.UI.Text>();
 
-            DialogsManager dialogs = Build.Go("DialogsManager", g).AddComponent<DialogsManager>();
+            DialogsManager dialogs = Build.Go("DialogsManager", guiRoot).AddComponent<DialogsManager>();
             dialogs.Shadow = Build.Blocker(Build.Sprite("DialogShadow", dialogs.transform, "black_half", 0, 0, false).gameObject, -30);
 
-            Build.Set(manager, "uiBlocker", Build.Blocker(Build.Go("UIBlocker", g, 0, 0, false), -10));
-            Build.Set(manager, "shadowScene", Build.Sprite("Shadow", g, "black", 0, 0, false));
-            manager.windowManager = Windows(g, manager, testTimer);
+            Build.Set(manager, "uiBlocker", Build.Blocker(Build.Go("UIBlocker", guiRoot, 0, 0, false), -10));
+            Build.Set(manager, "shadowScene", Build.Sprite("Shadow", guiRoot, "black", 0, 0, false));
+            manager.windowManager = Windows(guiRoot, manager, testTimer);
             return dialogs;
         }
 
@@ -199,9 +199,9 @@ namespace Play
             ActionPanelsManager actions = Build.Go("ActionPanelsManager", parent).AddComponent<ActionPanelsManager>();
             actions.NativeResolution = new Vector2(1366, 768);
             actions.panelsContainer = Build.Go("ActionPanels", actions.transform);
-            Transform c = actions.panelsContainer.transform;
-            actions.noWayPanel = Build.Label("NoWayPanel", c, "game_hnt_no_way").gameObject;
-            actions.noWellPanel = Build.Label("NoWellPanel", c, "game_hnt_no_well").gameObject;
+            Transform container = actions.panelsContainer.transform;
+            actions.noWayPanel = Build.Label("NoWayPanel", container, "game_hnt_no_way").gameObject;
+            actions.noWellPanel = Build.Label("NoWellPanel", container, "game_hnt_no_well").gameObject;
             foreach (GameObject panel in new[] { actions.noWayPanel, actions.noWellPanel })
             {
                 panel.AddComponent<PanelSize>().BaseSize = new Vector2(300, 100);
@@ -210,7 +210,7 @@ namespace Play
             actions.noResourcesPanels = new NoResourcesPanel[8];
             for (int n = 0; n < 8; n++)
             {
-                GameObject go = Build.Label("NoResourcesPanel" + (n + 1), c, "game_hnt_no_resources").gameObject;
+                GameObject go = Build.Label("NoResourcesPanel" + (n + 1), container, "game_hnt_no_resources").gameObject;
                 go.AddComponent<PanelSize>().BaseSize = new Vector2(300, 120);
                 NoResourcesPanel panel = go.AddComponent<NoResourcesPanel>();
                 panel.icon = new GameIconView[n + 1];

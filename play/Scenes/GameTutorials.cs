@@ -28,40 +28,40 @@ namespace Play
 
             TutorialsManager manager = Build.Go("TutorialsManager", game).AddComponent<TutorialsManager>();
             manager.transform.localPosition = new Vector3(0, 0, -20);
-            Transform t = manager.transform;
+            Transform tutorialsRoot = manager.transform;
             var list = new List<TutorialsManager.LevelTutorial>();
 
-            Tutorial1 tutorial1 = Tutorial<Tutorial1>(t, 1, list);
+            Tutorial1 tutorial1 = Tutorial<Tutorial1>(tutorialsRoot, 1, list);
             Step(tutorial1, "OnItem_Clicked", 0, 90);
             Step(tutorial1, "OnItem_Clicked", 0, -110);
             Step(tutorial1, "OnItem_Clicked", 60, 50);
 
-            Tutorial2 tutorial2 = Tutorial<Tutorial2>(t, 2, list);
+            Tutorial2 tutorial2 = Tutorial<Tutorial2>(tutorialsRoot, 2, list);
             Step(tutorial2, "OnNextBtnClicked", 0, -200);
             Step(tutorial2, "OnItem_Clicked", -300, 90);
             Step(tutorial2, "OnItem_Clicked", -300, 290);
             Step(tutorial2, "OnItem_Clicked", -300, -110);
 
-            Tutorial2 tutorial4 = Tutorial<Tutorial2>(t, 4, list);
+            Tutorial2 tutorial4 = Tutorial<Tutorial2>(tutorialsRoot, 4, list);
             Step(tutorial4, "OnNextBtnClicked", 0, 200).AddComponent<PanelTutorialLevel4>();
             Step(tutorial4, "OnItem_Clicked", 0, 90);
             Step(tutorial4, "OnNextBtnClicked", 0, -200);
 
-            Tutorial5 tutorial5 = Tutorial<Tutorial5>(t, 5, list);
+            Tutorial5 tutorial5 = Tutorial<Tutorial5>(tutorialsRoot, 5, list);
             Step(tutorial5, "OnActionQueueButton_Clicked", -300, 90);
             Step(tutorial5, "OnActionQueueButton_Clicked", -300, 290);
             Step(tutorial5, "OnActionQueueButton_Clicked", -300, -110);
             Step(tutorial5, "OnActionDequeuButton_Clicked", -300, -110);
             Step(tutorial5, "OnItem_Clicked", 0, -110);
 
-            Tutorial9 tutorial9 = Tutorial<Tutorial9>(t, 9, list);
+            Tutorial9 tutorial9 = Tutorial<Tutorial9>(tutorialsRoot, 9, list);
             GameObject body = Build.Go("TutorBody", tutorial9.transform, 0, 0, false);
             tutorial9.TutorBody = body.transform;
             Build.Label("Text", body.transform, "tutorial_txt_9_1", -500, -200);
             Build.Sprite("Arrow", body.transform, "tutorial_arrow", -500, -260);
             Build.Item(Build.Sprite("Button", body.transform, "tutorial_hand", -500, -330).gameObject, tutorial9, "Click");
 
-            ChestTutorial chest = Tutorial<ChestTutorial>(t, 12, list);
+            ChestTutorial chest = Tutorial<ChestTutorial>(tutorialsRoot, 12, list);
             GameObject step = Build.Go("Step1", chest.transform, 0, 0, false);
             chest.arrow = Build.Sprite("Arrow", step.transform, "tutorial_arrow").transform;
             chest.tip = Build.Label("Tip", step.transform, "tutorial_txt_12_1", 0, 250).transform;
