@@ -1,5 +1,6 @@
 // Registers a builder for every scene of the game, in build order. A builder creates the scene's
 // objects with the game's components and their inspector fields set, as the Unity editor would.
+using TimeManagerEngine;
 using UnityEngine;
 
 namespace Play
@@ -26,7 +27,7 @@ namespace Play
             Engine.RegisterScene("Sequences", DemoScenes.Sequences);
             Engine.RegisterScene("JsonSamples", DemoScenes.JsonSamples);
             Engine.RegisterScene("MetaMap", MetaMapScene.Create);
-            for (int i = 1; i <= 6; i++)
+            for (int i = 1; i <= Player.MAX_COMICS; i++)
             {
                 int n = i;
                 Engine.RegisterScene("Comics" + n, () => ComicsScene.Create(n));

@@ -146,9 +146,9 @@ namespace Play
             timer.timeProgressFiller = Build.Sprite("TimeBar", timer.transform, "timer_back", 0, 0).gameObject;
             timer.TimeProgresFill = tk2dBaseSprite.AddComponent<tk2dFilledSprite>(Build.Go("TimeFill", timer.transform), Build.Atlas("ui"), "timer_fill");
             timer.hideEffect = Build.Particles("HideEffect", timer.transform, 0.5f, false);
-            timer.stars = new GameObject[3];
-            timer.starsAnims = new Animation[3];
-            for (int i = 0; i < 3; i++)
+            timer.stars = new GameObject[Player.MAX_STARS];
+            timer.starsAnims = new Animation[Player.MAX_STARS];
+            for (int i = 0; i < Player.MAX_STARS; i++)
             {
                 timer.stars[i] = Build.Sprite("Star" + (i + 1), timer.transform, "timer_star", 100 - i * 60, -30).gameObject;
                 timer.starsAnims[i] = Build.Anim(timer.stars[i], "star_alert", 1f);
@@ -261,8 +261,8 @@ namespace Play
             Build.Button("Menu", pause.transform, pause, "OnButtonMenu_Clicked", 0, -160, "pause_btn_menu");
 
             FinishPanel finish = w.Panel<FinishPanel>("FinishPanel", "finish_txt_header");
-            finish.stars = new GameObject[3];
-            for (int i = 0; i < 3; i++)
+            finish.stars = new GameObject[Player.MAX_STARS];
+            for (int i = 0; i < Player.MAX_STARS; i++)
             {
                 finish.stars[i] = Build.Sprite("Star" + (i + 1), finish.transform, "finish_star", -100 + i * 100, 150, false).gameObject;
             }

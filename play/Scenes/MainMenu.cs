@@ -91,7 +91,7 @@ namespace Play
             PlayersPanel panel = w.Panel<PlayersPanel>("PlayersPanel", "profiles_txt_header");
             panel.playersElements = new List<tk2dTextMesh>();
             panel.elementsBorders = new List<GameObject>();
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < Player.MAX_IDS; i++)
             {
                 tk2dTextMesh element = Build.Text("Player" + (i + 1), panel.transform, "", 0, 120 - i * 70);
                 Build.Item(element.gameObject, panel, "OnPlayerElement_Clicked").gameObject.AddComponent<ButtonSound>();

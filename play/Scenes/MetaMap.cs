@@ -18,8 +18,8 @@ namespace Play
             MetaMapManager manager = root.AddComponent<MetaMapManager>();
             Build.Sprite("Background", root.transform, "bg_map");
 
-            manager.MainMap = Map("MainMap", root.transform, LevelsModeEnum.mainLevels, 100, true);
-            manager.BonuseMap = Map("BonuseMap", root.transform, LevelsModeEnum.bonusLevels, 10, false);
+            manager.MainMap = Map("MainMap", root.transform, LevelsModeEnum.mainLevels, Player.MAX_LEVEL, true);
+            manager.BonuseMap = Map("BonuseMap", root.transform, LevelsModeEnum.bonusLevels, Player.MAX_LEVEL_BONUS, false);
             Transform decorations = Build.Go("Decorations", root.transform).transform;
             Decoration("Mill", decorations, 1, -500, 250);
             Decoration("Waterfall", decorations, 15, 300, 200);
@@ -68,8 +68,8 @@ namespace Play
                 spot.road = Build.Sprite("Road", go.transform, "road", 65, 0).gameObject;
                 spot.flag = Build.Sprite("Flag", go.transform, "flag", 0, 40, false).gameObject;
                 spot.starsGroup = Build.Go("Stars", go.transform, 0, -30, false);
-                spot.stars = new GameObject[3];
-                for (int i = 0; i < 3; i++)
+                spot.stars = new GameObject[Player.MAX_STARS];
+                for (int i = 0; i < Player.MAX_STARS; i++)
                 {
                     spot.stars[i] = Build.Sprite("Star" + (i + 1), spot.starsGroup.transform, "star", -25 + i * 25, 0).gameObject;
                 }
