@@ -42,7 +42,8 @@ namespace Play
             LogoLoader logo = Build.Go("Logo", root.transform, 0, 250).AddComponent<LogoLoader>();
             logo.logoRender = logo.gameObject.AddComponent<MeshRenderer>();
             logo.logo2Render = Build.Go("Logo2", logo.transform).AddComponent<SpriteRenderer>();
-            Build.Text("Copyright", root.transform, "", 0, -360).gameObject.AddComponent<CopyrightText>().copyrightText = root.transform.Find("Copyright").GetComponent<tk2dTextMesh>();
+            tk2dTextMesh copyright = Build.Text("Copyright", root.transform, "", 0, -360);
+            copyright.gameObject.AddComponent<CopyrightText>().copyrightText = copyright;
 
             GameObject mpc = Build.Go("MPCButton", root.transform, -600, -300);
             MPCbutton mpcButton = mpc.AddComponent<MPCbutton>();
